@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to KAITask; all behaviour comes from the base class.
+/// </summary>
+public class KAITaskRepair : KAITask
+{
+    public KAITaskRepair()
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+public class KLobbyState : KGameState
+{
+    public KLobbyState()
+    {
+    }
+}
