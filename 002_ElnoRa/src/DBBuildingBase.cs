@@ -130,11 +130,12 @@ namespace ElnoRa {
       get { return _producttime; }
       set { _producttime = value; }
     }
-    private readonly global::System.Collections.Generic.List<ElnoRa.DBMessageAttachment> _messageattachment = new global::System.Collections.Generic.List<ElnoRa.DBMessageAttachment>();
+    private global::System.Collections.Generic.List<ElnoRa.DBMessageAttachment> _messageattachment = new global::System.Collections.Generic.List<ElnoRa.DBMessageAttachment>();
     [global::ProtoBuf.ProtoMember(16, Name=@"messageattachment", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<ElnoRa.DBMessageAttachment> messageattachment
     {
       get { return _messageattachment; }
+      set { _messageattachment = value; }
     }
   
     private ProtoBuf.IExtension extensionObject;

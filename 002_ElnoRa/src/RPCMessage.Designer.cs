@@ -29,11 +29,12 @@ namespace ElnoRa
       set { _targetLen = value; }
     }
 
-    private readonly global::System.Collections.Generic.List<string> _targets = new global::System.Collections.Generic.List<string>();
+    private global::System.Collections.Generic.List<string> _targets = new global::System.Collections.Generic.List<string>();
     [global::ProtoBuf.ProtoMember(3, Name=@"targets", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<string> targets
     {
       get { return _targets; }
+      set { _targets = value; }
     }
 
     private string _funcname = "";

@@ -19,7 +19,7 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         // ten bytes because Int32 is sign-extended.
         int tmp1 = obj.number;
         if(tmp1 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp1, dest);
         }
         // Fields that came in unrecognised on a previous read are written back after the known
@@ -90,7 +90,7 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         }
         int tmp2 = obj.treeid;
         if(tmp2 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp2, dest);
         }
         // Floats go as Fixed32 (four bytes). Only exactly 0 is skipped: -0.0 compares equal to 0
@@ -108,12 +108,12 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         }
         int tmp5 = obj.powerall;
         if(tmp5 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp5, dest);
         }
         int tmp6 = obj.protect;
         if(tmp6 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp6, dest);
         }
         string tmp7 = obj.buildingid;
@@ -124,7 +124,7 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         }
         int tmp8 = obj.levels;
         if(tmp8 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(9, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp8, dest);
         }
         string tmp9 = obj.buildingname;
@@ -141,7 +141,7 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         }
         int tmp11 = obj.buildingtype;
         if(tmp11 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp11, dest);
         }
         string tmp12 = obj.modelname;
@@ -152,7 +152,7 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         }
         int tmp13 = obj.initlevel;
         if(tmp13 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(14, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(14, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp13, dest);
         }
         string tmp14 = obj.status;
@@ -176,7 +176,7 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         }
         int tmp17 = obj.seconds;
         if(tmp17 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(18, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(18, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp17, dest);
         }
         float tmp18 = obj.mapy;
@@ -193,27 +193,27 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         // but changing field 21 would.
         int tmp20 = obj.totletime;
         if(tmp20 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(21, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp20, dest);
         }
         int tmp21 = obj.costtime;
         if(tmp21 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(22, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(22, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp21, dest);
         }
         int tmp22 = obj.poweradd;
         if(tmp22 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(23, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(23, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp22, dest);
         }
         int tmp23 = obj.oreadd;
         if(tmp23 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(24, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(24, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp23, dest);
         }
         int tmp24 = obj.producttime;
         if(tmp24 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(25, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(25, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp24, dest);
         }
         // Preserved unknown fields follow field 25, so a writer that later adds field numbers must
@@ -432,17 +432,17 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         }
         int tmp3 = obj.productspeed;
         if(tmp3 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp3, dest);
         }
         int tmp4 = obj.killvalue;
         if(tmp4 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp4, dest);
         }
         int tmp5 = obj.flyspeed;
         if(tmp5 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp5, dest);
         }
         // explosionrange is the only float here and goes as Fixed32; a value of exactly 0 is not
@@ -466,29 +466,29 @@ public sealed partial class RPCSerializer : global::ProtoBuf.Meta.TypeModel {
         }
         int tmp9 = obj.mineral;
         if(tmp9 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(10, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp9, dest);
         }
         int tmp10 = obj.power;
         if(tmp10 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(11, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp10, dest);
         }
         int tmp11 = obj.costtime;
         if(tmp11 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(12, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp11, dest);
         }
         // fireangle is an int and is sent as a varint; a negative angle costs ten bytes on the
         // wire.
         int tmp12 = obj.fireangle;
         if(tmp12 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(13, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp12, dest);
         }
         int tmp13 = obj.reach;
         if(tmp13 != default(int)) {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(14, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(14, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(tmp13, dest);
         }
         string tmp14 = obj.ammotypename;

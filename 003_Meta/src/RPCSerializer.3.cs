@@ -339,52 +339,52 @@ public sealed partial class RPCSerializer : TypeModel {
         // clearing it.
         if (hitrate != 0) {
           // The header for field 1 as a varint is the single byte (1 << 3) | 0 = 8.
-          ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
           ProtoWriter.WriteInt32(hitrate, writer);
         }
         int dodgerate = obj.dodgerate;
         if (dodgerate != 0) {
-          ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
           ProtoWriter.WriteInt32(dodgerate, writer);
         }
         int attack = obj.attack;
         if (attack != 0) {
-          ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
           ProtoWriter.WriteInt32(attack, writer);
         }
         int critcoefficient = obj.critcoefficient;
         if (critcoefficient != 0) {
-          ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
           ProtoWriter.WriteInt32(critcoefficient, writer);
         }
         int repairspeed = obj.repairspeed;
         if (repairspeed != 0) {
-          ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
           ProtoWriter.WriteInt32(repairspeed, writer);
         }
         int supplyspeed = obj.supplyspeed;
         if (supplyspeed != 0) {
-          ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
           ProtoWriter.WriteInt32(supplyspeed, writer);
         }
         int armorall = obj.armorall;
         if (armorall != 0) {
-          ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
           ProtoWriter.WriteInt32(armorall, writer);
         }
         int productspeed = obj.productspeed;
         if (productspeed != 0) {
-          ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
           ProtoWriter.WriteInt32(productspeed, writer);
         }
         int motility = obj.motility;
         if (motility != 0) {
-          ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
           ProtoWriter.WriteInt32(motility, writer);
         }
         int arm = obj.arm;
         if (arm != 0) {
-          ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
           ProtoWriter.WriteInt32(arm, writer);
         }
         // Extension data goes last, so any unknown fields follow fields 1 to 10 in the output.
@@ -544,17 +544,17 @@ public sealed partial class RPCSerializer : TypeModel {
         }
         int productspeed = obj.productspeed;
         if (productspeed != 0) {
-          ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
           ProtoWriter.WriteInt32(productspeed, writer);
         }
         int killvalue = obj.killvalue;
         if (killvalue != 0) {
-          ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
           ProtoWriter.WriteInt32(killvalue, writer);
         }
         int flyspeed = obj.flyspeed;
         if (flyspeed != 0) {
-          ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
           ProtoWriter.WriteInt32(flyspeed, writer);
         }
         // -0.0F compares equal to 0.0F and is skipped, so the receiver sees 0. NaN compares
@@ -579,34 +579,34 @@ public sealed partial class RPCSerializer : TypeModel {
         }
         int mineral = obj.mineral;
         if (mineral != 0) {
-          ProtoWriter.WriteFieldHeader(10, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
           ProtoWriter.WriteInt32(mineral, writer);
         }
         int power = obj.power;
         if (power != 0) {
-          ProtoWriter.WriteFieldHeader(11, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
           ProtoWriter.WriteInt32(power, writer);
         }
         int costtime = obj.costtime;
         if (costtime != 0) {
-          ProtoWriter.WriteFieldHeader(12, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(12, WireType.Variant, writer);
           ProtoWriter.WriteInt32(costtime, writer);
         }
         int fireangle = obj.fireangle;
         if (fireangle != 0) {
-          ProtoWriter.WriteFieldHeader(13, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(13, WireType.Variant, writer);
           ProtoWriter.WriteInt32(fireangle, writer);
         }
         int reach = obj.reach;
         if (reach != 0) {
-          ProtoWriter.WriteFieldHeader(14, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(14, WireType.Variant, writer);
           ProtoWriter.WriteInt32(reach, writer);
         }
         int ammonum = obj.ammonum;
         if (ammonum != 0) {
           // Field 15 is the highest number whose header still fits in one byte: (15 << 3) | 0 =
           // 120.
-          ProtoWriter.WriteFieldHeader(15, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(15, WireType.Variant, writer);
           ProtoWriter.WriteInt32(ammonum, writer);
         }
         // Extension data goes last, after field 15, so any preserved unknown fields keep their
@@ -844,7 +844,7 @@ public sealed partial class RPCSerializer : TypeModel {
         // while 1 costs 1.
         int msgtype = obj.msgtype;
         if (msgtype != 0) {
-          ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+          ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
           ProtoWriter.WriteInt32(msgtype, writer);
         }
         string treename = obj.treename;

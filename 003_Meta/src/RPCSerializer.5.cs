@@ -212,7 +212,7 @@ public sealed partial class RPCSerializer : TypeModel
     /// Case n must write the type at knownTypes[n]; a wrong pairing causes an invalid cast at run
     /// time. An unknown key writes nothing and returns silently.
     /// </summary>
-    protected internal override void Serialize(int key, object value, ProtoWriter dest)
+    protected override void Serialize(int key, object value, ProtoWriter dest)
     {
         switch (key) {
             case 0: {
@@ -305,7 +305,7 @@ public sealed partial class RPCSerializer : TypeModel
     /// Case n must read the type at knownTypes[n]. An unknown key returns null instead of throwing,
     /// so callers see null for unsupported types.
     /// </summary>
-    protected internal override object Deserialize(int key, object value, ProtoReader source)
+    protected override object Deserialize(int key, object value, ProtoReader source)
     {
         switch (key) {
             case 0: {

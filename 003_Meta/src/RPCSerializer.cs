@@ -118,7 +118,7 @@ public sealed partial class RPCSerializer : TypeModel {
             if(tmpVal_1_0 != 0) {
                 // Negative ints written with WriteInt32 as a varint take ten bytes on the wire.
                 // For example, -1 becomes ten bytes, while 1 becomes one.
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_1_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_1_0, dest);
             } }
         { string tmpVal_2_0 = obj.buildingid;
             // Null and "" are treated alike and neither is written. A reader therefore cannot tell
@@ -128,11 +128,11 @@ public sealed partial class RPCSerializer : TypeModel {
             } }
         {   int tmpVal_3_0 = obj.levels;
             if(tmpVal_3_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_3_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_3_0, dest);
             } }
         {   int tmpVal_4_0 = obj.parentid;
             if(tmpVal_4_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_4_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_4_0, dest);
             } }
         { string tmpVal_5_0 = obj.treename;
             if(tmpVal_5_0 != null && tmpVal_5_0 != "") {
@@ -140,31 +140,31 @@ public sealed partial class RPCSerializer : TypeModel {
             } }
         {   int tmpVal_6_0 = obj.efficiency;
             if(tmpVal_6_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_6_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_6_0, dest);
             } }
         {   int tmpVal_7_0 = obj.mineral;
             if(tmpVal_7_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_7_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_7_0, dest);
             } }
         {   int tmpVal_8_0 = obj.power;
             if(tmpVal_8_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_8_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_8_0, dest);
             } }
         {   int tmpVal_9_0 = obj.costtime;
             if(tmpVal_9_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_9_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_9_0, dest);
             } }
         {   int tmpVal_10_0 = obj.experience;
             if(tmpVal_10_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_10_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_10_0, dest);
             } }
         {   int tmpVal_11_0 = obj.poweradd;
             if(tmpVal_11_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_11_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_11_0, dest);
             } }
         {   int tmpVal_12_0 = obj.oreadd;
             if(tmpVal_12_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_12_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_12_0, dest);
             } }
         // This must stay after the known fields, so that preserved unknown fields are written back
         // out together with the fields this method knows.
@@ -256,7 +256,7 @@ public sealed partial class RPCSerializer : TypeModel {
             } }
         {   int tmpVal_3_0 = obj.attachmentnum;
             if(tmpVal_3_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_3_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_3_0, dest);
             } }
         { string tmpVal_4_0 = obj.attachmentcode;
             if(tmpVal_4_0 != null && tmpVal_4_0 != "") {
@@ -366,11 +366,11 @@ public sealed partial class RPCSerializer : TypeModel {
             } }
         { int tmpVal_14_0 = obj.ainums;
             if(tmpVal_14_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(14, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_14_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(14, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_14_0, dest);
             } }
         { int tmpVal_15_0 = obj.waitingtime;
             if(tmpVal_15_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_15_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_15_0, dest);
             } }
         { List<ElnoRa.DBExperience> tmpVal_16_0 = obj.experiencelist; if(tmpVal_16_0 != null) {foreach(ElnoRa.DBExperience tmpVal_16_ee in tmpVal_16_0) { ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.String, dest);
                 ProtoBuf.SubItemToken tmpToken_16_ee = ProtoBuf.ProtoWriter.StartSubItem(tmpVal_16_ee, dest); Write(tmpVal_16_ee, dest);
@@ -382,11 +382,11 @@ public sealed partial class RPCSerializer : TypeModel {
             }} }
         {   int tmpVal_18_0 = obj.buyratio;
             if(tmpVal_18_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_18_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_18_0, dest);
             } }
         {   int tmpVal_19_0 = obj.baknum;
             if(tmpVal_19_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(19, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_19_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(19, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_19_0, dest);
             } }
         { string tmpVal_20_0 = obj.bakstr;
             if(tmpVal_20_0 != null && tmpVal_20_0 != "") {
@@ -394,7 +394,7 @@ public sealed partial class RPCSerializer : TypeModel {
             } }
         {   int tmpVal_21_0 = obj.maxplayers;
             if(tmpVal_21_0 != 0) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(21, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_21_0, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(21, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(tmpVal_21_0, dest);
             } }
         { string tmpVal_22_0 = obj.bbsstr;
             if(tmpVal_22_0 != null && tmpVal_22_0 != "") {

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ProtoBuf;
-namespace ProtoBuf.Meta
-{
+using ProtoBuf.Meta;
 	public sealed partial class RPCSerializer : TypeModel
 	{
 		/// <summary>
@@ -953,4 +952,3 @@ namespace ProtoBuf.Meta
 			ProtoWriter.AppendExtensionData(a, b);
 		}
 	}
-}

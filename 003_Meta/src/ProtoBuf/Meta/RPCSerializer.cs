@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
-namespace ProtoBuf.Meta {
   public sealed partial class RPCSerializer : TypeModel {
     private static void Write(global::ElnoRa.DBBuildingBase value, ProtoWriter writer) {
       // Only the exact type is accepted. A derived instance is rejected here because only the base
@@ -751,4 +750,3 @@ namespace ProtoBuf.Meta {
       ProtoWriter.AppendExtensionData(value, writer);
     }
   }
-}
