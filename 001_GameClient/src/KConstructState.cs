@@ -164,8 +164,8 @@ public class KConstructState : KGameState
     }
     public void SyncDatabaseUserInfo()
     {
-        m_rankLabel.text = m_dbUserInfo.GetRankLocalizeID(null);
-        m_rankIcon.spriteName = m_dbUserInfo.GetRankSpriteID(null);
+        m_rankLabel.text = m_dbUserInfo.GetRankLocalizeID();
+        m_rankIcon.spriteName = m_dbUserInfo.GetRankSpriteID();
         UpdateResourceUI();
     }
     public void UpdateResourceUI() { m_oreLabel.text = m_dbUserInfo.m_ore.ToString(); m_goldLabel.text = m_dbUserInfo.m_gold.ToString(); }

@@ -16,7 +16,8 @@ public class KDBBuilding : MonoBehaviour
         eProducingOre,
         eProducingPower,
         eProducingAmmo,
-        eResearching
+        eResearching,
+        eDestroyed
     }
 
     public KBuilding m_building;

@@ -5,9 +5,6 @@ using System.IO;
 using System.Xml.Linq;
 using System.Linq;
 using GameClient;
-using KBN;
-using RPCMessage;
-using GameProtocol;
 
 public class KDBUserInfo : MonoBehaviour 
 {

@@ -544,7 +544,7 @@ public class KDetectCpt : KUnitComponent
                 KGameManager.Get().m_combatState.m_guiCombatUser.m_guiEnemyUnitParam.gameObject.SetActive(false);
                 
                 // 修正在备战状态下, 取消锁定的提示不工作.
-                if (m_targetInfo.m_uc.m_unit.m_eUnitState == EUnitState.eNone)
+                if (m_targetInfo.m_uc.m_unit.m_eUnitState == KUnit.EUnitState.eAlive)
                     m_unit.m_uiHeadInfo.HintLostTarget();
             }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HQ;
 
 public class KGuiAddFriendPanel : MonoBehaviour
 {

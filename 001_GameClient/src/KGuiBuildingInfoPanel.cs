@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using AppInterface;
-using AppInterfaceLibWrapper;
 
 [System.Serializable]
 public class KGuiBuildingInfo

@@ -1,6 +1,4 @@
 using UnityEngine;
-using AppInterface;
-using AppInterfaceLibWrapper;
 /// <summary>
 /// Shows the cost and build conditions of a building template and enables the build button only
 /// when all of them pass.

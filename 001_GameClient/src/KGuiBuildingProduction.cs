@@ -1,6 +1,4 @@
 using UnityEngine;
-using AppInterface;
-using AppInterfaceLibWrapper;
 
 [System.Serializable]
 public class KGuiBuildingProduction

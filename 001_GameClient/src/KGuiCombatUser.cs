@@ -372,7 +372,7 @@ public class KGuiCombatUser : MonoBehaviour
         for( int i = 0; i != pis.Length; ++i )
         {
             KPlayerInfo p = pis[i];
-            if( p.m_ePlayerRole != KPlayerInfo.EPlayerRole.eEROLE_PLAYER )
+            if( p.m_ePlayerRole != KPlayerInfo.EPlayerRole.eMobileUnit )
             {
                 continue;
             }
@@ -516,7 +516,7 @@ public class KGuiCombatUser : MonoBehaviour
         m_labelRepairValue.text = (unit.m_repairSpeed * ( 1f + unit.m_totalRepairSpeed * 0.01f )).ToString("f1");
 
 
-        if( ( unit.m_mountFlag & (int)KDBUnit.EMountFlag.eEMOUNTFLAG_LASERSIGHT ) != 0 )
+        if( ( unit.m_mountFlag & (int)KDBUnit.EMountFlag.eMountLaserSightCpt ) != 0 )
         {
             m_labelLaserSightCpt.text = KLocalizeManager.GetLocalizeText( KLocalizeManager.EMsgID.eDesc_Install );
         }
@@ -525,7 +525,7 @@ public class KGuiCombatUser : MonoBehaviour
             m_labelLaserSightCpt.text = KLocalizeManager.GetLocalizeText( KLocalizeManager.EMsgID.eDesc_None );
         }
 
-        if( ( unit.m_mountFlag & (int)KDBUnit.EMountFlag.eEMOUNTFLAG_LASERINTERCEPTOR ) != 0 )
+        if( ( unit.m_mountFlag & (int)KDBUnit.EMountFlag.eMoustLaserInterceptorCpt ) != 0 )
         {
             m_labelLaserInterceptorCpt.text = KLocalizeManager.GetLocalizeText( KLocalizeManager.EMsgID.eDesc_Install );
         }
@@ -534,7 +534,7 @@ public class KGuiCombatUser : MonoBehaviour
             m_labelLaserInterceptorCpt.text = KLocalizeManager.GetLocalizeText( KLocalizeManager.EMsgID.eDesc_None );
         }
 
-        if( ( unit.m_mountFlag & (int)KDBUnit.EMountFlag.eEMOUNTFLAG_PLASMASTEALTH ) != 0 )
+        if( ( unit.m_mountFlag & (int)KDBUnit.EMountFlag.eMountPlasmaStealthCpt ) != 0 )
         {
             m_labelPlasmaStealthCpt.text = KLocalizeManager.GetLocalizeText( KLocalizeManager.EMsgID.eDesc_Install );
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using HQ;
 
 public class KGuiCptSlotList : MonoBehaviour 
 {
@@ -35,7 +34,7 @@ public class KGuiCptSlotList : MonoBehaviour
 		{
 			KGuiSlot guiSlot = m_guiSlot[idx];
 
-			if (guiSlot.m_eSlotType == KGuiSlot.ESlotType.eRankSlot)
+			if (guiSlot.m_eSlotType == KGuiSlot.ESlotType.eFreeSlot)
 			{
 				KDBRank guiSlotRank = _dbUserInfo.GetRank(_dbUserInfo.m_rankSlot[idx]);
 

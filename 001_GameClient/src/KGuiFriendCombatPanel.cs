@@ -206,7 +206,7 @@ public class KGuiFriendCombatPanel : MonoBehaviour
 
         for (int i = 0; i!=piArr.Length; ++i)
         {
-            if (piArr[i].m_eState == KPlayerInfo.EState.eEnter)
+            if (piArr[i].m_eState == KPlayerInfo.EState.eIdle)
             {
                 ++evilCnt;
             }
@@ -271,7 +271,7 @@ public class KGuiFriendCombatPanel : MonoBehaviour
         m_piList.Clear();
         for (int i = 0; i!=piArr.Length; ++i)
         {
-            if (piArr[i].m_eState == KPlayerInfo.EState.eEnter)
+            if (piArr[i].m_eState == KPlayerInfo.EState.eIdle)
             {
                 m_piList.Add(piArr[i]);
             }
@@ -279,7 +279,7 @@ public class KGuiFriendCombatPanel : MonoBehaviour
         foreach (KPlayerInfo pi in m_piList)
         {
             // Already filtered to entered players above, so this branch never skips here.
-            if (pi.m_eState != KPlayerInfo.EState.eEnter)
+            if (pi.m_eState != KPlayerInfo.EState.eIdle)
             {
                 continue;
             }

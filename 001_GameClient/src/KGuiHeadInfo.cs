@@ -61,7 +61,7 @@ public class KGuiHeadInfo : KGui3DFollowTarget
         _unit.m_uiHeadInfo = this;
         m_nameLabel.text = _unit.m_playerName;
         // Only normal players get a rank icon; any other role hides the sprite instead.
-        if (_unit.m_pi.m_ePlayerRole == KPlayerInfo.EPlayerRole.eNormalPlayer) {
+        if (_unit.m_pi.m_ePlayerRole == KPlayerInfo.EPlayerRole.eMobileUnit) {
             m_rankSprite.spriteName = KGameManager.Get().m_dbUserInfo.GetRankSpriteID(_unit.m_pi);
         }
         else {

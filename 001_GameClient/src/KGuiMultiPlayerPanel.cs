@@ -172,7 +172,7 @@ public class KGuiMultiPlayerPanel : MonoBehaviour
                         int iCount = 0;
                         for (int i = 0; i != tmpPIList.Length; ++i)
                         {
-                            if (tmpPIList[i].m_eState == EPIState.eValid)
+                            if (tmpPIList[i].m_eState == KPlayerInfo.EState.eIdle)
                             {
                                 ++iCount;
                             }
@@ -331,10 +331,10 @@ public class KGuiMultiPlayerPanel : MonoBehaviour
         int friendCount = 0;
         int enemyCount = 0;
         m_piList.Clear();
-        // Only players in the eValid state are shown, so the loop below never skips anything.
+        // Only eIdle players (not leaving) are shown, so the loop below never skips anything.
         for ( int i = 0; i != piList.Length; ++i )//hide invalid player info
         {
-            if ( piList[i].m_eState == EPIState.eValid )
+            if ( piList[i].m_eState == KPlayerInfo.EState.eIdle )
             {
                 m_piList.Add( piList[i] );
             }
@@ -342,7 +342,7 @@ public class KGuiMultiPlayerPanel : MonoBehaviour
 
         foreach ( KPlayerInfo pi in m_piList )
         {
-            if ( pi.m_eState != EPIState.eValid )
+            if ( pi.m_eState != KPlayerInfo.EState.eIdle )
             {
                 continue;
             }

@@ -88,7 +88,7 @@ public class KGuiRecordManager : MonoBehaviour
 				continue;
 			}
 			
-			if(pi.m_ePlayerRole != KPlayerInfo.EPlayerRole.eNormalPlayer) {
+			if(pi.m_ePlayerRole != KPlayerInfo.EPlayerRole.eMobileUnit) {
 			    continue;
 			}
 			

@@ -45,7 +45,7 @@ public class KGuiUnitLockItem : MonoBehaviour
                         m_unlockTimerLabel.text = KAuxLib.FormatSeconds((int)m_dbUnit.m_unlockTimer.GetRemainingTime());
                     }
                     break;
-                case KDBUnit.ELockType.eUnlockByAptitude:
+                case KDBUnit.ELockType.eLock:
                     {
                         ShowLockUI();
                     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HQ;
 using GameClient;
 
 public class KGuiUnitPurchasePanel : MonoBehaviour

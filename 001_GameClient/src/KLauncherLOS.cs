@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameClient;
 using System.Collections.Generic;
 
 /// <summary>
@@ -565,11 +566,11 @@ public class KLauncherLOS : KWeapon
 			{
 				turretTargetType |= (int)ammoInfo.m_eTargetType;
 
-				if ((ETargetType.eSurface & ammoInfo.m_eTargetType) != 0)
+				if ((ETargetType.eTargetSurface & ammoInfo.m_eTargetType) != 0)
 				{
 					m_surfaceTargetAmmoList.Add(ammoInfo);
 				}
-				if ((ETargetType.eSky & ammoInfo.m_eTargetType) != 0)
+				if ((ETargetType.eTargetSky & ammoInfo.m_eTargetType) != 0)
 				{
 					m_skyTargetAmmoList.Add(ammoInfo);
 				}

@@ -274,7 +274,8 @@ public class KLocalizeManager : MonoBehaviour
 
         eMap_SquareIsland,
         eMap_FishingIsland,
-        eMap_RocketIsland
+        eMap_RocketIsland,
+        none
     };
 
     /// <summary>

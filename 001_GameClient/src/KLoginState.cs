@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using GameClient;
 using ElnoRa;
 
 public class KLoginState : KGameState

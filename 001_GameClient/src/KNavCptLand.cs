@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameClient;
 using ProtoBuf;
 
 public class KNavCptLand : KNavigationCpt

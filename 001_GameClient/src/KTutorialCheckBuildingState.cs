@@ -23,7 +23,7 @@ public class KTutorialCheckBuildingState : MonoBehaviour
             }
             else {
                 KDBTechnology tech = KGameManager.Get().m_dbUserInfo.GetTechnology(m_researchTech);
-                if (tech.m_eResearchState == KDBTechnology.EResearchState.eResearchNow) {
+                if (tech.m_eResearchState == KDBTechnology.EResearchState.eResearching) {
                     m_nextGO.SetActive(true);
                 }
                 else {

@@ -15,7 +15,7 @@ public class KTutorialCheckUnlockUnit : MonoBehaviour
     {
         // Polled every frame; once the named unit is no longer locked, the next step is announced
         // once and this object deactivates itself.
-        if (KGameManager.Get().m_dbUserInfo.GetUnitByName(m_unitName).m_eLockType != ELockType.eIsLocked)
+        if (KGameManager.Get().m_dbUserInfo.GetUnitByName(m_unitName).m_eLockType != KDBUnit.ELockType.eLock)
         {
             // Next step
             KMsg1 mUnlocked = new KMsg1("ShowTutorial", m_nextStepName);

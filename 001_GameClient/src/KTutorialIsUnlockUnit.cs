@@ -14,7 +14,7 @@ public class KTutorialIsUnlockUnit : MonoBehaviour
 // Use this for initialization
     void Start () {
         // Locked
-        if (KGameManager.Get().m_dbUserInfo.GetUnitByName(m_unitName).m_eLockType == ELockType.eIsLocked)
+        if (KGameManager.Get().m_dbUserInfo.GetUnitByName(m_unitName).m_eLockType == KDBUnit.ELockType.eLock)
         {
             // Next step
             KMsg1 mNextTutorialStep = new KMsg1("ShowTutorial", m_lockNextStepName);

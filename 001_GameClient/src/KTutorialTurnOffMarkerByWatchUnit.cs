@@ -27,7 +27,7 @@ public class KTutorialTurnOffMarkerByWatchUnit : MonoBehaviour
 	void Update () {
 
         // The marker hides once the watched unit leaves the normal state.
-        if (m_watchUnit != null && m_watchUnit.m_eUnitState != KUnit.EUnitState.eNormal)
+        if (m_watchUnit != null && m_watchUnit.m_eUnitState != KUnit.EUnitState.eAlive)
         {
             gameObject.SetActive(false);
         }

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using RPCMessage;
-using RPCMessageSerializer;
 using UnityEngine;
 using ICSharpCode.SharpZipLib.GZip;
 using ElnoRa;
