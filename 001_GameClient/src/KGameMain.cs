@@ -18,5 +18,9 @@ public class KGameMain
         KSceneBuilder.RegisterScenes();
         EngineHost.LoadScene(KSceneBuilder.m_firstScene);
         EngineHost.Run(System.Console.In, System.Console.Out);
+
+        // The player ends with the application, as Unity's does: the network layer's threads
+        // (SocketClient's heartbeat sleeps 30 s between checks) don't keep it running.
+        System.Environment.Exit(0);
     }
 }

@@ -48,12 +48,12 @@ public static class KSceneBuilder
         // KLocalizeManager is added first so that its Awake runs before KGameManager's.
         KLocalizeManager localize = Shared<KLocalizeManager>("LocalizeManager", root.transform);
         localize.m_eLanguage = KLocalizeManager.ELanguage.eEnglish;
-        KNetworkService network = Shared<KNetworkService>("NetworkService", root.transform);
+        Shared<KNetworkService>("NetworkService", root.transform);
         KDBUserInfo dbUserInfo = Shared<KDBUserInfo>("DBUserInfo", root.transform);
         KHintService hint = Shared<KHintService>("HintService", root.transform);
         KGuiStore store = Shared<KGuiStore>("Store", root.transform);
         KGuiPlayerSetting setting = Shared<KGuiPlayerSetting>("PlayerSetting", root.transform);
-        KGameStatistic statistic = Shared<KGameStatistic>("GameStatistic", root.transform);
+        Shared<KGameStatistic>("GameStatistic", root.transform);
         KPrefabLibrary prefabLib = Shared<KPrefabLibrary>("PrefabLibrary", root.transform);
         prefabLib.m_prefabLibraryName = "Prefabs";
         KSoundLib soundLib = Shared<KSoundLib>("SoundLib", root.transform);
@@ -91,8 +91,9 @@ public static class KSceneBuilder
         login.m_serverListBtn = Button<UIButton>("ServerListBtn", ui.transform, "OnOpenServerPanel").gameObject;
         login.m_serverListBtnLabels = new UILabel[] { Widget<UILabel>("Label", login.m_serverListBtn.transform) };
         login.m_serverPanel = New("ServerPanel", ui.transform);
-        KServerItem server = Button<UIButton>("Server0", login.m_serverPanel.transform, "OnSelectServer").gameObject.AddComponent<KServerItem>();
+        KServerItem server = Widget<KServerItem>("Server0", login.m_serverPanel.transform);
         server.gameObject.AddComponent<KGuiInt>().m_param1 = 0;
+        Click(server.gameObject.AddComponent<UIButton>(), "OnSelectServer");
         server.m_serverIP = m_serverIP;
         server.m_bk = Widget<UISprite>("Bk", server.transform);
         server.m_serverDescLabel = Widget<UILabel>("Desc", server.transform);
@@ -155,18 +156,20 @@ public static class KSceneBuilder
         entry.m_singlePlayerPanel = New("SinglePlayer", ui.transform);
         Button<UIButton>("StartBtn", entry.m_singlePlayerPanel.transform, "OnStartSinglePlayerBattle");
         Button<UIButton>("CloseBtn", entry.m_singlePlayerPanel.transform, "OnCloseSinglePlayerPanel");
-        Button<UIButton>("CloseBtn", store.transform, "OnCloseStorePanel");
-        construct.m_bottomPanel = New("Bottom", construct.m_ui.transform);
-        Button<UIButton>("BackBtn", construct.m_bottomPanel.transform, "OnEnterEntry");
-        construct.m_constructionBarPrefab = EngineHost.MakePrefab(New("ConstructionBarPrefab", construct.transform));
-        Fill(construct.m_constructionBarPrefab.AddComponent<KGuiConstructionBar>(), construct.m_constructionBarPrefab.transform);
         entry.m_defaultFactoryTab = Tab(entry.m_uiFactoryTabMgr = Widget<KGuiTabManager>("FactoryTabs", ui.transform), "DefaultTab");
         entry.m_defaultUnitTab = Tab(entry.m_uiUnitTabMgr = Widget<KGuiTabManager>("UnitTabs", ui.transform), "DefaultTab");
         entry.m_defaultUnitPropertyTab = Tab(entry.m_uiUnitPropertyTabMgr = Widget<KGuiTabManager>("UnitPropertyTabs", ui.transform), "DefaultTab");
         entry.m_defaultMapTab = Tab(entry.m_mapListTabMgr = Widget<KGuiTabManager>("MapTabs", ui.transform), "DefaultTab");
         entry.m_unitTab = Tab(entry.m_bottomTabMgr = Widget<KGuiTabManager>("BottomTabs", ui.transform), "UnitTab");
-        construct.m_hqTab = Tab(construct.m_factoryTabMgr = Widget<KGuiTabManager>("FactoryTabs", construct.m_ui.transform), "HQTab");
         entry.m_gameModeList = new string[] { "MultiPlayerAgainst", "FriendAgainst", "FriendCooperate", "FriendChallenge" };
+        Button<UIButton>("CloseBtn", store.transform, "OnCloseStorePanel");
+
+        // base screen
+        construct.m_bottomPanel = New("Bottom", construct.m_ui.transform);
+        Button<UIButton>("BackBtn", construct.m_bottomPanel.transform, "OnEnterEntry");
+        construct.m_hqTab = Tab(construct.m_factoryTabMgr = Widget<KGuiTabManager>("FactoryTabs", construct.m_ui.transform), "HQTab");
+        construct.m_constructionBarPrefab = EngineHost.MakePrefab(New("ConstructionBarPrefab", construct.transform));
+        Fill(construct.m_constructionBarPrefab.AddComponent<KGuiConstructionBar>(), construct.m_constructionBarPrefab.transform);
 
         // settings panel (opened from the main screen), with the log-out button
         setting.m_uiGO = New("UI", setting.transform);
@@ -283,16 +286,23 @@ public static class KSceneBuilder
     }
 
     /// <summary>
-    /// A button whose click emits _msg through the project's KGuiEvent (KGuiEvent1 when the object
-    /// carries a KGuiParam, added by the caller).
+    /// A button whose click emits _msg through the project's KGuiEvent.
     /// </summary>
     static T Button<T>(string _name, Transform _parent, string _msg) where T : Component
     {
-        T btn = Widget<T>(_name, _parent);
-        KGuiEvent ev = _msg == "OnSelectServer" ? btn.gameObject.AddComponent<KGuiEvent1>() : btn.gameObject.AddComponent<KGuiEvent>();
+        return Click(Widget<T>(_name, _parent), _msg);
+    }
+
+    /// <summary>
+    /// Makes a click on _btn emit _msg: KGuiEvent1 (with parameter 1 of the object's KGuiParam)
+    /// when the object carries one, KGuiEvent otherwise.
+    /// </summary>
+    static T Click<T>(T _btn, string _msg) where T : Component
+    {
+        KGuiEvent ev = _btn.GetComponent<KGuiParam>() != null ? _btn.gameObject.AddComponent<KGuiEvent1>() : _btn.gameObject.AddComponent<KGuiEvent>();
         ev.m_msgOnClick = _msg;
-        Fill(ev, btn.transform);
-        return btn;
+        Fill(ev, _btn.transform);
+        return _btn;
     }
 
     /// <summary>
@@ -348,7 +358,7 @@ public static class KSceneBuilder
     /// when the field names the type of an enclosing panel, or a new child (named after the field,
     /// under _parent) holding a widget or KGui panel, itself filled. Prefab fields get prefabs.
     /// </summary>
-    public static void Fill(Component _c, Transform _parent)
+    static void Fill(Component _c, Transform _parent)
     {
         Fill(_c, _parent, new List<Component>());
     }
@@ -391,7 +401,7 @@ public static class KSceneBuilder
             else if (t == typeof(GameObject))
             {
                 GameObject go = New(name, _parent);
-                value = name.EndsWith("Prefab") ? EngineHost.MakePrefab(go) : go;
+                value = name.ToLower().EndsWith("prefab") ? EngineHost.MakePrefab(go) : go;
             }
             else if (t == typeof(Transform))
             {
