@@ -9,7 +9,7 @@ using System.Reflection;
 /// empty arrays and lists), and the plain widgets and KGui panels a component's fields name are
 /// created by Fill as children named after the field.
 /// </summary>
-public static class KSceneBuilder
+public static partial class KSceneBuilder
 {
     public static string m_serverIP = "127.0.0.1";
     public const string m_firstScene = "Start";
@@ -201,6 +201,12 @@ public static class KSceneBuilder
         dbUserInfo.m_dbBuildingPrefab = EngineHost.MakePrefab(New("DBBuildingPrefab", dbUserInfo.transform));
         Fill(dbUserInfo.m_dbBuildingPrefab.AddComponent<KDBBuilding>(), dbUserInfo.m_dbBuildingPrefab.transform);
 
+        // the panels of the other screens (KSceneBuilderBase.cs, KSceneBuilderStore.cs, KSceneBuilderSocial.cs, KSceneBuilderCombat.cs)
+        BuildBaseUI(gameMgr);
+        BuildStoreUI(gameMgr);
+        BuildSocialUI(gameMgr);
+        BuildCombatUI(gameMgr);
+
         foreach (Component c in m_shared)
         {
             KGameState state = c as KGameState;
@@ -215,6 +221,11 @@ public static class KSceneBuilder
             combatUser.m_unitPriceLabel[i] = Widget<UILabel>("UnitPrice" + i, combatUser.transform);
         }
     }
+
+    static partial void BuildBaseUI(KGameManager _gameMgr);
+    static partial void BuildStoreUI(KGameManager _gameMgr);
+    static partial void BuildSocialUI(KGameManager _gameMgr);
+    static partial void BuildCombatUI(KGameManager _gameMgr);
 
     static void BuildMainScene()
     {

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+// The game as Main starts it (the scene builders, the engine stand-in's frame loop and typed commands),
+// against the server stand-in started in this process on a free loopback port. Each test makes its own.
+public class GameSession : IDisposable
+{
+    public const string m_loginBtn = "KGameManager/LoginState/UI/PcPlatform/LoginBtn";
+    public KServerData m_data;
+    public KGameServer m_server;
+    public KGameManager m_gameMgr;
+
+    public GameSession()
+    {
+        m_data = KServerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameData.txt"));
+        m_server = new KGameServer(m_data);
+        m_server.Start(0);
+        EngineHost.Reset();
+        // a new user: no saved login
+        foreach (string key in new string[] { "LastLoginGUID", "LastLoginName", "HasName", "Password" })
+        {
+            PlayerPrefs.DeleteKey(key);
+        }
+        KSceneBuilder.RegisterScenes();
+        EngineHost.LoadScene(KSceneBuilder.m_firstScene);
+        RunUntil(() => KGameManager.Get() != null && KGameManager.Get().m_actGameState.enabled);
+        m_gameMgr = KGameManager.Get();
+        m_gameMgr.m_serverPort = m_server.m_port;
+    }
+
+    // One typed command, as a user gives it to the running game.
+    public string Do(string _command)
+    {
+        return EngineHost.Execute(_command);
+    }
+
+    // Runs frames (KNetworkService.Update hands the server's replies on) until the condition holds or 10 s pass.
+    public static bool RunUntil(Func<bool> _done)
+    {
+        for (int i = 0; i < 1000 && !_done(); ++i)
+        {
+            EngineHost.Frame();
+            Thread.Sleep(10);
+        }
+        return _done();
+    }
+
+    // A new user clicks the login button and reaches the main screen as a guest.
+    public void LoginAsGuest()
+    {
+        Do("click " + m_loginBtn);
+        // a new user picks the server first
+        if (m_gameMgr.m_loginState.m_serverPanel.activeSelf)
+        {
+            Do("click KGameManager/LoginState/UI/ServerPanel/Server0");
+        }
+        RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_entryState && m_gameMgr.m_entryState.m_ui.activeSelf);
+    }
+
+    public void Dispose()
+    {
+        GameClient.NetworkHelper.Close();
+        RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_loginState);
+        m_server.Stop();
+        EngineHost.Reset();
+    }
+}
