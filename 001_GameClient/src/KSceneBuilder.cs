@@ -201,11 +201,12 @@ public static partial class KSceneBuilder
         dbUserInfo.m_dbBuildingPrefab = EngineHost.MakePrefab(New("DBBuildingPrefab", dbUserInfo.transform));
         Fill(dbUserInfo.m_dbBuildingPrefab.AddComponent<KDBBuilding>(), dbUserInfo.m_dbBuildingPrefab.transform);
 
-        // the panels of the other screens (KSceneBuilderBase.cs, KSceneBuilderStore.cs, KSceneBuilderSocial.cs, KSceneBuilderCombat.cs)
+        // the panels of the other screens (KSceneBuilderBase.cs, KSceneBuilderStore.cs, KSceneBuilderSocial.cs, KSceneBuilderCombat.cs, KSceneBuilderRooms.cs)
         BuildBaseUI(gameMgr);
         BuildStoreUI(gameMgr);
         BuildSocialUI(gameMgr);
         BuildCombatUI(gameMgr);
+        BuildRoomsUI(gameMgr);
 
         foreach (Component c in m_shared)
         {
@@ -226,6 +227,7 @@ public static partial class KSceneBuilder
     static partial void BuildStoreUI(KGameManager _gameMgr);
     static partial void BuildSocialUI(KGameManager _gameMgr);
     static partial void BuildCombatUI(KGameManager _gameMgr);
+    static partial void BuildRoomsUI(KGameManager _gameMgr);
 
     static void BuildMainScene()
     {
