@@ -59,10 +59,16 @@ public class GameSession : IDisposable
         RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_entryState && m_gameMgr.m_entryState.m_ui.activeSelf);
     }
 
+    // Closes the connection and lets the client handle its own disconnect (a queued one would close the next
+    // test's connection), then stops the server and clears the engine.
     public void Dispose()
     {
+        bool disconnected = GameClient.SocketClient.Self == null;
+        KMsgHandler0 onDisconnected = new KMsgHandler0(() => disconnected = true);
+        onDisconnected.SubscribeMsg("OnDisconnectedFromNetwork");
         GameClient.NetworkHelper.Close();
-        RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_loginState);
+        RunUntil(() => disconnected);
+        KMessageManager.UnSubscribeMsg(onDisconnected);
         m_server.Stop();
         EngineHost.Reset();
     }

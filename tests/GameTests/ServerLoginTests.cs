@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Threading;
-using UnityEngine;
 using Xunit;
 
 // The login job end to end: the client's own network layer (NetworkHelper, SocketClient, MessageInvoker,
@@ -9,46 +6,20 @@ using Xunit;
 // stand-in started on a free loopback port.
 public class ServerLoginTests : IDisposable
 {
+    private GameSession m_session = new GameSession();
     private KServerData m_data;
-    private KGameServer m_server;
     private KGameManager m_gameMgr;
 
     public ServerLoginTests()
     {
-        m_data = KServerData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameData.txt"));
-        m_server = new KGameServer(m_data);
-        m_server.Start(0);
-
-        EngineHost.Reset();
-        KSceneBuilder.RegisterScenes();
-        EngineHost.LoadScene("0loginScene");
-        EngineHost.Frame();
-        m_gameMgr = KGameManager.Get();
-        m_gameMgr.m_serverPort = m_server.m_port;
+        m_data = m_session.m_data;
+        m_gameMgr = m_session.m_gameMgr;
         Assert.True(GameClient.NetworkHelper.Init(m_gameMgr.m_curSelectServer, m_gameMgr.m_serverPort, true));
     }
 
-    // Closes the connection and lets the client handle its own disconnect before the next test.
     public void Dispose()
     {
-        bool disconnected = false;
-        KMsgHandler0 onDisconnected = new KMsgHandler0(() => disconnected = true);
-        onDisconnected.SubscribeMsg("OnDisconnectedFromNetwork");
-        GameClient.NetworkHelper.Close();
-        RunFramesUntil(() => disconnected);
-        KMessageManager.UnSubscribeMsg(onDisconnected);
-        m_server.Stop();
-        EngineHost.Reset();
-    }
-
-    // Runs frames (KNetworkService.Update hands the replies on) until the condition holds or 10 s pass.
-    private static void RunFramesUntil(Func<bool> _done)
-    {
-        for (int i = 0; i < 1000 && !_done(); ++i)
-        {
-            EngineHost.Frame();
-            Thread.Sleep(10);
-        }
+        m_session.Dispose();
     }
 
     [Fact]
@@ -60,7 +31,7 @@ public class ServerLoginTests : IDisposable
 
         string guid = Guid.NewGuid().ToString("N");
         GameClient.NetworkHelper.RegisterGUID(guid, "test");
-        RunFramesUntil(() => reply != null);
+        GameSession.RunUntil(() => reply != null);
 
         Assert.NotNull(reply);
         KDBUserInfo user = m_gameMgr.m_dbUserInfo;
@@ -91,13 +62,13 @@ public class ServerLoginTests : IDisposable
         onFailed.SubscribeMsg("OnLoginFailed");
 
         GameClient.NetworkHelper.RegisterGUID(Guid.NewGuid().ToString("N"), "test");
-        RunFramesUntil(() => loggedIn);
+        GameSession.RunUntil(() => loggedIn);
         GameClient.NetworkHelper.CreateUserInfo("pilot", "secret");
-        RunFramesUntil(() => named);
+        GameSession.RunUntil(() => named);
         Assert.True(named);
 
         GameClient.NetworkHelper.LoginbyUserInfo("pilot", "wrong");
-        RunFramesUntil(() => failed);
+        GameSession.RunUntil(() => failed);
 
         Assert.True(failed);
     }
