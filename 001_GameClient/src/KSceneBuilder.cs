@@ -244,42 +244,120 @@ public static partial class KSceneBuilder
         show.m_curShowVehicle = show.m_showVehicles[0].m_vehicle;
     }
 
+    /// <summary>
+    /// The base: flat ground and one KBuilding per template (KSceneBuilderBase.cs), where the user
+    /// placed it or else on its plot. A plot not built on has no trigger: nothing there to select
+    /// or to overlap. The camera starts observing the HQ.
+    /// </summary>
     static void BuildConstruction()
     {
         New("InitScene", null).AddComponent<KInitScene>().m_initMsg = m_constructionSceneMsg;
+        New("Ground", null).AddComponent<Terrain>();
+        KDBUserInfo dbUserInfo = KGameManager.Get().m_dbUserInfo;
         GameObject cam = New("Main Camera", null);
         cam.tag = "MainCamera";
+        for (int i = 0; i != m_baseBuildingNames.Length; ++i)
+        {
+            KBuilding building = BaseBuilding(New(m_baseBuildingNames[i], null), m_baseBuildingTypes[i]);
+            KDBBuilding built = dbUserInfo.GetBuilding(m_baseBuildingNames[i]);
+            building.transform.position = built != null ? built.m_pos : new Vector3(i * m_basePlotSpacing, 0f, 0f);
+            building.transform.localEulerAngles = new Vector3(0f, built != null ? built.m_angleY : 0f, 0f);
+            building.transform.Find("Trigger").gameObject.SetActive(built != null);
+            if (i == 0)
+            {
+                cam.transform.position = building.m_observeTrans.position;
+                cam.transform.rotation = building.m_observeTrans.rotation;
+            }
+        }
         KStrategyCam strategyCam = cam.AddComponent<KStrategyCam>();
         strategyCam.m_cam = cam.AddComponent<Camera>();
-        foreach (string buildingName in KGameManager.Get().m_dbUserInfo.m_mapBuildingTemplate.Keys)
-        {
-            GameObject go = New(buildingName, null);
-            Fill(go.AddComponent<KBuilding>(), go.transform);
-        }
     }
 
+    /// <summary>
+    /// A combat map: flat ground, the camera, each faction's respawn points, defensive cannon
+    /// positions and HQ position at its end of the field, a resource building in the middle, the
+    /// AI commanders and what blows up a base whose HQ falls.
+    /// </summary>
     static void BuildCombatMap(string _mapID)
     {
         New("InitScene", null).AddComponent<KInitScene>().m_initMsg = "InitCombatScene";
+        if (_mapID == "3sceneTutorial")
+        {
+            New("TutorialCombatLogic", null).AddComponent<KTutorialCombatLogic>();
+        }
+        GameObject ground = New("Ground", null);
+        ground.AddComponent<Terrain>();
+        ground.AddComponent<Collider>();
         KRTSCamera rtsCam = New("RTSCamera", null).AddComponent<KRTSCamera>();
         GameObject cam = New("Main Camera", rtsCam.transform);
         cam.tag = "MainCamera";
+        cam.transform.localRotation = Quaternion.Euler(new Vector3(45f, 0f, 0f));
         cam.AddComponent<Camera>();
+        rtsCam.m_baseOnTimeTrans = New("ScoreView", null).transform;
+        rtsCam.m_baseOnTimeTrans.position = new Vector3(0f, 150f, -150f);
+        rtsCam.m_baseOnTimeTrans.rotation = Quaternion.Euler(new Vector3(45f, 0f, 0f));
         Fill(rtsCam, rtsCam.transform);
+
+        GameObject rbGrp = New("ResourceBuildings", null);
+        KResourceBuilding rb = New("Refinery", rbGrp.transform).AddComponent<KResourceBuilding>();
+        // a scene object's view ID, as the editor gives it (the combat state's is 1)
+        rb.gameObject.AddComponent<GameClient.NetworkView>().tid = 2;
+        rb.m_name = "Refinery";
+        rb.m_firstCaptureBonus = 500;
+        rb.m_productionBonus = 100;
+        rb.m_uiTrans = New("UI", rb.transform).transform;
+        rb.m_captureTrans = rb.transform;
+        GameObject trigger = New("Trigger", rb.transform);
+        trigger.layer = m_ignoreRaycastLayer;
+        SphereCollider area = trigger.AddComponent<SphereCollider>();
+        area.isTrigger = true;
+        area.radius = 15f;
+        trigger.AddComponent<KTrigger>().m_notifyGO = rb.gameObject;
+
+        KAICommanderGroup cmders = New("AICommanders", null).AddComponent<KAICommanderGroup>();
+        cmders.m_cmders = new KAICommander[2];
+        Transform[] hqs = new Transform[2];
         for (int fac = 0; fac != 2; ++fac)
         {
+            float side = fac == 0 ? -1f : 1f;
+            Quaternion facing = Quaternion.LookRotation(new Vector3(0f, 0f, -side));
             for (int slot = 0; slot != 5; ++slot)
             {
                 KRespawnPos respawn = New("Respawn" + fac + "_" + slot, null).AddComponent<KRespawnPos>();
                 respawn.m_facID = fac;
                 respawn.m_factorySlot = slot;
+                respawn.transform.position = new Vector3(slot * 10f - 20f, 0f, side * 130f);
+                respawn.transform.rotation = facing;
                 KDefensivePos defensive = New("Defensive" + fac + "_" + slot, null).AddComponent<KDefensivePos>();
                 defensive.m_facID = fac;
                 defensive.m_factorySlot = slot;
+                defensive.m_rdr = defensive.gameObject.AddComponent<Renderer>();
+                defensive.transform.position = new Vector3(slot * 20f - 40f, 0f, side * 110f);
+                defensive.transform.rotation = facing;
             }
             KHQPos hq = New("HQ" + fac, null).AddComponent<KHQPos>();
             hq.m_facID = fac;
             hq.m_factorySlot = 0;
+            hq.m_rdr = hq.gameObject.AddComponent<Renderer>();
+            hq.transform.position = new Vector3(0f, 0f, side * 150f);
+            hqs[fac] = hq.transform;
+
+            KAICommander cmder = New("Commander" + fac, cmders.transform).AddComponent<KAICommander>();
+            cmder.gameObject.layer = KGameManager.Get().m_factionStartID + fac;
+            cmder.m_rbsGrp = rbGrp;
+            cmders.m_cmders[fac] = cmder;
+
+            KDetornateBuildingManager detornate = New("DetornateBase" + fac, null).AddComponent<KDetornateBuildingManager>();
+            detornate.m_subscribeMsg = "DetornateBase" + fac;
+            detornate.m_detornateBuildings = new KDetornateBuilding[0];
+            detornate.m_viewTrans = New("View", detornate.transform).transform;
+            detornate.m_viewTrans.position = new Vector3(0f, 60f, side * 90f);
+            detornate.m_viewTrans.rotation = Quaternion.LookRotation(new Vector3(0f, -1f, side));
+        }
+        for (int fac = 0; fac != 2; ++fac)
+        {
+            cmders.m_cmders[fac].m_ownBaseTrans = hqs[fac];
+            cmders.m_cmders[fac].m_enemyBaseTrans = hqs[1 - fac];
         }
     }
 

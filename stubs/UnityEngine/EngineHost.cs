@@ -212,6 +212,15 @@ namespace UnityEngine
                             go.SendMessage("OnInput", text, SendMessageOptions.DontRequireReceiver);
                             go.SendMessage("OnSubmit", text, SendMessageOptions.DontRequireReceiver);
                         }
+                        else if ((object)go.GetComponent<UISlider>() != null)
+                        {
+                            float v;
+                            if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out v))
+                                return "bad value " + text;
+                            go.GetComponent<UISlider>().sliderValue = v;
+                        }
+                        else if ((object)go.GetComponent<UIPopupList>() != null)
+                            go.GetComponent<UIPopupList>().selection = text;
                         else
                         {
                             UILabel label = go.GetComponent<UILabel>();
@@ -224,18 +233,23 @@ namespace UnityEngine
                     }
                 case "key":
                     {
-                        KeyCode key;
-                        try
+                        // Keys held together are joined by '+', e.g. LeftControl+G.
+                        List<KeyCode> keys = new List<KeyCode>();
+                        foreach (string name in rest.Split('+'))
                         {
-                            key = (KeyCode)Enum.Parse(typeof(KeyCode), rest, true);
+                            try
+                            {
+                                keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), name, true));
+                            }
+                            catch (ArgumentException)
+                            {
+                                return "no key " + name;
+                            }
                         }
-                        catch (ArgumentException)
-                        {
-                            return "no key " + rest;
-                        }
-                        Input.Press(key);
+                        foreach (KeyCode key in keys)
+                            Input.Press(key);
                         Frames(3);
-                        return "key " + key;
+                        return "key " + string.Join("+", keys.ConvertAll(k => k.ToString()).ToArray());
                     }
                 case "wait":
                     {

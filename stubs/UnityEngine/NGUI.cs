@@ -2,6 +2,8 @@
 // the values set on them (text, sprite name, colour, depth, slider value, input text, popup items and
 // selection, button state) and draw nothing. UICamera holds NGUI's static touch state; the host's
 // `click` command plays its part (OnPress(true), OnPress(false), OnClick sent to the object).
+// UIButtonMessage sends its functionName to its target on a click; UISlider and UIPopupList send theirs
+// to their eventReceiver when their value changes (the host's `type` sets them).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -105,12 +107,23 @@ public class UISlicedSprite : UISprite
 
 public class UISlider : MonoBehaviour
 {
+    public GameObject eventReceiver;
+    public string functionName = "OnSliderChange";
+
     private float m_value = 1f;
 
     public float sliderValue
     {
         get { return m_value; }
-        set { m_value = Mathf.Clamp(value, 0f, 1f); }
+        set
+        {
+            float v = Mathf.Clamp(value, 0f, 1f);
+            if (v == m_value)
+                return;
+            m_value = v;
+            if (eventReceiver != null)
+                eventReceiver.SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
+        }
     }
 }
 
@@ -171,13 +184,33 @@ public class UIInput : MonoBehaviour
 public class UIPopupList : MonoBehaviour
 {
     public List<string> items = new List<string>();
+    public GameObject eventReceiver;
+    public string functionName = "OnSelectionChange";
 
     private string m_selection;
 
     public string selection
     {
         get { return m_selection; }
-        set { m_selection = value; }
+        set
+        {
+            if (value == m_selection)
+                return;
+            m_selection = value;
+            if (eventReceiver != null)
+                eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick()
+    {
+        (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }
 

@@ -107,10 +107,13 @@ namespace UnityEngine
         {
             get
             {
+                Resolution small = new Resolution();
+                small.width = 800;
+                small.height = 600;
                 Resolution r = new Resolution();
                 r.width = 1024;
                 r.height = 768;
-                return new Resolution[] { r };
+                return new Resolution[] { small, r };
             }
         }
 

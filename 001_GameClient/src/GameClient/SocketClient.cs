@@ -444,7 +444,13 @@ namespace GameClient
                     #region Recieve From Server
                     int localPosi = 0;
                     while (localPosi < 16)
-                        localPosi += client.Receive(buffer, localPosi, 16 - localPosi, SocketFlags.None);
+                    {
+                        int read = client.Receive(buffer, localPosi, 16 - localPosi, SocketFlags.None);
+                        // nothing read: the server closed the connection
+                        if (read == 0)
+                            throw new SocketException((int)SocketError.ConnectionReset);
+                        localPosi += read;
+                    }
 
                     byte[] headerResult = DataTransfer.analyzeHeader(buffer);
                     if (headerResult == null) continue;

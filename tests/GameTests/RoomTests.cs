@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using ElnoRa;
+using UnityEngine;
+using Xunit;
+
+// The rooms (quick multiplayer match, friend rooms) and the peer relay between two players: the game is one
+// player, driven through its buttons; the other is a plain socket client speaking the server's framing
+// (DataTransfer's header, RPCSerializer bodies, RPC arguments in Utility.Write's form).
+public class RoomTests : IDisposable
+{
+    const string m_entryUI = "KGameManager/EntryState/UI/";
+    private GameSession m_session = new GameSession();
+    private KGameManager m_gameMgr;
+    private List<KPeer> m_peers = new List<KPeer>();
+
+    public RoomTests()
+    {
+        m_gameMgr = m_session.m_gameMgr;
+    }
+
+    // The other players leave after the game has closed its connection.
+    public void Dispose()
+    {
+        m_session.Dispose();
+        m_peers.ForEach(p => p.Dispose());
+    }
+
+    // A guest who has been through the tutorials (a new one starts the combat tutorial as a local host): the
+    // account of the game's saved GUID has them stored (ModifyNewUserStatus) before the game logs in with it,
+    // and, given a friend, has asked them for friendship, which they accepted.
+    private void LoginPastTutorials(KPeer _friend)
+    {
+        using (KPeer account = new KPeer(null, m_session.m_server.m_port, UnityEngine.PlayerPrefs.GetString("LastLoginGUID")))
+        {
+            account.Send(72, 102, new RequestMessage { levels = (int)(KDBUserInfo.ETutorial.eGiveOre | KDBUserInfo.ETutorial.eGiveGold
+                | KDBUserInfo.ETutorial.eFinishCombatTutorial | KDBUserInfo.ETutorial.eFinishConstructTutorial | KDBUserInfo.ETutorial.eFinishEntryTutorial) });
+            account.Receive<DBResponseMessage>(72, 102);
+            if (_friend != null)
+            {
+                account.Send(72, 121, new RequestMessage { buildingid = _friend.m_name, ammocode = "hi" });
+                account.Receive<DBResponseMessage>(72, 121);
+                _friend.Send(72, 122, new RequestMessage { buildingid = account.m_guid, ammocode = "Y" });
+                _friend.Receive<DBResponseMessage>(72, 122);
+            }
+        }
+        m_session.LoginAsGuest();
+    }
+
+    // The other player: its own connection and account (named, when a name is given).
+    class KPeer : IDisposable
+    {
+        public string m_guid = Guid.NewGuid().ToString();
+        public string m_name;
+        private Socket m_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        private RPCSerializer m_serializer = new RPCSerializer();
+
+        public KPeer(List<KPeer> _peers, int _port, string _guid = null, string _name = null)
+        {
+            if (_peers != null)
+                _peers.Add(this);
+            m_guid = _guid ?? m_guid;
+            m_name = _name;
+            m_socket.Connect(IPAddress.Loopback, _port);
+            Send(72, 82, new RequestMessage { guid = m_guid, weaponid = "peer" });
+            Receive<DBResponseMessage>(72, 82);
+            if (_name != null)
+            {
+                Send(72, 85, new RequestMessage { user = _name, pwd = "secret" });
+                Receive<DBResponseMessage>(72, 85);
+            }
+        }
+
+        public void Send(byte _svn, byte _type, object _body)
+        {
+            MemoryStream ms = new MemoryStream();
+            m_serializer.Serialize(ms, _body);
+            m_socket.Send(GameClient.DataTransfer.createHeader(_svn, _type, 0, (int)ms.Length));
+            m_socket.Send(ms.ToArray());
+        }
+
+        // A relayed message as Network sends it ("R" register, "D" leave).
+        public void Relay(string _target, string _type, int _fromID = 0, int _toID = 0)
+        {
+            RPCMessage msg = new RPCMessage { source = m_guid, type = _type, fromid = _fromID, toid = _toID };
+            msg.targets.Add(_target);
+            Send(65, 84, msg);
+        }
+
+        // An RPC as NetworkHelper.RPCRemote sends it, to _target or (none) to the room.
+        public void Rpc(string _target, int _viewID, string _funcName, int _rpcMode, params object[] _args)
+        {
+            RPCMessage msg = new RPCMessage { source = m_guid, type = "I", funcname = _funcName, rpcmode = _rpcMode, id = _viewID, owner = m_guid, param = GameClient.Utility.Write(_args) };
+            if (_target != null)
+                msg.targets.Add(_target);
+            Send(65, 84, msg);
+        }
+
+        // The next frame of that kind that _match takes (others are skipped).
+        public T Receive<T>(byte _svn, byte _type, Func<T, bool> _match = null) where T : class
+        {
+            while (true)
+            {
+                byte[] header = Read(16);
+                byte[] body = Read(BitConverter.ToInt32(header, 8));
+                if (header[2] != _svn || header[3] != _type)
+                    continue;
+                T msg = m_serializer.Deserialize(new MemoryStream(body), null, typeof(T)) as T;
+                if (_match == null || _match(msg))
+                    return msg;
+            }
+        }
+
+        // The arguments of the next relayed RPC of that name.
+        public object[] ReceiveRpc(string _funcName)
+        {
+            return GameClient.Utility.Read(Receive<RPCMessage>(65, 82, m => m.funcname == _funcName).param);
+        }
+
+        // The game runs its frames meanwhile, so that it can answer.
+        private byte[] Read(int _n)
+        {
+            byte[] buffer = new byte[_n];
+            Assert.True(GameSession.RunUntil(() => m_socket.Available >= _n));
+            m_socket.Receive(buffer, _n, SocketFlags.None);
+            return buffer;
+        }
+
+        public void Dispose()
+        {
+            m_socket.Close();
+        }
+    }
+
+    // J37: a player with three battles opens the quick match while another player already waits as a host
+    // ("Auto"), so the server gives them that room ('A'77 "OK") and they register with its host through the
+    // relay ('A'84 "R" → 'A'82). The host answers with a view-ID block, its player info and the new player's
+    // team; the player becomes a client, makes its player info (sent to the host) and the lobby shows both.
+    // The host's SyncLoadCombatMap loads the map; the player tells the host it is ready, and the host starts.
+    [Fact]
+    public void QuickMatchJoinsWaitingHostAndLoadsItsMap()
+    {
+        KPeer host = new KPeer(m_peers, m_session.m_server.m_port);
+        host.Send(65, 77, new Room { guid = host.m_guid, roomname = "" });
+        Assert.Equal("Auto", host.Receive<ResponseMessage>(65, 77).result);
+        LoginPastTutorials(null);
+        KCombatState combat = m_gameMgr.m_combatState;
+        KDBUserInfo dbUserInfo = m_gameMgr.m_dbUserInfo;
+        dbUserInfo.m_victoryCnt = 3;
+        m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
+        m_session.Do("click " + m_entryUI + "CombatMode/MultiPlayerBtn");
+
+        string me = GameClient.NetworkHelper.myguid;
+        Assert.Equal(me, host.Receive<RPCMessage>(65, 82, m => m.type == "R").source);
+        host.Relay(me, "R", 2001, 3000);
+        GameClient.NetworkViewID[] hostViews = { new GameClient.NetworkViewID(1001, host.m_guid) };
+        host.Rpc(me, 1, "SyncCreatePlayerInfo", GameClient.RPCMode.Single, hostViews, 0, "PVT", "host", 1, 0, 0);
+        host.Rpc(me, 1, "SyncPlayerInfo", GameClient.RPCMode.Single, 1, 2, (int)KCombatState.EPlayMode.eMultiPlayerMode, "host");
+        KGuiPlayerRoomInfo enemy = m_gameMgr.m_entryState.m_guiMultiPlayerPanel.m_enemyList[0];
+        Assert.True(GameSession.RunUntil(() => enemy.m_name.text == "host"));
+        Assert.True(GameClient.Network.isClient);
+        Assert.Equal(1, combat.m_localPI.m_facID);
+        Assert.Equal(dbUserInfo.m_userName, m_gameMgr.m_entryState.m_guiMultiPlayerPanel.m_friendList[0].m_name.text);
+        object[] myInfo = host.ReceiveRpc("SyncCreatePlayerInfo");
+        Assert.Equal(2001, ((GameClient.NetworkViewID[])myInfo[0])[0].id);
+        Assert.Equal(dbUserInfo.m_userName, myInfo[3]);
+
+        host.Rpc(me, 2, "SyncLoadCombatMap", GameClient.RPCMode.Single);
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == combat));
+        Assert.Equal(KSceneBuilder.m_mapIDs[2], m_gameMgr.m_entryState.GetSelectMultiPlayerMap().m_mapID);
+        Assert.Equal(me, ((GameClient.NetworkPlayer)host.ReceiveRpc("NotifySceneReady")[0]).guid);
+        host.Rpc(me, 1, "StartCombat", GameClient.RPCMode.Single);
+        Assert.True(GameSession.RunUntil(() => combat.m_startCombat));
+    }
+
+    // A player with a friend opens the friend rooms (SubscribeMaster) and creates a room (RegisterHost 'A'81);
+    // the friend, following their rooms, hears of it (push 18) and joins through the relay. The host accepts
+    // them on the other team (Against) and shows them in the room.
+    private KPeer FriendJoinsCreatedRoom()
+    {
+        KPeer friend = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
+        LoginPastTutorials(friend);
+        friend.Send(72, 4, new RequestMessage());
+        friend.Receive<DBResponseMessage>(72, 4);
+        KCombatState combat = m_gameMgr.m_combatState;
+        KGuiFriendCombatPanel panel = m_gameMgr.m_entryState.m_friendCombatPanel;
+        m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
+        m_session.Do("click " + m_entryUI + "CombatMode/FriendCombatBtn");
+        Assert.True(GameSession.RunUntil(() => panel.gameObject.activeSelf));
+        m_session.Do("click " + m_entryUI + "FriendCombat/Lobby/CreateRoomBtn");
+        Assert.True(GameSession.RunUntil(() => GameClient.Network.isServer && combat.m_localPI != null));
+        Assert.True(panel.m_roomUI.activeSelf);
+        Assert.Equal(KCombatState.EPlayMode.eFriendAgainstMode, combat.m_ePlayMode);
+
+        string host = GameClient.NetworkHelper.myguid;
+        Assert.Equal(18, friend.Receive<DBResponseMessage>(72, 84, m => m.buildingbase[0].buildingid == host).buildingbase[0].productivity);
+        friend.Relay(host, "R");
+        RPCMessage accepted = friend.Receive<RPCMessage>(65, 82, m => m.type == "R");
+        object[] myInfo = friend.ReceiveRpc("SyncPlayerInfo");
+        Assert.Equal(1 - combat.m_localPI.m_facID, myInfo[0]);
+        Assert.Equal((int)KCombatState.EPlayMode.eFriendAgainstMode, myInfo[2]);
+        GameClient.NetworkViewID[] myViews = { new GameClient.NetworkViewID(accepted.fromid, friend.m_guid) };
+        friend.Rpc(null, 1, "SyncCreatePlayerInfo", GameClient.RPCMode.Others, myViews, 0, "PVT", "bob", 1, myInfo[0], 0);
+        Assert.True(GameSession.RunUntil(() => panel.m_enemyList[0].m_name.text == "bob" && panel.m_startGameBtn.activeSelf));
+        return friend;
+    }
+
+    // J38: the friend room, created and joined as above; the two chat, and the host starts the match by hand:
+    // the room is gone from the friends' list (push 19), the friend gets SyncLoadCombatMap and the host loads
+    // the map.
+    [Fact]
+    public void FriendRoomIsCreatedJoinedAndStarted()
+    {
+        KPeer friend = FriendJoinsCreatedRoom();
+        KGuiFriendCombatPanel panel = m_gameMgr.m_entryState.m_friendCombatPanel;
+        m_session.Do("type " + m_entryUI + "FriendCombat/Room/Input hello");
+        m_session.Do("click " + m_entryUI + "FriendCombat/Room/SendBtn");
+        Assert.Equal(m_gameMgr.m_dbUserInfo.m_userName + ": hello", friend.ReceiveRpc("SyncSendText")[0]);
+        friend.Rpc(null, 3, "SyncSendText", GameClient.RPCMode.All, "bob: hi");
+        Assert.True(GameSession.RunUntil(() => panel.m_chatLabelList[0].text == "bob: hi"));
+
+        string host = GameClient.NetworkHelper.myguid;
+        m_session.Do("click " + m_entryUI + "FriendCombat/Room/StartGameBtn");
+        Assert.Equal(19, friend.Receive<DBResponseMessage>(72, 84, m => m.buildingbase[0].buildingid == host).buildingbase[0].productivity);
+        friend.Receive<RPCMessage>(65, 82, m => m.funcname == "SyncLoadCombatMap");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_combatState));
+    }
+
+    // J38, the other side: a friend opens a room while the player looks at the friend rooms (push 18 adds a row);
+    // clicking the row joins it: the player registers with the friend's room through the relay ("R").
+    [Fact]
+    public void JoinAFriendsRoomFromTheList()
+    {
+        KPeer friend = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
+        LoginPastTutorials(friend);
+        m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
+        m_session.Do("click " + m_entryUI + "CombatMode/FriendCombatBtn");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_entryState.m_friendCombatPanel.gameObject.activeSelf));
+        friend.Send(65, 81, new Room { guid = friend.m_guid });
+        Assert.Equal("OK", friend.Receive<ResponseMessage>(65, 81).result);
+        Assert.True(GameSession.RunUntil(() => EngineHost.Find(m_entryUI + "FriendCombat/LobbyScroll/RoomItem0") != null));
+        Assert.Contains("label=\"bob\"", m_session.Do("show " + m_entryUI + "FriendCombat/LobbyScroll/RoomItem0"));
+
+        m_session.Do("click " + m_entryUI + "FriendCombat/LobbyScroll/RoomItem0");
+        Assert.Equal(GameClient.NetworkHelper.myguid, friend.Receive<RPCMessage>(65, 82, m => m.type == "R").source);
+        Assert.True(m_gameMgr.m_entryState.m_friendCombatPanel.m_roomUI.activeSelf);
+    }
+
+    // The host closing a room with a player in it: the room is unregistered ('A'85), so the friends' list drops
+    // it (push 20), the player is told ("D"), and the host is back at the combat modes, no longer a host.
+    [Fact]
+    public void HostClosingTheRoomSendsThePlayerAway()
+    {
+        KPeer friend = FriendJoinsCreatedRoom();
+        string host = GameClient.NetworkHelper.myguid;
+        m_session.Do("click " + m_entryUI + "FriendCombat/Room/CloseBtn");
+        Assert.Equal(20, friend.Receive<DBResponseMessage>(72, 84, m => m.buildingbase[0].buildingid == host).buildingbase[0].productivity);
+        Assert.Equal(host, friend.Receive<RPCMessage>(65, 82, m => m.type == "D").source);
+        Assert.True(GameSession.RunUntil(() => GameClient.Network.peerType == GameClient.NetworkPeerType.Logined));
+        Assert.False(m_gameMgr.m_entryState.m_friendCombatPanel.gameObject.activeSelf);
+        Assert.True(m_gameMgr.m_entryState.m_combatModePanel.activeSelf);
+        Assert.Empty(m_gameMgr.m_playerListTrans.GetComponentsInChildren<KPlayerInfo>());
+    }
+
+    // The gates: two battles are not enough for a quick match (no room is asked for, so a player looking for
+    // one becomes a host himself), and a player without friends gets no friend room lobby.
+    [Fact]
+    public void RoomsNeedThreeBattlesAndAFriend()
+    {
+        LoginPastTutorials(null);
+        KEntryState entry = m_gameMgr.m_entryState;
+        m_gameMgr.m_dbUserInfo.m_victoryCnt = 1;
+        m_gameMgr.m_dbUserInfo.m_defeatCnt = 1;
+        m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
+        m_session.Do("click " + m_entryUI + "CombatMode/MultiPlayerBtn");
+        m_session.Do("click " + m_entryUI + "CombatMode/FriendCombatBtn");
+        m_session.Do("wait 0.5");
+        Assert.True(entry.m_combatModePanel.activeSelf);
+        Assert.False(entry.m_guiMultiPlayerPanel.gameObject.activeSelf);
+        Assert.False(entry.m_friendCombatPanel.gameObject.activeSelf);
+        Assert.Equal(GameClient.NetworkPeerType.Logined, GameClient.Network.peerType);
+        KPeer other = new KPeer(m_peers, m_session.m_server.m_port);
+        other.Send(65, 77, new Room { guid = other.m_guid, roomname = "" });
+        Assert.Equal("Auto", other.Receive<ResponseMessage>(65, 77).result);
+    }
+}
