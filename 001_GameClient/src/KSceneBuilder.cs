@@ -196,7 +196,8 @@ public static partial class KSceneBuilder
         dbUserInfo.m_initUnitList = new List<KInitUnitParam>();
         dbUserInfo.m_initUnitList.Add(Unit(dbUserInfo, "BadBoy", "BadBoy", 0, KInitUnitParam.EUnitType.eAssultUnit));
         dbUserInfo.m_initUnitList.Add(Unit(dbUserInfo, "Cannon", "Cannon", 5, KInitUnitParam.EUnitType.eUnsortUnit));
-        dbUserInfo.m_initUnitList.Add(Unit(dbUserInfo, "FieldHQ", "FieldHQ", 5, KInitUnitParam.EUnitType.eUnsortUnit));
+        // the HQ is chosen from the units of factory slot 6
+        dbUserInfo.m_initUnitList.Add(Unit(dbUserInfo, "FieldHQ", "FieldHQ", 6, KInitUnitParam.EUnitType.eUnsortUnit));
         dbUserInfo.m_dbBuildingGrp = New("DBBuildingGrp", dbUserInfo.transform).transform;
         dbUserInfo.m_dbBuildingPrefab = EngineHost.MakePrefab(New("DBBuildingPrefab", dbUserInfo.transform));
         Fill(dbUserInfo.m_dbBuildingPrefab.AddComponent<KDBBuilding>(), dbUserInfo.m_dbBuildingPrefab.transform);

@@ -75,9 +75,7 @@ public static partial class KSceneBuilder
             }
             else if (unit.m_unitName == "FieldHQ")
             {
-                // the HQ is chosen from the units of factory slot 6
                 UnitData(unit, 1000, 1f, 2000, 0f, 0, 5);
-                unit.m_factorySlot = 6;
                 unit.m_prefab = UnitPrefab(unit, unitLib.transform, false, null, 0f);
             }
             unitPrefabs.Add(unit.m_prefab);

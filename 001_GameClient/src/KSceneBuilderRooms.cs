@@ -23,7 +23,7 @@ public static partial class KSceneBuilder
         KGuiMultiPlayerPanel mp = go.AddComponent<KGuiMultiPlayerPanel>();
         mp.m_friendList = RoomSlots("Friend", go.transform);
         mp.m_enemyList = RoomSlots("Enemy", go.transform);
-        mp.m_switchFacBtn = MessageButton("SwitchFacBtn", go.transform, combat.gameObject, "OnSwitchFaction");
+        mp.m_switchFacBtn = Message(New("SwitchFacBtn", go.transform), combat.gameObject, "OnSwitchFaction");
         mp.m_closeRoomBtn = New("CloseBtn", go.transform);
         mp.m_closeRoomBtn.AddComponent<KGuiInt>().m_param1 = 1;
         Click(mp.m_closeRoomBtn.AddComponent<UIButton>(), "OnCloseMultiPlayerPanel");
@@ -39,11 +39,11 @@ public static partial class KSceneBuilder
         go.AddComponent<GameClient.NetworkView>().tid = 3;
         KGuiFriendCombatPanel fc = go.AddComponent<KGuiFriendCombatPanel>();
         fc.m_lobbyUI = New("Lobby", go.transform);
-        MessageButton("CreateRoomBtn", fc.m_lobbyUI.transform, go, "CreateRoom");
-        MessageButton("PreMapBtn", fc.m_lobbyUI.transform, go, "SelectPreMap");
-        MessageButton("NextMapBtn", fc.m_lobbyUI.transform, go, "SelectNextMap");
-        MessageButton("PreModeBtn", fc.m_lobbyUI.transform, go, "SelectPreGameMode");
-        MessageButton("NextModeBtn", fc.m_lobbyUI.transform, go, "SelectNextGameMode");
+        Message(New("CreateRoomBtn", fc.m_lobbyUI.transform), go, "CreateRoom");
+        Message(New("PreMapBtn", fc.m_lobbyUI.transform), go, "SelectPreMap");
+        Message(New("NextMapBtn", fc.m_lobbyUI.transform), go, "SelectNextMap");
+        Message(New("PreModeBtn", fc.m_lobbyUI.transform), go, "SelectPreGameMode");
+        Message(New("NextModeBtn", fc.m_lobbyUI.transform), go, "SelectNextGameMode");
         Button<UIButton>("CloseBtn", fc.m_lobbyUI.transform, "OnCloseFriendCombatPanel");
         fc.m_lobbyScrollUI = New("LobbyScroll", go.transform);
         fc.m_parentTrans = fc.m_lobbyScrollUI.transform;
@@ -57,8 +57,8 @@ public static partial class KSceneBuilder
         Transform room = fc.m_roomUI.transform;
         fc.m_friendList = RoomSlots("Friend", room);
         fc.m_enemyList = RoomSlots("Enemy", room);
-        fc.m_startGameBtn = MessageButton("StartGameBtn", room, go, "LaunchGame");
-        fc.m_switchFacBtn = MessageButton("SwitchFacBtn", room, combat.gameObject, "OnSwitchFaction");
+        fc.m_startGameBtn = Message(New("StartGameBtn", room), go, "LaunchGame");
+        fc.m_switchFacBtn = Message(New("SwitchFacBtn", room), combat.gameObject, "OnSwitchFaction");
         fc.m_closeRoomBtn = New("CloseBtn", room);
         fc.m_closeRoomBtn.AddComponent<KGuiInt>().m_param1 = 1;
         Click(fc.m_closeRoomBtn.AddComponent<UIButton>(), "OnCloseFriendCombatPanelFromRoom");
@@ -76,7 +76,7 @@ public static partial class KSceneBuilder
 
         // the room bar shown on the main screen while the player stays in a room
         entry.m_guiMiniRoom = Widget<KGuiMiniRoomInfo>("MiniRoom", ui);
-        MessageButton("ReturnBtn", entry.m_guiMiniRoom.transform, entry.m_guiMiniRoom.gameObject, "ReturnToRoomUI");
+        Message(New("ReturnBtn", entry.m_guiMiniRoom.transform), entry.m_guiMiniRoom.gameObject, "ReturnToRoomUI");
     }
 
     // The player places of a room: enough for a team of m_maxPlayer / 2 and for KDBUserInfo.m_maxTeamSize.
@@ -100,14 +100,5 @@ public static partial class KSceneBuilder
             labels[i] = Widget<UILabel>("Chat" + i, _parent);
         }
         return labels;
-    }
-
-    // A button whose click calls _functionName on _target (NGUI's UIButtonMessage).
-    static GameObject MessageButton(string _name, Transform _parent, GameObject _target, string _functionName)
-    {
-        UIButtonMessage msg = Widget<UIButton>(_name, _parent).gameObject.AddComponent<UIButtonMessage>();
-        msg.target = _target;
-        msg.functionName = _functionName;
-        return msg.gameObject;
     }
 }

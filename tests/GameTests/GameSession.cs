@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -18,6 +20,13 @@ public class GameSession : IDisposable
         m_server = new KGameServer(m_data);
         m_server.Start(0);
         EngineHost.Reset();
+        // What an earlier session left: panels that were never shown got no OnDestroy (as in Unity) and are
+        // still subscribed, and a late network error of its connection may still be queued.
+        ((IDictionary)typeof(KMessageManager).GetField("m_mapHandler", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        GameClient.MessageMgr.getInstace().GetAllMessage();
+        // as a new program: the client's network layer starts disconnected
+        GameClient.Network.peerType = GameClient.NetworkPeerType.Disconnected;
+        GameClient.Network.resetNetwork();
         // a new user: no saved login
         foreach (string key in new string[] { "LastLoginGUID", "LastLoginName", "HasName", "Password" })
         {
@@ -70,6 +79,9 @@ public class GameSession : IDisposable
         RunUntil(() => disconnected);
         KMessageManager.UnSubscribeMsg(onDisconnected);
         m_server.Stop();
+        // the client's other network threads may report the closed connection a little later
+        Thread.Sleep(300);
         EngineHost.Reset();
+        GameClient.MessageMgr.getInstace().GetAllMessage();
     }
 }

@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using ElnoRa;
 using UnityEngine;
 using Xunit;
@@ -19,9 +17,6 @@ public class SocialTests : IDisposable
 
     public SocialTests()
     {
-        // Panels of earlier sessions that were never shown got no OnDestroy (as in Unity) and are still
-        // subscribed: the message bus starts empty.
-        ((IDictionary)typeof(KMessageManager).GetField("m_mapHandler", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         m_session = new GameSession();
         m_gameMgr = m_session.m_gameMgr;
         m_user = m_gameMgr.m_dbUserInfo;
@@ -222,7 +217,8 @@ public class SocialTests : IDisposable
         Click(m_ui + "Bottom/LotteryBtn");
 
         Assert.True(EngineHost.Find(m_ui + "Lottery").activeSelf);
-        Assert.NotEqual("", EngineHost.Find(m_ui + "Lottery/ResetBtn/Label").GetComponent<UILabel>().text);
+        // no free draw today: the English text of eDesc_LotteryAgain from LocalDB
+        Assert.Equal("Draw again", EngineHost.Find(m_ui + "Lottery/ResetBtn/Label").GetComponent<UILabel>().text);
         Click(m_ui + "Lottery/CloseBtn");
         Assert.False(EngineHost.Find(m_ui + "Lottery").activeSelf);
         Assert.True(m_gameMgr.m_entryState.m_bottomPanel.activeSelf);
