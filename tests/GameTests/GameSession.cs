@@ -65,7 +65,9 @@ public class GameSession : IDisposable
         {
             Do("click KGameManager/LoginState/UI/ServerPanel/Server0");
         }
-        RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_entryState && m_gameMgr.m_entryState.m_ui.activeSelf);
+        // the main screen shows, and the buildings asked for on arrival (under the busy hint) have come
+        RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_entryState && m_gameMgr.m_entryState.m_ui.activeSelf
+            && !m_gameMgr.m_hintService.m_hintBusy.activeSelf);
     }
 
     // Closes the connection and lets the client handle its own disconnect (a queued one would close the next
