@@ -76,7 +76,6 @@ public static partial class KSceneBuilder
         gameMgr.m_entryState = entry;
         gameMgr.m_constructState = construct;
         gameMgr.m_combatState = combat;
-        gameMgr.m_ammoPrefabLibrary = prefabLib;
         store.gameObject.SetActive(false);
 
         // login screen
