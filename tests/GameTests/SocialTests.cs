@@ -1,19 +1,18 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
+using System.Collections.Generic;
 using ElnoRa;
 using UnityEngine;
 using Xunit;
 
 // The social screens and the rest of the account and settings jobs, driven through the buttons of the
-// main screen from the start; a second player acts through the server's own handlers in this process.
+// main screen from the start; a second player is a KPeer on its own connection.
 public class SocialTests : IDisposable
 {
     const string m_ui = "KGameManager/EntryState/UI/";
     GameSession m_session;
     KGameManager m_gameMgr;
     KDBUserInfo m_user;
+    List<KPeer> m_peers = new List<KPeer>();
 
     public SocialTests()
     {
@@ -22,9 +21,11 @@ public class SocialTests : IDisposable
         m_user = m_gameMgr.m_dbUserInfo;
     }
 
+    // The other players leave after the game has closed its connection.
     public void Dispose()
     {
         m_session.Dispose();
+        m_peers.ForEach(p => p.Dispose());
     }
 
     void Click(string _path)
@@ -45,9 +46,9 @@ public class SocialTests : IDisposable
     }
 
     // bob asks the user for friendship and the user accepts through the request panel.
-    KSecondPlayer MakeFriend()
+    KPeer MakeFriend()
     {
-        KSecondPlayer bob = new KSecondPlayer(m_session.m_server, "bob");
+        KPeer bob = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
         Assert.Equal("OK", bob.Ask(121, new RequestMessage { buildingid = m_user.m_userName, ammocode = "hi" }).result);
         GameSession.RunUntil(() => m_user.m_dbRequestFriendList.Count == 1);
         Click(m_ui + "BottomTabs/FriendTab");
@@ -61,7 +62,7 @@ public class SocialTests : IDisposable
     public void WorldChatGoesToOthersAndTheirLinesShowWithABadge()
     {
         Login();
-        KSecondPlayer bob = new KSecondPlayer(m_session.m_server, "bob");
+        KPeer bob = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
         Click(m_ui + "BottomTabs/WorldChatTab");
         Type(m_ui + "WorldChat/Input", "hello all");
         Click(m_ui + "WorldChat/SendBtn");
@@ -83,7 +84,7 @@ public class SocialTests : IDisposable
     public void FriendRequestByNameReachesTheOtherPlayer()
     {
         Login();
-        KSecondPlayer bob = new KSecondPlayer(m_session.m_server, "bob");
+        KPeer bob = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
         Click(m_ui + "BottomTabs/FriendTab");
         Click(m_ui + "Friends/Tabs/AddTab");
         Type(m_ui + "Friends/AddFriend/UserName", "bob");
@@ -116,10 +117,10 @@ public class SocialTests : IDisposable
     public void AcceptedRequestAddsTheFriendOnBothSides()
     {
         Login();
-        KSecondPlayer bob = MakeFriend();
+        KPeer bob = MakeFriend();
 
         Assert.Equal(m_user.m_userName, bob.Push(14).buildingname);
-        Assert.Equal(m_user.m_userID, bob.Ask(76, new RequestMessage { user = "bob", pwd = "pwd" }).friendlist[0].friendid);
+        Assert.Equal(m_user.m_userID, bob.Ask(76, new RequestMessage { user = "bob", pwd = "secret" }).friendlist[0].friendid);
         Assert.False(EngineHost.Find(m_ui + "Friends/RequestFriend").activeSelf);
         Assert.Equal("bob", EngineHost.Find(m_ui + "Friends/List/Persons/PersonItem0/nameLabel").GetComponent<UILabel>().text);
         Assert.Empty(m_user.m_dbRequestFriendList);
@@ -129,7 +130,7 @@ public class SocialTests : IDisposable
     public void RefusedRequestMakesNoFriend()
     {
         Login();
-        KSecondPlayer bob = new KSecondPlayer(m_session.m_server, "bob");
+        KPeer bob = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
         bob.Ask(121, new RequestMessage { buildingid = m_user.m_userName, ammocode = "hi" });
         GameSession.RunUntil(() => m_user.m_dbRequestFriendList.Count == 1);
         Click(m_ui + "BottomTabs/FriendTab");
@@ -137,14 +138,14 @@ public class SocialTests : IDisposable
 
         Assert.True(GameSession.RunUntil(() => m_user.m_dbRequestFriendList.Count == 0));
         Assert.Null(m_user.GetDBPersonByName("bob"));
-        Assert.Empty(bob.Ask(76, new RequestMessage { user = "bob", pwd = "pwd" }).friendlist);
+        Assert.Empty(bob.Ask(76, new RequestMessage { user = "bob", pwd = "secret" }).friendlist);
     }
 
     [Fact]
     public void PrivateChatWithAFriend()
     {
         Login();
-        KSecondPlayer bob = MakeFriend();
+        KPeer bob = MakeFriend();
         Click(m_ui + "Friends/List/Persons/PersonItem0");
         Type(m_ui + "Friends/Chat/Input", "hi bob");
         Click(m_ui + "Friends/Chat/SendBtn");
@@ -160,14 +161,14 @@ public class SocialTests : IDisposable
     public void RemoveAFriendAfterTheQuestion()
     {
         Login();
-        KSecondPlayer bob = MakeFriend();
+        KPeer bob = MakeFriend();
         Click(m_ui + "Friends/List/Persons/PersonItem0");
         Click(m_ui + "Friends/List/DelFriendBtn");
         Click("KGameManager/HintService/Question/YesBtn");
 
         Assert.Equal(m_user.m_userID, bob.Push(21).buildingid);
         Assert.True(GameSession.RunUntil(() => m_user.GetDBPersonByName("bob") == null));
-        Assert.Empty(bob.Ask(76, new RequestMessage { user = "bob", pwd = "pwd" }).friendlist);
+        Assert.Empty(bob.Ask(76, new RequestMessage { user = "bob", pwd = "secret" }).friendlist);
         Assert.True(EngineHost.Find(m_ui + "Friends/List/Persons/PersonItem0") == null);
     }
 
@@ -196,7 +197,7 @@ public class SocialTests : IDisposable
     public void LeaderboardListsPlayersByExperience()
     {
         Login();
-        new KSecondPlayer(m_session.m_server, "bob");
+        new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
         Click(m_ui + "Bottom/LeaderboardBtn");
 
         Assert.True(GameSession.RunUntil(() => EngineHost.Find(m_ui + "Leaderboard").activeSelf));
@@ -268,7 +269,7 @@ public class SocialTests : IDisposable
     public void KickedWhenTheAccountLogsInElsewhere()
     {
         Login();
-        new KSecondPlayer(m_session.m_server, null, m_user.m_userID);
+        new KPeer(m_peers, m_session.m_server.m_port, m_user.m_userID);
 
         Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_loginState));
         Assert.True(m_gameMgr.m_loginState.m_ui.activeSelf);
@@ -324,81 +325,5 @@ public class SocialTests : IDisposable
         Assert.False(EngineHost.Find("KGameManager/Help/Mobile").activeSelf);
         Click("KGameManager/Help/CloseBtn");
         Assert.False(EngineHost.Find("KGameManager/Help").activeSelf);
-    }
-}
-
-// A second player acting through the server's own handlers in this process; what the server sends
-// them is read back from the other end of a loopback connection.
-class KSecondPlayer
-{
-    KGameServer m_server;
-    KServerSession m_session;
-    Socket m_peer;
-
-    // A new account, named when _name is given, or (with _guid) the account of that device.
-    public KSecondPlayer(KGameServer _server, string _name, string _guid = null)
-    {
-        m_server = _server;
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        m_peer = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-        m_peer.ReceiveTimeout = 10000;
-        m_peer.Connect(listener.LocalEndpoint);
-        m_session = new KServerSession { m_socket = listener.AcceptSocket(), m_server = _server };
-        listener.Stop();
-        Ask(82, new RequestMessage { guid = _guid ?? Guid.NewGuid().ToString("N"), weaponid = "test" });
-        if (_name != null)
-            Ask(85, new RequestMessage { user = _name, pwd = "pwd" });
-    }
-
-    // The server's reply to one request (channel 72).
-    public DBResponseMessage Ask(byte _type, RequestMessage _req)
-    {
-        using (MemoryStream ms = new MemoryStream())
-        {
-            m_server.m_serializer.Serialize(ms, _req);
-            m_server.Handle(m_session, 72, _type, m_server.Setting("version"), ms.ToArray());
-        }
-        return Next(_type);
-    }
-
-    // The next push of that kind (72,84); anything sent before it is passed over.
-    public DBBuildingBase Push(int _magic)
-    {
-        while (true)
-        {
-            DBResponseMessage r = Next(84);
-            if (r.buildingbase[0].productivity == _magic)
-                return r.buildingbase[0];
-        }
-    }
-
-    DBResponseMessage Next(byte _type)
-    {
-        while (true)
-        {
-            byte[] header = Receive(16);
-            byte[] body = Receive(BitConverter.ToInt32(header, 8));
-            if (header[2] == 72 && header[3] == _type)
-            {
-                using (MemoryStream ms = new MemoryStream(body))
-                {
-                    return (DBResponseMessage)m_server.m_serializer.Deserialize(ms, null, typeof(DBResponseMessage));
-                }
-            }
-        }
-    }
-
-    byte[] Receive(int _len)
-    {
-        byte[] buffer = new byte[_len];
-        for (int got = 0; got < _len; )
-        {
-            int n = m_peer.Receive(buffer, got, _len - got, SocketFlags.None);
-            if (n == 0)
-                throw new IOException("closed");
-            got += n;
-        }
-        return buffer;
     }
 }
