@@ -16,6 +16,9 @@ public static partial class KSceneBuilder
     public const string m_mainSceneMsg = "OnMainSceneLoaded";
     public const string m_constructionSceneMsg = "OnConstructionSceneLoaded";
     public static string[] m_mapIDs = { "SquareIsland", "FishingIsland", "RocketIsland" };
+    // the technologies and ammunition of the server's game data, as the garage, store and base list them
+    static string[] m_techNames = { "ESA", "CA", "DUA", "EMRA", "AF", "AS", "AE", "AL", "MS", "AR" };
+    static string[] m_ammoNames = { "AP12_7", "AP25", "HEAT25" };
 
     // Objects wired by type wherever a field names them (the persistent services and states).
     static List<Component> m_shared = new List<Component>();

@@ -11,9 +11,6 @@ public static partial class KSceneBuilder
     // the building templates of the game data and their types (KBuilding.EBuildingType), each on its own plot
     public static string[] m_baseBuildingNames = { "HQ", "Refinery", "PowerPlant", "BattleLab", "APFactory" };
     static int[] m_baseBuildingTypes = { 0, 1, 1, 2, 3 };
-    // the technologies a research building offers and the ammunition the factory makes
-    static string[] m_baseTechNames = { "ESA", "CA", "DUA", "EMRA", "AF", "AS", "AE", "AL", "MS", "AR" };
-    static string[] m_baseAmmoNames = { "AP12_7", "AP25", "HEAT25" };
     const float m_basePlotSpacing = 40f;
     // the layer of the buildings' selection triggers (none of the combat layers)
     const int m_baseBuildingLayer = 20;
@@ -108,14 +105,14 @@ public static partial class KSceneBuilder
         researchPanel.m_guiTechInfoGO = techInfo;
         researchPanel.m_gbr = new KGuiBuildingResearch[] { new KGuiBuildingResearch { m_buildingTypeName = "BattleLab", m_buildingName = "eID_BattleLab", m_researchGO = New("BattleLab", researchPanel.transform) } };
         researchPanel.m_gbr[0].m_researchGO.SetActive(false);
-        researchPanel.m_techInfoList = new KGuiTechInfo[m_baseTechNames.Length];
-        for (int i = 0; i != m_baseTechNames.Length; ++i)
+        researchPanel.m_techInfoList = new KGuiTechInfo[m_techNames.Length];
+        for (int i = 0; i != m_techNames.Length; ++i)
         {
-            Transform tech = BaseButton(m_baseTechNames[i], researchPanel.m_gbr[0].m_researchGO.transform, "OnSelectTech", m_baseTechNames[i]).transform;
+            Transform tech = BaseButton(m_techNames[i], researchPanel.m_gbr[0].m_researchGO.transform, "OnSelectTech", m_techNames[i]).transform;
             researchPanel.m_techInfoList[i] = new KGuiTechInfo
             {
-                m_techName = m_baseTechNames[i], m_techNameLabel = Widget<UILabel>("Name", tech), m_techIconSprite = Widget<UISprite>("Icon", tech),
-                m_techOKGO = New("OK", tech), m_InProgressGO = New("InProgress", tech), m_techInfoGO = New(m_baseTechNames[i], techInfo.transform)
+                m_techName = m_techNames[i], m_techNameLabel = Widget<UILabel>("Name", tech), m_techIconSprite = Widget<UISprite>("Icon", tech),
+                m_techOKGO = New("OK", tech), m_InProgressGO = New("InProgress", tech), m_techInfoGO = New(m_techNames[i], techInfo.transform)
             };
             researchPanel.m_techInfoList[i].m_techInfoGO.SetActive(false);
         }
@@ -145,12 +142,12 @@ public static partial class KSceneBuilder
         Fill(powerPlant, powerPlant.transform);
         Transform factory = productionPanel.m_gbp[2].m_productionGO.transform;
         GameObject ammoInfo = productionPanel.m_ammoInfoListGO = New("AmmoInfo", factory);
-        productionPanel.m_guiProductItemInfoList = new KGuiProductItem[m_baseAmmoNames.Length];
-        for (int i = 0; i != m_baseAmmoNames.Length; ++i)
+        productionPanel.m_guiProductItemInfoList = new KGuiProductItem[m_ammoNames.Length];
+        for (int i = 0; i != m_ammoNames.Length; ++i)
         {
-            KGuiProductItem item = BaseButton(m_baseAmmoNames[i], factory, "OnSelectProduct", m_baseAmmoNames[i]).AddComponent<KGuiProductItem>();
-            item.m_productName = m_baseAmmoNames[i];
-            item.m_productInfoGO = New(m_baseAmmoNames[i], ammoInfo.transform);
+            KGuiProductItem item = BaseButton(m_ammoNames[i], factory, "OnSelectProduct", m_ammoNames[i]).AddComponent<KGuiProductItem>();
+            item.m_productName = m_ammoNames[i];
+            item.m_productInfoGO = New(m_ammoNames[i], ammoInfo.transform);
             item.m_productInfoGO.SetActive(false);
             Fill(item, item.transform);
             productionPanel.m_guiProductItemInfoList[i] = item;

@@ -6,10 +6,6 @@ using UnityEngine;
 /// </summary>
 public static partial class KSceneBuilder
 {
-    // the technologies of the game data, one equipment item each
-    public static string[] m_techNames = { "ESA", "CA", "DUA", "EMRA", "AF", "AS", "AE", "AL", "MS", "AR" };
-    public static string[] m_ammoNames = { "AP12_7", "AP25", "HEAT25" };
-
     static partial void BuildStoreUI(KGameManager _gameMgr)
     {
         KEntryState entry = _gameMgr.m_entryState;
