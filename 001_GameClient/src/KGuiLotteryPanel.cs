@@ -7,13 +7,11 @@ using UnityEngine;
 public class KGuiLotteryPanel : MonoBehaviour
 {
     public UILabel m_resetBtnDescLabel;
-    public UILabel m_resultLabel;
 
     /// <summary>
-    /// Back to before a draw: no result shown.
+    /// Back to before a draw. No draw exists in the code, so there is nothing to clear.
     /// </summary>
     public void Reset()
     {
-        m_resultLabel.text = string.Empty;
     }
 }

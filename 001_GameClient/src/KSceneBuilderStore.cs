@@ -78,8 +78,8 @@ public static partial class KSceneBuilder
         {
             KGuiEquipment equip = Widget<KGuiEquipment>(m_techNames[i], entry.m_equipmentPanel.transform);
             equip.m_equipName = m_techNames[i];
-            equip.m_btnMount = EquipButton("MountBtn", equip, "OnMountComponent");
-            equip.m_btnUnmount = EquipButton("UnmountBtn", equip, "OnUnmountComponent");
+            equip.m_btnMount = BaseButton("MountBtn", equip.transform, "OnMountComponent", equip.m_equipName);
+            equip.m_btnUnmount = BaseButton("UnmountBtn", equip.transform, "OnUnmountComponent", equip.m_equipName);
             Fill(equip, equip.transform);
             equip.m_equipIcon.spriteName = "cpt_" + m_techNames[i];
             equip.m_equipLabel.text = m_techNames[i];
@@ -163,13 +163,13 @@ public static partial class KSceneBuilder
         _store.m_itemCntLabel = Widget<UILabel>("ItemCnt", frame);
         _store.m_costGoldLabel = Widget<UILabel>("CostGold", frame);
         _store.m_oreItemGO = New("OreItem", frame);
-        _store.m_buyOreSlider = StoreSlider(_store, _store.m_oreItemGO.transform, "OnOreSliderChange");
+        _store.m_buyOreSlider = Slider("Slider", _store.m_oreItemGO.transform, _store.gameObject, "OnOreSliderChange");
         Button<UIButton>("BuyBtn", _store.m_oreItemGO.transform, "OnRequestBuyOreItem");
         _store.m_spCardItemGO = New("SpCardItem", frame);
-        _store.m_buySpCardSlider = StoreSlider(_store, _store.m_spCardItemGO.transform, "OnSpCardSliderChange");
+        _store.m_buySpCardSlider = Slider("Slider", _store.m_spCardItemGO.transform, _store.gameObject, "OnSpCardSliderChange");
         Button<UIButton>("BuyBtn", _store.m_spCardItemGO.transform, "OnRequestBuySpCardItem");
         _store.m_exp2ItemGO = New("Exp2Item", frame);
-        _store.m_buyExp2Slider = StoreSlider(_store, _store.m_exp2ItemGO.transform, "OnExp2SliderChange");
+        _store.m_buyExp2Slider = Slider("Slider", _store.m_exp2ItemGO.transform, _store.gameObject, "OnExp2SliderChange");
         Button<UIButton>("BuyBtn", _store.m_exp2ItemGO.transform, "OnRequestBuyExp2Item");
         _store.m_miscFrameGO.SetActive(false);
 
@@ -192,7 +192,7 @@ public static partial class KSceneBuilder
         }
         _store.m_ammoInfoGO = New("AmmoInfo", armoryPage.transform);
         Transform info = _store.m_ammoInfoGO.transform;
-        _store.m_ammoCountSlider = StoreSlider(_store, info, "OnSliderChange");
+        _store.m_ammoCountSlider = Slider("Slider", info, _store.gameObject, "OnSliderChange");
         _store.m_buyBtnGO = Button<UIButton>("BuyBtn", info, "OnBuyAmmoItem").gameObject;
         Fill(_store, info);
         _store.m_ammoInfoGO.SetActive(false);
@@ -213,24 +213,5 @@ public static partial class KSceneBuilder
         Click(tab.gameObject.AddComponent<UIButton>(), _msg);
         Fill(tab, tab.transform);
         return tab;
-    }
-
-    /// <summary>
-    /// A quantity slider that sends its value to the store's _function.
-    /// </summary>
-    static UISlider StoreSlider(KGuiStore _store, Transform _parent, string _function)
-    {
-        UISlider slider = Widget<UISlider>("Slider", _parent);
-        slider.eventReceiver = _store.gameObject;
-        slider.functionName = _function;
-        return slider;
-    }
-
-    static GameObject EquipButton(string _name, KGuiEquipment _equip, string _msg)
-    {
-        GameObject btn = New(_name, _equip.transform);
-        btn.AddComponent<KGuiString>().m_param1 = _equip.m_equipName;
-        Click(btn.AddComponent<UIButton>(), _msg);
-        return btn;
     }
 }

@@ -3,8 +3,6 @@
 public class StoreKitProduct
 {
     public string productIdentifier;
-    public string title;
-    public string description;
     public string price;
     public string currencySymbol;
 }

@@ -107,9 +107,20 @@ public class SocialTests : IDisposable
         Click(m_ui + "BottomTabs/FriendTab");
         Click(m_ui + "Friends/Tabs/AddTab");
         Type(m_ui + "Friends/AddFriend/UserName", "nobody");
-        Click(m_ui + "Friends/AddFriend/SendBtn");
-
-        Assert.True(GameSession.RunUntil(() => !m_gameMgr.m_hintService.m_hintBusy.activeSelf));
+        // the HUD hint is written where the host shows it: standard error
+        System.IO.TextWriter console = Console.Error;
+        System.IO.StringWriter shown = new System.IO.StringWriter();
+        Console.SetError(shown);
+        try
+        {
+            Click(m_ui + "Friends/AddFriend/SendBtn");
+            Assert.True(GameSession.RunUntil(() => !m_gameMgr.m_hintService.m_hintBusy.activeSelf));
+        }
+        finally
+        {
+            Console.SetError(console);
+        }
+        Assert.Contains("Could not send the friend request", shown.ToString());
         Assert.Equal("nobody", EngineHost.Find(m_ui + "Friends/AddFriend/UserName").GetComponent<UILabel>().text);
     }
 
@@ -197,14 +208,14 @@ public class SocialTests : IDisposable
     public void LeaderboardListsPlayersByExperience()
     {
         Login();
-        new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
+        // bob, who came after the user, has won a battle's experience
+        KPeer bob = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
+        bob.Ask(79, new RequestMessage { levels = 30, kid = 1 });
         Click(m_ui + "Bottom/LeaderboardBtn");
 
         Assert.True(GameSession.RunUntil(() => EngineHost.Find(m_ui + "Leaderboard").activeSelf));
-        string[] names = { EngineHost.Find(m_ui + "Leaderboard/Item0/playerNameLabel").GetComponent<UILabel>().text,
-            EngineHost.Find(m_ui + "Leaderboard/Item1/playerNameLabel").GetComponent<UILabel>().text };
-        Assert.Contains("bob", names);
-        Assert.Contains(m_user.m_userName, names);
+        Assert.Equal("bob", EngineHost.Find(m_ui + "Leaderboard/Item0/playerNameLabel").GetComponent<UILabel>().text);
+        Assert.Equal(m_user.m_userName, EngineHost.Find(m_ui + "Leaderboard/Item1/playerNameLabel").GetComponent<UILabel>().text);
         Assert.False(EngineHost.Find(m_ui + "Leaderboard/Item2").activeSelf);
         Assert.Equal(m_user.m_userName, EngineHost.Find(m_ui + "Leaderboard/guiYesterdayItem/playerNameLabel").GetComponent<UILabel>().text);
         Click(m_ui + "Leaderboard/CloseBtn");
@@ -229,6 +240,7 @@ public class SocialTests : IDisposable
     public void ChooseAGameServer()
     {
         KLoginState login = m_gameMgr.m_loginState;
+        PlayerPrefs.DeleteKey("SelectServer");
         Click("KGameManager/LoginState/UI/ServerListBtn");
         Assert.True(login.m_serverPanel.activeSelf);
         Click("KGameManager/LoginState/UI/ServerPanel/Server0");
@@ -236,6 +248,8 @@ public class SocialTests : IDisposable
         Assert.Equal(KSceneBuilder.m_serverIP, m_gameMgr.m_curSelectServer);
         Assert.Equal(KSceneBuilder.m_serverIP, login.m_serverListBtnLabels[0].text);
         Assert.Equal("Server2", EngineHost.Find("KGameManager/LoginState/UI/ServerPanel/Server0/Bk").GetComponent<UISprite>().spriteName);
+        // the choice is saved for the next start
+        Assert.True(PlayerPrefs.HasKey("SelectServer"));
         Assert.Equal(0, PlayerPrefs.GetInt("SelectServer"));
         Assert.False(login.m_serverPanel.activeSelf);
         Assert.True(login.m_centerPanel.activeSelf);
