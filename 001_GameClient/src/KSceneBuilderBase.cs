@@ -44,6 +44,8 @@ public static partial class KSceneBuilder
         Array.Resize(ref dbUserInfo.m_goldLabels, dbUserInfo.m_goldLabels.Length + 1);
         dbUserInfo.m_goldLabels[dbUserInfo.m_goldLabels.Length - 1] = construct.m_goldLabel;
         Button<UIButton>("BuildBtn", construct.m_bottomPanel.transform, "OnOpenBuildingPanel");
+        Button<UIButton>("StoreBtn", construct.m_bottomPanel.transform, "OnOpenStorePanel");
+        Button<UIButton>("HelpBtn", construct.m_bottomPanel.transform, "OnOpenHelpPanel");
         // the camera flies to a building's plot
         construct.m_leftPanel = New("Left", ui);
         foreach (string name in m_baseBuildingNames)

@@ -316,7 +316,7 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void HelpPagesOpenOnTheDefaultPage()
+    public void HelpPagesOpenOnTheDefaultPageFromTheMainScreenAndTheBase()
     {
         Login();
         Click(m_ui + "Bottom/HelpBtn");
@@ -325,5 +325,11 @@ public class SocialTests : IDisposable
         Assert.False(EngineHost.Find("KGameManager/Help/Mobile").activeSelf);
         Click("KGameManager/Help/CloseBtn");
         Assert.False(EngineHost.Find("KGameManager/Help").activeSelf);
+
+        // and from the base
+        Click(m_ui + "Bottom/ConstructionBtn");
+        GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_constructState && m_gameMgr.m_constructState.m_strategyCam != null);
+        Click("KGameManager/ConstructState/UI/Bottom/HelpBtn");
+        Assert.True(EngineHost.Find("KGameManager/Help/PC/Page0").activeInHierarchy);
     }
 }

@@ -184,7 +184,7 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
-    public void OpeningTheStoreFromTheMainScreenAndFromAUnitsAmmo()
+    public void OpeningTheStoreFromTheMainScreenAUnitsAmmoAndTheBase()
     {
         Login();
         Click(m_ui + "Bottom/StoreBtn");
@@ -200,6 +200,13 @@ public class StoreTests : IDisposable
         Assert.True(Find(m_store + "ArmoryPage/AmmoInfo").activeInHierarchy);
         Assert.Equal("ammo_HEAT25", Sprite(m_store + "ArmoryPage/AmmoInfo/ammoSprite"));
         Assert.Equal("-600", Text(m_store + "ArmoryPage/AmmoInfo/oreConsumeCntLabel"));
+        Click(m_store + "CloseBtn");
+
+        Click(m_ui + "Bottom/ConstructionBtn");
+        GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_constructState && m_gameMgr.m_constructState.m_strategyCam != null);
+        Click("KGameManager/ConstructState/UI/Bottom/StoreBtn");
+        Assert.True(Find(m_store.TrimEnd('/')).activeSelf);
+        Assert.False(Find("KGameManager/ConstructState/UI/Bottom").activeSelf);
     }
 
     [Fact]
