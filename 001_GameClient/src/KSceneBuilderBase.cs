@@ -52,6 +52,20 @@ public static partial class KSceneBuilder
         {
             BaseButton(name, construct.m_leftPanel.transform, "MoveToBuilding", name);
         }
+        // the base's sections, as many as the game data's HQ levels (UpateWithHQGrade enables them up to a grade);
+        // their colliders are the UI's, on a layer that no ray of the 3D view takes
+        construct.m_rightPanel = New("Right", ui);
+        KGuiSectionPanel sectionPanel = Widget<KGuiSectionPanel>("SectionPanel", construct.m_rightPanel.transform);
+        sectionPanel.m_guiSectionList = new KGuiSection[2];
+        for (int i = 0; i != sectionPanel.m_guiSectionList.Length; ++i)
+        {
+            GameObject btn = New("Section" + i, sectionPanel.transform);
+            btn.layer = m_ignoreRaycastLayer;
+            btn.AddComponent<KGuiInt>().m_param1 = i;
+            KGuiSection section = sectionPanel.m_guiSectionList[i] = new KGuiSection { m_clder = btn.AddComponent<Collider>(), m_iconSprite = btn.AddComponent<UISprite>(), m_normalSpriteName = "section", m_focusSpriteName = "section_focus" };
+            section.m_iconSprite.spriteName = section.m_normalSpriteName;
+            Click(btn.AddComponent<UIButton>(), "MoveToSection");
+        }
 
         // building list and placement
         KGuiBuildingPanel buildingPanel = construct.m_buildingPanel = Widget<KGuiBuildingPanel>("BuildingPanel", ui);

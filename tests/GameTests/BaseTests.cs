@@ -243,7 +243,7 @@ public class BaseTests : IDisposable
     }
 
     [Fact]
-    public void InspectABuildingAndMoveTheCameraToAnother()
+    public void InspectABuildingMoveTheCameraToAnotherAndChooseASection()
     {
         GiveBuildings(1, "Refinery");
         EnterBase();
@@ -260,5 +260,10 @@ public class BaseTests : IDisposable
         Assert.True((observe.position - m_construct.m_strategyCam.transform.position).magnitude < 2f);
         Assert.Same(m_user.GetBuilding("Refinery"), m_construct.m_buildingMenu.m_building.m_dbBuilding);
         Assert.True(EngineHost.Find(m_ui + "BuildingMenu/ProductBtn").activeSelf);
+
+        // the focus moves from the first section to the one chosen
+        Do("click " + m_ui + "Right/SectionPanel/Section1");
+        Assert.Equal("section", EngineHost.Find(m_ui + "Right/SectionPanel/Section0").GetComponent<UISprite>().spriteName);
+        Assert.Equal("section_focus", EngineHost.Find(m_ui + "Right/SectionPanel/Section1").GetComponent<UISprite>().spriteName);
     }
 }
