@@ -131,12 +131,17 @@ public static partial class KSceneBuilder
                 m_techOKGO = New("OK", tech), m_InProgressGO = New("InProgress", tech), m_techInfoGO = New(m_techNames[i], techInfo.transform)
             };
             researchPanel.m_techInfoList[i].m_techInfoGO.SetActive(false);
+            researchPanel.m_techInfoList[i].m_techNameLabel.text = m_techNames[i];
         }
         researchPanel.m_researchBtn = Button<UIButton>("ResearchBtn", techInfo.transform, "OnResearchTech").gameObject;
         researchPanel.m_finishResearchBtn = Button<UIButton>("FinishBtn", techInfo.transform, "FinishResearch").gameObject;
         researchPanel.m_speedupResearchCostGoldLabel = Widget<UILabel>("Gold", researchPanel.m_finishResearchBtn.transform);
         Button<UIButton>("CloseBtn", researchPanel.transform, "OnCloseBuildingResearchPanel");
-        Fill(researchPanel, researchPanel.transform);
+        // the title, task and timer are the panel's; the costs and condition markers show with a chosen tech
+        researchPanel.m_researchPanelLabel = Widget<UILabel>("researchPanelLabel", researchPanel.transform);
+        researchPanel.m_curTaskLabel = Widget<UILabel>("curTaskLabel", researchPanel.transform);
+        researchPanel.m_remainingTimeLabel = Widget<UILabel>("remainingTimeLabel", researchPanel.transform);
+        Fill(researchPanel, techInfo.transform);
 
         // production panel: ore at the refinery, power at the power plant, ammunition at the factory
         KGuiBuildingProductionPanel productionPanel = construct.m_buildingProductionPanel = Widget<KGuiBuildingProductionPanel>("BuildingProductionPanel", ui);
@@ -172,7 +177,11 @@ public static partial class KSceneBuilder
         productionPanel.m_producingGO = New("Producing", ammoInfo.transform);
         productionPanel.m_speedupAmmoCostGoldLabel = Widget<UILabel>("Gold", Button<UIButton>("FinishBtn", productionPanel.m_producingGO.transform, "FinishProduce").transform);
         Button<UIButton>("CloseBtn", productionPanel.transform, "OnCloseBuildingProductionPanel");
-        Fill(productionPanel, productionPanel.transform);
+        // the title, task and timer are the panel's; the ammo widgets and condition markers show with a chosen ammo
+        productionPanel.m_buildingPanelLabel = Widget<UILabel>("buildingPanelLabel", productionPanel.transform);
+        productionPanel.m_curTaskLabel = Widget<UILabel>("curTaskLabel", productionPanel.transform);
+        productionPanel.m_remainingTimeLabel = Widget<UILabel>("remainingTimeLabel", productionPanel.transform);
+        Fill(productionPanel, ammoInfo.transform);
     }
 
     /// <summary>

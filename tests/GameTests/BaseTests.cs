@@ -170,9 +170,12 @@ public class BaseTests : IDisposable
         EnterBase();
         SelectBuilding("BattleLab");
         Do("click " + m_ui + "BuildingMenu/ResearchBtn");
+        // the list names the techs; a condition shows only once a tech is chosen
+        Assert.Equal("DUA", Label("BuildingResearchPanel/BattleLab/DUA/Name"));
+        Assert.False(m_construct.m_buildingResearchPanel.m_notMeetTheRequirementsOfRankLabel.activeInHierarchy);
         // DUA needs a higher rank than a new user's
         Do("click " + m_ui + "BuildingResearchPanel/BattleLab/DUA");
-        Assert.True(m_construct.m_buildingResearchPanel.m_notMeetTheRequirementsOfRankLabel.activeSelf);
+        Assert.True(m_construct.m_buildingResearchPanel.m_notMeetTheRequirementsOfRankLabel.activeInHierarchy);
         Assert.StartsWith("inactive", Do("click " + m_ui + "BuildingResearchPanel/TechInfo/ResearchBtn"));
         Do("click " + m_ui + "BuildingResearchPanel/BattleLab/ESA");
         Do("click " + m_ui + "BuildingResearchPanel/TechInfo/ResearchBtn");
@@ -194,6 +197,9 @@ public class BaseTests : IDisposable
         EnterBase();
         SelectBuilding("PowerPlant");
         Do("click " + m_ui + "BuildingMenu/ProductBtn");
+        // the power plant's view shows none of the ammunition's widgets or conditions
+        Assert.False(m_construct.m_buildingProductionPanel.m_damageLabel.gameObject.activeInHierarchy);
+        Assert.False(m_construct.m_buildingProductionPanel.m_notEnoughPowerGO.activeInHierarchy);
         Do("click " + m_ui + "BuildingProductionPanel/PowerPlant/ProduceBtn");
         KDBBuilding plant = m_user.GetBuilding("PowerPlant");
         GameSession.RunUntil(() => plant.m_eState == KDBBuilding.EState.eProducingPower);
