@@ -305,7 +305,7 @@ public static partial class KSceneBuilder
         KResourceBuilding rb = New("Refinery", rbGrp.transform).AddComponent<KResourceBuilding>();
         // a scene object's view ID, as the editor gives it (the combat state's is 1)
         rb.gameObject.AddComponent<GameClient.NetworkView>().tid = 2;
-        rb.m_name = "Refinery";
+        rb.m_name = "eID_Refinery";
         rb.m_firstCaptureBonus = 500;
         rb.m_productionBonus = 100;
         rb.m_uiTrans = New("UI", rb.transform).transform;

@@ -178,6 +178,8 @@ public class CombatTests : IDisposable
         Do("click " + m_combatUI + "HUD/FireBtn");
         Assert.True(GameSession.RunUntil(() => unit.m_fireCtlSysCpt.GetCurrentAmmoCount() == rounds - 1));
         Assert.Equal((rounds - 1) + KLocalizeManager.GetLocalizeText(KLocalizeManager.EMsgID.eDesc_Round), m_combat.m_guiCombatUser.m_labelAmmoCnt.text);
+        // the HUD names the map's resource building
+        Assert.Equal("Refinery", UnityEngine.Object.FindObjectsOfType<KGuiResourceBuilding>().Single().m_resBuildingName.text);
     }
 
     [Fact]
