@@ -44,11 +44,27 @@ public static partial class KSceneBuilder
         Array.Resize(ref dbUserInfo.m_goldLabels, dbUserInfo.m_goldLabels.Length + 1);
         dbUserInfo.m_goldLabels[dbUserInfo.m_goldLabels.Length - 1] = construct.m_goldLabel;
         Button<UIButton>("BuildBtn", construct.m_bottomPanel.transform, "OnOpenBuildingPanel");
+        Button<UIButton>("StoreBtn", construct.m_bottomPanel.transform, "OnOpenStorePanel");
+        Button<UIButton>("HelpBtn", construct.m_bottomPanel.transform, "OnOpenHelpPanel");
         // the camera flies to a building's plot
         construct.m_leftPanel = New("Left", ui);
         foreach (string name in m_baseBuildingNames)
         {
             BaseButton(name, construct.m_leftPanel.transform, "MoveToBuilding", name);
+        }
+        // the base's sections, as many as the game data's HQ levels (UpateWithHQGrade enables them up to a grade);
+        // their colliders are the UI's, on a layer that no ray of the 3D view takes
+        construct.m_rightPanel = New("Right", ui);
+        KGuiSectionPanel sectionPanel = Widget<KGuiSectionPanel>("SectionPanel", construct.m_rightPanel.transform);
+        sectionPanel.m_guiSectionList = new KGuiSection[2];
+        for (int i = 0; i != sectionPanel.m_guiSectionList.Length; ++i)
+        {
+            GameObject btn = New("Section" + i, sectionPanel.transform);
+            btn.layer = m_ignoreRaycastLayer;
+            btn.AddComponent<KGuiInt>().m_param1 = i;
+            KGuiSection section = sectionPanel.m_guiSectionList[i] = new KGuiSection { m_clder = btn.AddComponent<Collider>(), m_iconSprite = btn.AddComponent<UISprite>(), m_normalSpriteName = "section", m_focusSpriteName = "section_focus" };
+            section.m_iconSprite.spriteName = section.m_normalSpriteName;
+            Click(btn.AddComponent<UIButton>(), "MoveToSection");
         }
 
         // building list and placement
@@ -115,12 +131,17 @@ public static partial class KSceneBuilder
                 m_techOKGO = New("OK", tech), m_InProgressGO = New("InProgress", tech), m_techInfoGO = New(m_techNames[i], techInfo.transform)
             };
             researchPanel.m_techInfoList[i].m_techInfoGO.SetActive(false);
+            researchPanel.m_techInfoList[i].m_techNameLabel.text = m_techNames[i];
         }
         researchPanel.m_researchBtn = Button<UIButton>("ResearchBtn", techInfo.transform, "OnResearchTech").gameObject;
         researchPanel.m_finishResearchBtn = Button<UIButton>("FinishBtn", techInfo.transform, "FinishResearch").gameObject;
         researchPanel.m_speedupResearchCostGoldLabel = Widget<UILabel>("Gold", researchPanel.m_finishResearchBtn.transform);
         Button<UIButton>("CloseBtn", researchPanel.transform, "OnCloseBuildingResearchPanel");
-        Fill(researchPanel, researchPanel.transform);
+        // the title, task and timer are the panel's; the costs and condition markers show with a chosen tech
+        researchPanel.m_researchPanelLabel = Widget<UILabel>("researchPanelLabel", researchPanel.transform);
+        researchPanel.m_curTaskLabel = Widget<UILabel>("curTaskLabel", researchPanel.transform);
+        researchPanel.m_remainingTimeLabel = Widget<UILabel>("remainingTimeLabel", researchPanel.transform);
+        Fill(researchPanel, techInfo.transform);
 
         // production panel: ore at the refinery, power at the power plant, ammunition at the factory
         KGuiBuildingProductionPanel productionPanel = construct.m_buildingProductionPanel = Widget<KGuiBuildingProductionPanel>("BuildingProductionPanel", ui);
@@ -156,7 +177,11 @@ public static partial class KSceneBuilder
         productionPanel.m_producingGO = New("Producing", ammoInfo.transform);
         productionPanel.m_speedupAmmoCostGoldLabel = Widget<UILabel>("Gold", Button<UIButton>("FinishBtn", productionPanel.m_producingGO.transform, "FinishProduce").transform);
         Button<UIButton>("CloseBtn", productionPanel.transform, "OnCloseBuildingProductionPanel");
-        Fill(productionPanel, productionPanel.transform);
+        // the title, task and timer are the panel's; the ammo widgets and condition markers show with a chosen ammo
+        productionPanel.m_buildingPanelLabel = Widget<UILabel>("buildingPanelLabel", productionPanel.transform);
+        productionPanel.m_curTaskLabel = Widget<UILabel>("curTaskLabel", productionPanel.transform);
+        productionPanel.m_remainingTimeLabel = Widget<UILabel>("remainingTimeLabel", productionPanel.transform);
+        Fill(productionPanel, ammoInfo.transform);
     }
 
     /// <summary>
