@@ -107,7 +107,7 @@ public class StoreTests : IDisposable
         Assert.True(GameSession.RunUntil(() => Sprite(m_slots + "Slot0/slotSprite") == "cpt_ESA"));
         Assert.Equal("T1", Account().m_mounted["BadBoy|0"]);
         Assert.Equal("ESA", m_user.GetUnitByName("BadBoy").m_slots[0].m_techName);
-        Assert.Equal("+0.05%", Text(m_ui + "guiUnitBonus/bonusArmor"));
+        Assert.Equal("+5%", Text(m_ui + "guiUnitBonus/bonusArmor"));
 
         Assert.True(GameSession.RunUntil(() => Find(m_ui + "Equipment/ESA/UnmountBtn").activeSelf));
         Click(m_ui + "Equipment/ESA/UnmountBtn");
