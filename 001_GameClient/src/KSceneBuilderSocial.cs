@@ -161,6 +161,26 @@ public static partial class KSceneBuilder
         setting.m_uiPopupList.eventReceiver = setting.gameObject;
         setting.m_quitBtnGO = Button<UIButton>("QuitBtn", settingUI, "QuitGame").gameObject;
         setting.m_quitCombatSceneBtnGO = Button<UIButton>("QuitCombatSceneBtn", settingUI, "QuitCombatScene").gameObject;
+
+        // the resolution scales the UI roots (laid out for a screen 800 pixels high); the main screen's
+        // top bar stretches across the width
+        KStrenchItem roots = new KStrenchItem();
+        roots.m_watchName = "UIRoots";
+        roots.m_watchTransList = new Transform[] { _gameMgr.m_loginState.m_ui.transform, ui, _gameMgr.m_constructState.m_ui.transform,
+            _gameMgr.m_combatState.m_ui.transform, _gameMgr.GetComponentInChildren<KLobbyState>().m_ui.transform, settingUI,
+            _gameMgr.transform.Find("Store"), _gameMgr.transform.Find("HintService"), help.transform };
+        KGuiStrench strench = Widget<KGuiStrench>("Strench", _gameMgr.transform);
+        strench.m_strenchItems = new KStrenchItem[] { roots };
+        Fill(strench, strench.transform);
+        StrenchSprite(entry.m_topPanel.transform);
+    }
+
+    static void StrenchSprite(Transform _bar)
+    {
+        UISprite bk = Widget<UISprite>("Bk", _bar);
+        bk.spriteName = "bar_bk";
+        bk.transform.localScale = new Vector3(1024f, 64f, 1f);
+        bk.gameObject.AddComponent<KGuiStrenchSprite>();
     }
 
     /// <summary>

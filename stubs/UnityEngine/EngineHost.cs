@@ -858,6 +858,10 @@ namespace UnityEngine
                 return;
             string path = prefix + go.name;
             sb.Append(path);
+            // the size a widget or a UI root is drawn at, where it isn't 1
+            Vector3 scale = go.transform.localScale;
+            if (scale != Vector3.one)
+                sb.Append(string.Format(CultureInfo.InvariantCulture, " scale={0:0.###}x{1:0.###}", scale.x, scale.y));
             foreach (Component c in go.m_components)
             {
                 if (c is UILabel && ((UILabel)c).enabled)

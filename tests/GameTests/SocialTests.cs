@@ -308,6 +308,8 @@ public class SocialTests : IDisposable
         Type(ui + "Resolution", other);
         Assert.Equal(other, Screen.width + "x" + Screen.height);
         Assert.Equal(other, PlayerPrefs.GetString("resolution"));
+        // the UI roots are laid out for a screen 800 pixels high
+        Assert.Equal(Screen.height / 800f, m_gameMgr.m_entryState.m_ui.transform.localScale.y);
         PlayerPrefs.DeleteKey("resolution");
         Screen.SetResolution(1024, 768, false);
         Click(ui + "CloseBtn");
