@@ -40,6 +40,8 @@ public static partial class KSceneBuilder
         {
             KGuiSlot slot = Widget<KGuiSlot>("Slot" + i, entry.m_guiCptSlotList.transform);
             slot.gameObject.AddComponent<KGuiInt>().m_param1 = i;
+            // the slot list locks a slot by disabling the collider its clicks come through
+            slot.m_btnCollider = slot.gameObject.AddComponent<Collider>();
             Click(slot.gameObject.AddComponent<UIButton>(), "OnOpenEquipmentPanel");
             slot.m_slotName = "Slot" + i;
             slot.m_spriteLock = "slot_lock";

@@ -3,7 +3,8 @@
 // selection, button state) and draw nothing. UICamera holds NGUI's static touch state; the host's
 // `click` command plays its part (OnPress(true), OnPress(false), OnClick sent to the object).
 // UIButtonMessage sends its functionName to its target on a click; UISlider and UIPopupList send theirs
-// to their eventReceiver when their value changes (the host's `type` sets them).
+// to their eventReceiver when their value changes (the host's `type` sets them). As in NGUI, a button whose
+// object has a disabled collider is disabled: no click reaches it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -133,7 +134,11 @@ public class UIButton : MonoBehaviour
 
     public bool isEnabled
     {
-        get { return m_isEnabled; }
+        get
+        {
+            Collider col = GetComponent<Collider>();
+            return m_isEnabled && ((object)col == null || col.enabled);
+        }
         set { m_isEnabled = value; }
     }
 

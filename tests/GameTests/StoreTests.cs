@@ -79,6 +79,9 @@ public class StoreTests : IDisposable
         Assert.Equal("slot_lock", Sprite(m_slots + "Slot1/slotSprite"));
         Assert.True(Find(m_slots + "Slot1/rankLabel").GetComponent<UILabel>().enabled);
         Assert.True(Find(m_slots + "Slot6/BuySlotBtn").activeSelf);
+        // a slot locked by rank or not bought takes no click
+        Assert.Equal("disabled " + m_slots + "Slot1", m_session.Do("click " + m_slots + "Slot1"));
+        Assert.Equal("disabled " + m_slots + "Slot8", m_session.Do("click " + m_slots + "Slot8"));
         Assert.Equal("+0%", Text(m_ui + "UnitPropertyTabs/Params/labelArmorRate"));
         Assert.Equal("ammo_HEAT25", Sprite(m_ui + "UnitPropertyTabs/Ammo/Ammo1/ammoIcon"));
         // a new user's unit is locked: its rent panel opens with the 7-day price
