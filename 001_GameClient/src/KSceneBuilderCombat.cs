@@ -139,6 +139,7 @@ public static partial class KSceneBuilder
             Click(buyInfo.gameObject.AddComponent<UIButton>(), "OnSelectUnit");
             buyInfo.m_labelUnitName = Widget<UILabel>("Name", buyInfo.transform);
             buyInfo.m_labelUnitName.text = unit.m_unitName;
+            buyInfo.m_unitAttrPanel = UnitAttrPanel("unitAttrPanel", buyInfo.transform);
             Fill(buyInfo, buyInfo.transform);
             buyInfo.m_unitAttrPanel.gameObject.SetActive(false);
             user.m_unitStatus.Add(buyInfo);

@@ -14,6 +14,13 @@ public static partial class KSceneBuilder
         // the unit: its rent price and ammunition
         KInitUnitParam badBoy = _gameMgr.transform.Find("DBUserInfo/BadBoy").GetComponent<KInitUnitParam>();
         badBoy.m_costGold = 5;
+        badBoy.m_unitDesc = "A light assault vehicle: fast and lightly armoured, with a heavy machine gun and an anti-tank gun.";
+        badBoy.m_originCountry = "USA";
+        badBoy.m_armorStarLevel = 2f;
+        badBoy.m_speedStarLevel = 4.5f;
+        badBoy.m_antiArmorStarLevel = 3f;
+        badBoy.m_antiAirStarLevel = 1f;
+        badBoy.m_fireRangeStarLevel = 2.5f;
         foreach (string ammoName in new string[] { "AP12_7", "HEAT25" })
         {
             KInitAmmoParam ammo = new KInitAmmoParam();
@@ -60,6 +67,7 @@ public static partial class KSceneBuilder
         Fill(entry.m_guiCptSlotList, entry.m_guiCptSlotList.transform);
         entry.m_guiUnitParamPanel = Widget<KGuiUnitParamPanel>("Params", props);
         Fill(entry.m_guiUnitParamPanel, entry.m_guiUnitParamPanel.transform);
+        entry.m_guiUnitAttrPanel = UnitAttrPanel("Attr", props);
         entry.m_guiAmmoList = Widget<KGuiAmmoList>("Ammo", props);
         entry.m_guiAmmoList.m_guiUnitAmmoItemList = new KGuiUnitAmmoItem[badBoy.m_ammoList.Count];
         for (int i = 0; i != badBoy.m_ammoList.Count; ++i)
@@ -226,6 +234,27 @@ public static partial class KSceneBuilder
         slider.eventReceiver = _store.gameObject;
         slider.functionName = _function;
         return slider;
+    }
+
+    /// <summary>
+    /// A unit's description, origin and star ratings, each of five stars.
+    /// </summary>
+    static KGuiUnitAttrPanel UnitAttrPanel(string _name, Transform _parent)
+    {
+        KGuiUnitAttrPanel attr = Widget<KGuiUnitAttrPanel>(_name, _parent);
+        Fill(attr, attr.transform);
+        foreach (KGuiStarManager stars in new KGuiStarManager[] { attr.m_armorStar, attr.m_speedStar, attr.m_antiArmorStar, attr.m_antiAir, attr.m_fireRangeStar })
+        {
+            stars.m_fullStarSpriteName = "star_full";
+            stars.m_halfStarSpriteName = "star_half";
+            stars.m_emptyStarSpriteName = "star_empty";
+            stars.m_starSprites = new UISprite[5];
+            for (int i = 0; i != stars.m_starSprites.Length; ++i)
+            {
+                stars.m_starSprites[i] = Widget<UISprite>("Star" + i, stars.transform);
+            }
+        }
+        return attr;
     }
 
     static GameObject EquipButton(string _name, KGuiEquipment _equip, string _msg)
