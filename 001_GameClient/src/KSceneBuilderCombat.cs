@@ -151,6 +151,8 @@ public static partial class KSceneBuilder
         user.m_factoryPanel.SetActive(false);
         // one unit purchase panel, the main screen's, which the combat screen shows too
         user.m_guiUnitPurchasePanel = entry.m_guiUnitPurchasePanel;
+        user.m_guiMyUnitParam = UnitParam("guiMyUnitParam", user.transform);
+        user.m_guiEnemyUnitParam = UnitParam("guiEnemyUnitParam", user.transform);
         Fill(user, user.transform);
         user.m_guiEnemyUnitParam.gameObject.SetActive(false);
         user.m_guiRespawnUnit.gameObject.SetActive(false);
@@ -302,6 +304,21 @@ public static partial class KSceneBuilder
             Fill(step, step.transform);
         }
         Fill(tutorial, tutorial.transform);
+    }
+
+    /// <summary>
+    /// A unit's name, icon and health, and its stats in the panel that OnSwitchUnitParam shows or hides.
+    /// </summary>
+    static KGuiUnitParam UnitParam(string _name, Transform _parent)
+    {
+        KGuiUnitParam param = Widget<KGuiUnitParam>(_name, _parent);
+        param.m_paramPanel = New("paramPanel", param.transform);
+        Fill(param, param.transform);
+        foreach (UILabel label in new UILabel[] { param.m_detectRangeLabel, param.m_hitRateLabel, param.m_reloadSpeedLabel, param.m_armorLabel, param.m_repairSpeedLabel, param.m_speedLabel })
+        {
+            label.transform.parent = param.m_paramPanel.transform;
+        }
+        return param;
     }
 
     static KGuiTutorialStep TutorialStep(KGuiTutorialPanel _tutorial, string _name)

@@ -68,6 +68,11 @@ public static partial class KSceneBuilder
         entry.m_guiUnitParamPanel = Widget<KGuiUnitParamPanel>("Params", props);
         Fill(entry.m_guiUnitParamPanel, entry.m_guiUnitParamPanel.transform);
         entry.m_guiUnitAttrPanel = UnitAttrPanel("Attr", props);
+        // the switch shows or hides the stats, leaving the description and stars
+        KGuiUnitParam paramSwitch = Widget<KGuiUnitParam>("ParamSwitch", props);
+        paramSwitch.m_paramPanel = entry.m_guiUnitParamPanel.gameObject;
+        Fill(paramSwitch, paramSwitch.transform);
+        Button<UIButton>("SwitchUnitParamBtn", props, "OnSwitchUnitParam");
         entry.m_guiAmmoList = Widget<KGuiAmmoList>("Ammo", props);
         entry.m_guiAmmoList.m_guiUnitAmmoItemList = new KGuiUnitAmmoItem[badBoy.m_ammoList.Count];
         for (int i = 0; i != badBoy.m_ammoList.Count; ++i)

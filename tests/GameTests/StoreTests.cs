@@ -85,6 +85,8 @@ public class StoreTests : IDisposable
         Assert.Equal("+0%", Text(m_ui + "UnitPropertyTabs/Params/labelArmorRate"));
         Assert.NotEqual("", Text(m_ui + "UnitPropertyTabs/Attr/unitDesc"));
         Assert.Equal("star_half", Sprite(m_ui + "UnitPropertyTabs/Attr/speedStar/Star4"));
+        Click(m_ui + "UnitPropertyTabs/SwitchUnitParamBtn");
+        Assert.False(Find(m_ui + "UnitPropertyTabs/Params").activeSelf);
         Assert.Equal("ammo_HEAT25", Sprite(m_ui + "UnitPropertyTabs/Ammo/Ammo1/ammoIcon"));
         // a new user's unit is locked: its rent panel opens with the 7-day price
         Assert.True(Find(m_ui + "UnitPurchase/Panel").activeSelf);
