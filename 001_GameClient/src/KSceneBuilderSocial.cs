@@ -168,7 +168,7 @@ public static partial class KSceneBuilder
         roots.m_watchName = "UIRoots";
         roots.m_watchTransList = new Transform[] { _gameMgr.m_loginState.m_ui.transform, ui, _gameMgr.m_constructState.m_ui.transform,
             _gameMgr.m_combatState.m_ui.transform, _gameMgr.GetComponentInChildren<KLobbyState>().m_ui.transform, settingUI,
-            _gameMgr.transform.Find("Store"), _gameMgr.transform.Find("HintService"), help.transform };
+            _gameMgr.transform.Find("Store"), _gameMgr.transform.Find("HintService"), help.transform, entry.m_guiUnitPurchasePanel.transform };
         KGuiStrench strench = Widget<KGuiStrench>("Strench", _gameMgr.transform);
         strench.m_strenchItems = new KStrenchItem[] { roots };
         Fill(strench, strench.transform);

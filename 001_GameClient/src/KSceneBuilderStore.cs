@@ -103,8 +103,8 @@ public static partial class KSceneBuilder
         Button<UIButton>("CloseBtn", entry.m_equipmentPanel.transform, "OnCloseEquipmentPanel");
         entry.m_equipmentPanel.SetActive(false);
 
-        // renting a locked unit
-        KGuiUnitPurchasePanel purchase = Widget<KGuiUnitPurchasePanel>("UnitPurchase", ui);
+        // renting a locked unit: beside the states' UIs, as the main screen and combat both open it
+        KGuiUnitPurchasePanel purchase = Widget<KGuiUnitPurchasePanel>("UnitPurchase", _gameMgr.transform);
         entry.m_guiUnitPurchasePanel = purchase;
         purchase.m_uiGO = New("Panel", purchase.transform);
         Transform panel = purchase.m_uiGO.transform;

@@ -43,20 +43,22 @@ public class CombatTests : IDisposable
         return m_gameMgr.m_hintService.m_questDescLabel.text;
     }
 
-    // A new player rents BadBoy in the garage (which brings its ammo), takes a free play and starts
-    // a battle on the first map with two players a side; the factory panel then offers BadBoy.
+    // A new player takes a free play and starts a battle on the first map with two players a side,
+    // rents the locked BadBoy from the factory panel (which brings its ammo); the panel then offers it.
     private void StartSinglePlayerBattle()
     {
-        Do("click " + m_entry + "FactoryTabs/BadBoy");
-        Do("click " + m_entry + "UnitPurchase/Panel/Days/Day7");
-        Do("click " + m_entry + "UnitPurchase/Panel/BuyBtn");
-        Do("click KGameManager/HintService/Question/YesBtn");
-        Assert.True(GameSession.RunUntil(() => m_user.GetUnitByName("BadBoy").m_eLockType != KDBUnit.ELockType.eLock));
         Assert.Contains("3", OpenSinglePlayerGate());
         Do("click KGameManager/HintService/Question/YesBtn");
         Do("click " + m_entry + "SinglePlayer/Map0");
         Do("type " + m_entry + "SinglePlayer/AINum/Popup 2");
         Do("click " + m_entry + "SinglePlayer/StartBtn");
+        Assert.True(GameSession.RunUntil(() => m_combat.m_guiCombatUser.m_btnUnlockUnit.activeInHierarchy));
+        Do("click " + m_combatUI + "CombatUser/Factory/UnlockBtn");
+        Do("click KGameManager/UnitPurchase/Panel/Days/Day7");
+        Do("click KGameManager/UnitPurchase/Panel/BuyBtn");
+        Do("click KGameManager/HintService/Question/YesBtn");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_hintService.m_hint.activeSelf));
+        Do("click KGameManager/HintService/Hint/OkBtn");
         Assert.True(GameSession.RunUntil(() => m_combat.m_guiCombatUser.m_btnPurchase.activeInHierarchy));
     }
 

@@ -11,6 +11,7 @@ public class StoreTests : IDisposable
     const string m_ui = "KGameManager/EntryState/UI/";
     const string m_slots = m_ui + "UnitPropertyTabs/Slots/";
     const string m_store = "KGameManager/Store/";
+    const string m_rent = "KGameManager/UnitPurchase/Panel";
     private GameSession m_session = new GameSession();
     private KGameManager m_gameMgr;
     private KDBUserInfo m_user;
@@ -89,12 +90,12 @@ public class StoreTests : IDisposable
         Assert.False(Find(m_ui + "UnitPropertyTabs/Params").activeSelf);
         Assert.Equal("ammo_HEAT25", Sprite(m_ui + "UnitPropertyTabs/Ammo/Ammo1/ammoIcon"));
         // a new user's unit is locked: its rent panel opens with the 7-day price
-        Assert.True(Find(m_ui + "UnitPurchase/Panel").activeSelf);
-        Assert.Equal("5", Text(m_ui + "UnitPurchase/Panel/costGoldLabel"));
+        Assert.True(Find(m_rent).activeSelf);
+        Assert.Equal("5", Text(m_rent + "/costGoldLabel"));
 
         Click(m_ui + "UnitPropertyTabs/BackBtn");
         Assert.True(Find(m_ui + "FactoryTabs").activeSelf);
-        Assert.False(Find(m_ui + "UnitPurchase/Panel").activeSelf);
+        Assert.False(Find(m_rent).activeSelf);
     }
 
     [Fact]
@@ -146,10 +147,10 @@ public class StoreTests : IDisposable
     {
         Login();
         Click(m_ui + "FactoryTabs/BadBoy");
-        Click(m_ui + "UnitPurchase/Panel/Days/Day30");
-        Assert.Equal("15", Text(m_ui + "UnitPurchase/Panel/costGoldLabel"));
-        Click(m_ui + "UnitPurchase/Panel/Days/Day7");
-        Click(m_ui + "UnitPurchase/Panel/BuyBtn");
+        Click(m_rent + "/Days/Day30");
+        Assert.Equal("15", Text(m_rent + "/costGoldLabel"));
+        Click(m_rent + "/Days/Day7");
+        Click(m_rent + "/BuyBtn");
         Click("KGameManager/HintService/Question/YesBtn");
 
         Assert.True(GameSession.RunUntil(() => Find("KGameManager/HintService/Hint").activeSelf));
@@ -166,7 +167,7 @@ public class StoreTests : IDisposable
         Assert.Equal(100, m_user.GetAmmo("AP12_7").m_quantity);
 
         Click("KGameManager/HintService/Hint/OkBtn");
-        Assert.False(Find(m_ui + "UnitPurchase/Panel").activeSelf);
+        Assert.False(Find(m_rent).activeSelf);
     }
 
     [Fact]
@@ -180,10 +181,10 @@ public class StoreTests : IDisposable
         Click("KGameManager/HintService/Error/OkBtn");
 
         // 30 days cost 15 gold, more than the 8 there are: the buy button gives way to the gold page of the store
-        Click(m_ui + "UnitPurchase/Panel/Days/Day30");
-        Assert.True(GameSession.RunUntil(() => !Find(m_ui + "UnitPurchase/Panel/BuyBtn").activeSelf));
-        Assert.True(Find(m_ui + "UnitPurchase/Panel/RechargeBtn").activeSelf);
-        Click(m_ui + "UnitPurchase/Panel/RechargeBtn");
+        Click(m_rent + "/Days/Day30");
+        Assert.True(GameSession.RunUntil(() => !Find(m_rent + "/BuyBtn").activeSelf));
+        Assert.True(Find(m_rent + "/RechargeBtn").activeSelf);
+        Click(m_rent + "/RechargeBtn");
         Assert.True(Find(m_store + "GoldPage").activeInHierarchy);
         Assert.Equal(8, Account().m_gold);
         Assert.Empty(Account().m_paidSlots);
