@@ -180,6 +180,7 @@ public partial class KGameServer
 
             #region units and battle
             case 74: // ClothingSkill ("Y") / NOClothingSkill ("N"): mount a researched technology on a unit's slot
+                a.FinishTasks(m_data, now);
                 string slotKey = _req.weaponid + "|" + _req.levels;
                 if (_req.productid == "N" && a.m_mounted.Remove(slotKey))
                     r.result = "NOCLOTHING";

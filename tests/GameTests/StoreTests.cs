@@ -102,8 +102,9 @@ public class StoreTests : IDisposable
     public void MountingAndUnmountingEquipmentOnASlot()
     {
         Login();
-        // ESA (T1) researched, CA (T2) not
-        Account().m_techs.Add("T1");
+        // ESA (T1) researched at the lab, whose time ran out with no request since; CA (T2) not
+        KServerTemplate lab = m_session.m_data.GetTemplateByName("BattleLab");
+        Account().m_buildings[1000] = new KServerBuilding { m_kid = 1000, m_template = lab, m_level = lab.GetLevel(1), m_status = "S", m_productID = "T1", m_taskTime = 300 };
         m_user.GetTechnology("ESA").m_eResearchState = KDBTechnology.EResearchState.eAlreadyResearch;
         Click(m_ui + "FactoryTabs/BadBoy");
         Click(m_slots + "Slot0");
