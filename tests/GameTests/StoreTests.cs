@@ -11,6 +11,7 @@ public class StoreTests : IDisposable
     const string m_ui = "KGameManager/EntryState/UI/";
     const string m_slots = m_ui + "UnitPropertyTabs/Slots/";
     const string m_store = "KGameManager/Store/";
+    const string m_rent = "KGameManager/UnitPurchase/Panel";
     private GameSession m_session = new GameSession();
     private KGameManager m_gameMgr;
     private KDBUserInfo m_user;
@@ -79,23 +80,31 @@ public class StoreTests : IDisposable
         Assert.Equal("slot_lock", Sprite(m_slots + "Slot1/slotSprite"));
         Assert.True(Find(m_slots + "Slot1/rankLabel").GetComponent<UILabel>().enabled);
         Assert.True(Find(m_slots + "Slot6/BuySlotBtn").activeSelf);
+        // a slot locked by rank or not bought takes no click
+        Assert.Equal("disabled " + m_slots + "Slot1", m_session.Do("click " + m_slots + "Slot1"));
+        Assert.Equal("disabled " + m_slots + "Slot8", m_session.Do("click " + m_slots + "Slot8"));
         Assert.Equal("+0%", Text(m_ui + "UnitPropertyTabs/Params/labelArmorRate"));
+        Assert.NotEqual("", Text(m_ui + "UnitPropertyTabs/Attr/unitDesc"));
+        Assert.Equal("star_half", Sprite(m_ui + "UnitPropertyTabs/Attr/speedStar/Star4"));
+        Click(m_ui + "UnitPropertyTabs/SwitchUnitParamBtn");
+        Assert.False(Find(m_ui + "UnitPropertyTabs/Params").activeSelf);
         Assert.Equal("ammo_HEAT25", Sprite(m_ui + "UnitPropertyTabs/Ammo/Ammo1/ammoIcon"));
         // a new user's unit is locked: its rent panel opens with the 7-day price
-        Assert.True(Find(m_ui + "UnitPurchase/Panel").activeSelf);
-        Assert.Equal("5", Text(m_ui + "UnitPurchase/Panel/costGoldLabel"));
+        Assert.True(Find(m_rent).activeSelf);
+        Assert.Equal("5", Text(m_rent + "/costGoldLabel"));
 
         Click(m_ui + "UnitPropertyTabs/BackBtn");
         Assert.True(Find(m_ui + "FactoryTabs").activeSelf);
-        Assert.False(Find(m_ui + "UnitPurchase/Panel").activeSelf);
+        Assert.False(Find(m_rent).activeSelf);
     }
 
     [Fact]
     public void MountingAndUnmountingEquipmentOnASlot()
     {
         Login();
-        // ESA (T1) researched, CA (T2) not
-        Account().m_techs.Add("T1");
+        // ESA (T1) researched at the lab, whose time ran out with no request since; CA (T2) not
+        KServerTemplate lab = m_session.m_data.GetTemplateByName("BattleLab");
+        Account().m_buildings[1000] = new KServerBuilding { m_kid = 1000, m_template = lab, m_level = lab.GetLevel(1), m_status = "S", m_productID = "T1", m_taskTime = 300 };
         m_user.GetTechnology("ESA").m_eResearchState = KDBTechnology.EResearchState.eAlreadyResearch;
         Click(m_ui + "FactoryTabs/BadBoy");
         Click(m_slots + "Slot0");
@@ -107,7 +116,7 @@ public class StoreTests : IDisposable
         Assert.True(GameSession.RunUntil(() => Sprite(m_slots + "Slot0/slotSprite") == "cpt_ESA"));
         Assert.Equal("T1", Account().m_mounted["BadBoy|0"]);
         Assert.Equal("ESA", m_user.GetUnitByName("BadBoy").m_slots[0].m_techName);
-        Assert.Equal("+0.05%", Text(m_ui + "guiUnitBonus/bonusArmor"));
+        Assert.Equal("+5%", Text(m_ui + "guiUnitBonus/bonusArmor"));
 
         Assert.True(GameSession.RunUntil(() => Find(m_ui + "Equipment/ESA/UnmountBtn").activeSelf));
         Click(m_ui + "Equipment/ESA/UnmountBtn");
@@ -139,10 +148,10 @@ public class StoreTests : IDisposable
     {
         Login();
         Click(m_ui + "FactoryTabs/BadBoy");
-        Click(m_ui + "UnitPurchase/Panel/Days/Day30");
-        Assert.Equal("15", Text(m_ui + "UnitPurchase/Panel/costGoldLabel"));
-        Click(m_ui + "UnitPurchase/Panel/Days/Day7");
-        Click(m_ui + "UnitPurchase/Panel/BuyBtn");
+        Click(m_rent + "/Days/Day30");
+        Assert.Equal("15", Text(m_rent + "/costGoldLabel"));
+        Click(m_rent + "/Days/Day7");
+        Click(m_rent + "/BuyBtn");
         Click("KGameManager/HintService/Question/YesBtn");
 
         Assert.True(GameSession.RunUntil(() => Find("KGameManager/HintService/Hint").activeSelf));
@@ -159,7 +168,7 @@ public class StoreTests : IDisposable
         Assert.Equal(100, m_user.GetAmmo("AP12_7").m_quantity);
 
         Click("KGameManager/HintService/Hint/OkBtn");
-        Assert.False(Find(m_ui + "UnitPurchase/Panel").activeSelf);
+        Assert.False(Find(m_rent).activeSelf);
     }
 
     [Fact]
@@ -173,10 +182,10 @@ public class StoreTests : IDisposable
         Click("KGameManager/HintService/Error/OkBtn");
 
         // 30 days cost 15 gold, more than the 8 there are: the buy button gives way to the gold page of the store
-        Click(m_ui + "UnitPurchase/Panel/Days/Day30");
-        Assert.True(GameSession.RunUntil(() => !Find(m_ui + "UnitPurchase/Panel/BuyBtn").activeSelf));
-        Assert.True(Find(m_ui + "UnitPurchase/Panel/RechargeBtn").activeSelf);
-        Click(m_ui + "UnitPurchase/Panel/RechargeBtn");
+        Click(m_rent + "/Days/Day30");
+        Assert.True(GameSession.RunUntil(() => !Find(m_rent + "/BuyBtn").activeSelf));
+        Assert.True(Find(m_rent + "/RechargeBtn").activeSelf);
+        Click(m_rent + "/RechargeBtn");
         Assert.True(Find(m_store + "GoldPage").activeInHierarchy);
         Assert.Equal(8, Account().m_gold);
         Assert.Empty(Account().m_paidSlots);
