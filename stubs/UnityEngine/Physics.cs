@@ -434,7 +434,9 @@ namespace UnityEngine
             float dist = to.magnitude;
             if (dist <= stoppingDistance || dist < 1e-4f)
                 return;
-            float step = Math.Min(speed * dt, dist - stoppingDistance);
+            // The last step ends a hair inside the stopping distance: ending on it exactly, rounding could
+            // leave the agent just outside, where it would stand for good, never arrived.
+            float step = Math.Min(speed * dt, dist - stoppingDistance * 0.99f);
             transform.position = pos + to * (step / dist);
             Vector3 flat = new Vector3(to.x, 0f, to.z);
             if (flat.sqrMagnitude > 1e-8f)

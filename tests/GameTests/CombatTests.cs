@@ -164,13 +164,17 @@ public class CombatTests : IDisposable
         Assert.Equal("BadBoy_fac" + m_combat.m_localPI.m_facID, unit.name);
         Assert.Equal(m_combat.m_respawnTrans[m_combat.m_localPI.m_facID, 0].position, unit.transform.position);
 
-        // a click on the battlefield (no widget under the pointer) sends the unit to that point
-        Vector3 start = unit.transform.position;
-        Do("click KGameManager/CombatState");
-        Vector3 dest = m_combat.m_hitMarker.transform.position;
-        Assert.True(m_combat.m_hitMarker.gameObject.activeSelf);
-        Assert.Equal(dest, unit.GetComponent<NavMeshAgent>().destination);
-        Assert.True(GameSession.RunUntil(() => (unit.transform.position - dest).magnitude < (start - dest).magnitude / 2));
+        // a click on the battlefield (no widget under the pointer) sends the unit to that point, where
+        // it stops, as the AI's tasks wait for it to; the camera follows it, so each click leads it on
+        for (int i = 0; i != 3; ++i)
+        {
+            Do("click KGameManager/CombatState");
+            Vector3 dest = m_combat.m_hitMarker.transform.position;
+            Assert.True(m_combat.m_hitMarker.gameObject.activeSelf);
+            Assert.Equal(dest, unit.GetComponent<NavMeshAgent>().destination);
+            Assert.False(unit.m_navCpt.IsStop());
+            Assert.True(GameSession.RunUntil(() => unit.m_navCpt.IsStop()));
+        }
 
         // the fire button shoots one round of the current ammunition
         int rounds = unit.m_fireCtlSysCpt.GetCurrentAmmoCount();
