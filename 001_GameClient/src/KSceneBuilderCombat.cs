@@ -432,7 +432,8 @@ public static partial class KSceneBuilder
             fireCtl.m_weaponList = new KWeapon[] { launcher };
         }
 
-        // AI: aiming and firing run side by side; guard, engage, capture and assault take turns
+        // AI: aiming and firing run side by side; guard or engage, then the commander's capture or
+        // assault, a node further along, which engaging holds back and resumes when it ends
         KAITaskMgrCpt taskMgr = go.AddComponent<KAITaskMgrCpt>();
         GameObject parallelGO = New("Tasks", go.transform);
         KAITaskNodeParalle parallel = parallelGO.AddComponent<KAITaskNodeParalle>();
@@ -440,11 +441,14 @@ public static partial class KSceneBuilder
         GameObject selectorGO = New("Selector", parallelGO.transform);
         KAITaskNodeSelector selector = selectorGO.AddComponent<KAITaskNodeSelector>();
         KAITask guard = AITask<KAITaskGuard>(selectorGO, "taskGuard", true);
-        selector.m_tasks = new KAITask[] { guard, AITask<KAITaskEngage>(selectorGO, "taskEngage", false),
-            AITask<KAITaskCapture>(selectorGO, "taskCapture", false), AITask<KAITaskAssult>(selectorGO, "taskAssult", false) };
+        selector.m_tasks = new KAITask[] { guard, AITask<KAITaskEngage>(selectorGO, "taskEngage", false) };
         selector.m_defaultSelectTask = guard;
         selector.m_curSelectTask = guard;
+        GameObject cmdSelectorGO = New("CommanderTasks", selectorGO.transform);
+        KAITaskNodeSelector cmdSelector = cmdSelectorGO.AddComponent<KAITaskNodeSelector>();
+        cmdSelector.m_tasks = new KAITask[] { AITask<KAITaskCapture>(cmdSelectorGO, "taskCapture", false), AITask<KAITaskAssult>(cmdSelectorGO, "taskAssult", false) };
         parallel.m_nextTN = selector;
+        selector.m_nextTN = cmdSelector;
         taskMgr.m_rootTN = parallel;
         return go;
     }

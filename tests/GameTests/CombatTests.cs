@@ -94,6 +94,12 @@ public class CombatTests : IDisposable
         Assert.Equal(2, m_combat.m_maxTeamSize);
         ProduceUnit();
 
+        // an enemy AI unit that its commander sends to capture or assault still guards on its way:
+        // an enemy it sees is engaged, holding the commander's task back until the fight ends
+        KAITaskMgrCpt ai = FindUnit(KPlayerInfo.EPlayerRole.eMobileUnit, true).m_taskMgrCpt;
+        Assert.True(GameSession.RunUntil(() => ai.QueryTask("taskCapture").m_isRunning || ai.QueryTask("taskAssult").m_isRunning));
+        Assert.True(ai.QueryTask("taskGuard").m_isRunning);
+
         // the player strikes the enemy HQ down: the enemy base blows up and the match ends
         KUnit enemyHQ = FindUnit(KPlayerInfo.EPlayerRole.eHQUnit, true);
         Shoot(enemyHQ);
