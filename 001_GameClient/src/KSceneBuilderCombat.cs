@@ -52,7 +52,8 @@ public static partial class KSceneBuilder
         hitLib.m_prefabLibraryName = "mtl_concrete";
         hitLib.m_prefabs = new GameObject[] { EngineHost.MakePrefab(New("HitEffect", hitLib.transform)) };
 
-        // units: BadBoy fires the ammo the player owns, the defensive cannon and the HQ are the AI's
+        // units: BadBoy fires the ammo the player owns, the defensive cannon and the HQ are the AI's; the
+        // cannon reaches less far than BadBoy, which holds at its own reach to fight it
         KPrefabLibrary unitLib = Widget<KPrefabLibrary>("UnitLibrary", _gameMgr.transform);
         unitLib.m_prefabLibraryName = "Units";
         List<GameObject> unitPrefabs = new List<GameObject>();
@@ -71,7 +72,7 @@ public static partial class KSceneBuilder
             {
                 UnitData(unit, 500, 1f, 600, 0f, 70, 5);
                 unit.m_ammoList.Add(FreeAmmo("MG12_7", 30, 1f));
-                unit.m_prefab = UnitPrefab(unit, unitLib.transform, false, bullets, 70f);
+                unit.m_prefab = UnitPrefab(unit, unitLib.transform, false, bullets, 50f);
             }
             else if (unit.m_unitName == "FieldHQ")
             {
