@@ -52,7 +52,8 @@ public static partial class KSceneBuilder
         hitLib.m_prefabLibraryName = "mtl_concrete";
         hitLib.m_prefabs = new GameObject[] { EngineHost.MakePrefab(New("HitEffect", hitLib.transform)) };
 
-        // units: BadBoy fires the ammo the player owns, the defensive cannon and the HQ are the AI's
+        // units: BadBoy fires the ammo the player owns, the defensive cannon and the HQ are the AI's; the
+        // cannon reaches less far than BadBoy, which holds at its own reach to fight it
         KPrefabLibrary unitLib = Widget<KPrefabLibrary>("UnitLibrary", _gameMgr.transform);
         unitLib.m_prefabLibraryName = "Units";
         List<GameObject> unitPrefabs = new List<GameObject>();
@@ -71,7 +72,7 @@ public static partial class KSceneBuilder
             {
                 UnitData(unit, 500, 1f, 600, 0f, 70, 5);
                 unit.m_ammoList.Add(FreeAmmo("MG12_7", 30, 1f));
-                unit.m_prefab = UnitPrefab(unit, unitLib.transform, false, bullets, 70f);
+                unit.m_prefab = UnitPrefab(unit, unitLib.transform, false, bullets, 50f);
             }
             else if (unit.m_unitName == "FieldHQ")
             {
@@ -450,7 +451,8 @@ public static partial class KSceneBuilder
             fireCtl.m_weaponList = new KWeapon[] { launcher };
         }
 
-        // AI: aiming and firing run side by side; guard, engage, capture and assault take turns
+        // AI: aiming and firing run side by side; guard or engage, then the commander's capture or
+        // assault, a node further along, which engaging holds back and resumes when it ends
         KAITaskMgrCpt taskMgr = go.AddComponent<KAITaskMgrCpt>();
         GameObject parallelGO = New("Tasks", go.transform);
         KAITaskNodeParalle parallel = parallelGO.AddComponent<KAITaskNodeParalle>();
@@ -458,11 +460,14 @@ public static partial class KSceneBuilder
         GameObject selectorGO = New("Selector", parallelGO.transform);
         KAITaskNodeSelector selector = selectorGO.AddComponent<KAITaskNodeSelector>();
         KAITask guard = AITask<KAITaskGuard>(selectorGO, "taskGuard", true);
-        selector.m_tasks = new KAITask[] { guard, AITask<KAITaskEngage>(selectorGO, "taskEngage", false),
-            AITask<KAITaskCapture>(selectorGO, "taskCapture", false), AITask<KAITaskAssult>(selectorGO, "taskAssult", false) };
+        selector.m_tasks = new KAITask[] { guard, AITask<KAITaskEngage>(selectorGO, "taskEngage", false) };
         selector.m_defaultSelectTask = guard;
         selector.m_curSelectTask = guard;
+        GameObject cmdSelectorGO = New("CommanderTasks", selectorGO.transform);
+        KAITaskNodeSelector cmdSelector = cmdSelectorGO.AddComponent<KAITaskNodeSelector>();
+        cmdSelector.m_tasks = new KAITask[] { AITask<KAITaskCapture>(cmdSelectorGO, "taskCapture", false), AITask<KAITaskAssult>(cmdSelectorGO, "taskAssult", false) };
         parallel.m_nextTN = selector;
+        selector.m_nextTN = cmdSelector;
         taskMgr.m_rootTN = parallel;
         return go;
     }
