@@ -83,7 +83,8 @@ public static partial class KSceneBuilder
         unitLib.m_prefabs = unitPrefabs.ToArray();
         dbUserInfo.m_ammoRequireList = new KAmmoRequire[] { AmmoRequire("AP12_7", 1), AmmoRequire("HEAT25", 3) };
 
-        // single-player panel: the map, the number of AI players and their difficulty
+        // single-player panel: the map, the number of AI players and their difficulty (the popup's index is
+        // KCombatState's difficulty level, 0 to 3)
         Transform single = entry.m_singlePlayerPanel.transform;
         for (int i = 0; i != m_mapIDs.Length; ++i)
         {
@@ -95,7 +96,7 @@ public static partial class KSceneBuilder
         entry.m_chooseAINumPC = New("AINum", single);
         CombatPopup("Popup", entry.m_chooseAINumPC.transform, combat.gameObject, "OnChangeAINum", "6", "1", "2", "3", "4", "5", "6");
         entry.m_chooseAINumMobile = New("AINumMobile", single);
-        combat.m_difficultyLevelPopup = CombatPopup("Difficulty", single, combat.gameObject, "OnChangeAIDifficulty", "Recruit", "Recruit", "Regular");
+        combat.m_difficultyLevelPopup = CombatPopup("Difficulty", single, combat.gameObject, "OnChangeAIDifficulty", "Recruit", "Recruit", "Regular", "Veteran", "Elite");
         // the promotion a match's experience may bring, shown back on the main screen
         entry.m_guiPromotion = Widget<KGuiPromotion>("Promotion", entry.m_ui.transform);
         Button<UIButton>("CloseBtn", entry.m_guiPromotion.transform, "HideUpgradeRankUI");

@@ -44,7 +44,8 @@ public class CombatTests : IDisposable
     }
 
     // A new player rents BadBoy in the garage (which brings its ammo), takes a free play and starts
-    // a battle on the first map with two players a side; the factory panel then offers BadBoy.
+    // a battle on the first map with two players a side at the hardest level; the factory panel then
+    // offers BadBoy.
     private void StartSinglePlayerBattle()
     {
         Do("click " + m_entry + "FactoryTabs/BadBoy");
@@ -56,6 +57,7 @@ public class CombatTests : IDisposable
         Do("click KGameManager/HintService/Question/YesBtn");
         Do("click " + m_entry + "SinglePlayer/Map0");
         Do("type " + m_entry + "SinglePlayer/AINum/Popup 2");
+        Do("type " + m_entry + "SinglePlayer/Difficulty Elite");
         Do("click " + m_entry + "SinglePlayer/StartBtn");
         Assert.True(GameSession.RunUntil(() => m_combat.m_guiCombatUser.m_btnPurchase.activeInHierarchy));
     }
@@ -92,6 +94,10 @@ public class CombatTests : IDisposable
         Assert.Same(m_combat, m_gameMgr.m_actGameState);
         Assert.Equal(KCombatState.EPlayMode.eSinglePlayerMode, m_combat.m_ePlayMode);
         Assert.Equal(2, m_combat.m_maxTeamSize);
+        // the hardest level draws the AI's ranks from the top seven; the enemy team is all AI
+        Assert.Equal(3, m_combat.m_difficultyLevel);
+        Assert.Equal(2, m_combat.m_fac1AIList.Count);
+        Assert.All(m_combat.m_fac0AIList.Concat(m_combat.m_fac1AIList), rank => Assert.InRange(m_user.GetRankLevel(rank), 16, 22));
         ProduceUnit();
 
         // the player strikes the enemy HQ down: the enemy base blows up and the match ends
