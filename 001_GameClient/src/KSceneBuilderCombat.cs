@@ -237,8 +237,8 @@ public static partial class KSceneBuilder
     /// <summary>
     /// The combat tutorial of a new account (KEntryState starts it until eFinishCombatTutorial is
     /// set): a hint on the main screen loads "3sceneTutorial"; there the factory opens, the player
-    /// produces BadBoy (its ammo topped up), the enemy cannons, then the enemy HQ, become targets, and
-    /// the tutorial is finished when the HQ falls.
+    /// produces BadBoy (its ammo topped up: AP, and enough HEAT to outlast the targets' repair), the
+    /// enemy cannons, then the enemy HQ, become targets, and the tutorial is finished when the HQ falls.
     /// </summary>
     static void BuildCombatTutorial(KGameManager _gameMgr, KGuiCombatUser _user)
     {
@@ -266,9 +266,11 @@ public static partial class KSceneBuilder
 
         KGuiTutorialStep produce = TutorialStep(tutorial, "Produce");
         KTutorialCheckAmmo ammo = TutorialCheck<KTutorialCheckAmmo>(tutorial, "Ammo");
-        ammo.m_requestAAI = new KRequestAddAmmoItem[] { new KRequestAddAmmoItem() };
+        ammo.m_requestAAI = new KRequestAddAmmoItem[] { new KRequestAddAmmoItem(), new KRequestAddAmmoItem() };
         ammo.m_requestAAI[0].m_ammoName = "AP12_7";
         ammo.m_requestAAI[0].m_checkNum = 100;
+        ammo.m_requestAAI[1].m_ammoName = "HEAT25";
+        ammo.m_requestAAI[1].m_checkNum = 400;
         KTutorialCheckProductUnit product = TutorialCheck<KTutorialCheckProductUnit>(tutorial, "Product");
         product.m_tutorialChannel = tutorial.m_tutorialChannel;
         product.m_unitTypeName = "BadBoy";

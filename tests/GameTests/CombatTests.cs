@@ -220,8 +220,8 @@ public class CombatTests : IDisposable
     }
 
     // J39: a new account is led from a hint on the main screen into the tutorial map, produces its
-    // unit there (its ammo topped up), destroys the enemy cannons, then the HQ, and the combat
-    // tutorial is recorded as finished.
+    // unit there (its ammo topped up, enough to destroy the enemy cannons and HQ though they repair
+    // while it reloads), destroys the cannons, then the HQ, and the combat tutorial is recorded as finished.
     [Fact]
     public void NewAccountPlaysTheCombatTutorialToTheEnd()
     {
@@ -233,10 +233,15 @@ public class CombatTests : IDisposable
         Assert.Equal(KCombatState.EPlayMode.eTutorialMode, m_combat.m_ePlayMode);
         Assert.Equal("Produce", tutorial.m_lastStepName);
         Assert.True(GameSession.RunUntil(() => m_user.GetAmmo("AP12_7").m_quantity == 100));
-        Assert.Equal(100, ProduceUnit().m_fireCtlSysCpt.GetCurrentAmmoCount());
+        KUnit unit = ProduceUnit();
+        Assert.Equal(100, unit.m_fireCtlSysCpt.GetCurrentAmmoCount());
         Assert.True(GameSession.RunUntil(() => tutorial.m_lastStepName == "Attack"));
 
-        foreach (KUnit cannon in UnityEngine.Object.FindObjectsOfType<KUnit>().Where(u => u.m_pi.m_facID == 1 && u.m_prefabName == "Cannon"))
+        KUnit[] targets = UnityEngine.Object.FindObjectsOfType<KUnit>().Where(u => u.m_pi.m_facID == 1).ToArray();
+        KLauncherLOS launcher = (KLauncherLOS)unit.m_fireCtlSysCpt.m_weaponList[0];
+        double repairPerRound = targets[0].m_dbUnit.m_repairSpeed * launcher.m_reloadTimer.m_fInterval;
+        Assert.True(launcher.m_ammoList.Sum(a => a.m_ammoCnt * (a.m_decHealth - repairPerRound)) >= targets.Sum(u => u.m_healthCpt.m_maxHealth));
+        foreach (KUnit cannon in targets.Where(u => u.m_prefabName == "Cannon"))
         {
             Shoot(cannon);
         }
