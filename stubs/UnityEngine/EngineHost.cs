@@ -1,5 +1,5 @@
 // Stands in for the Unity player itself (not Unity API): the frame loop that calls Awake/OnEnable/Start/
-// Update/LateUpdate/FixedUpdate/OnDisable/OnDestroy, coroutines, end-of-frame destroys, scene loading
+// Update/LateUpdate/FixedUpdate/OnGUI/OnDisable/OnDestroy, coroutines, end-of-frame destroys, scene loading
 // by the builders that the game's start registers, Instantiate's cloning, message delivery, and the
 // host's typed commands (click, type, key, wait, show, quit) in place of a screen and a mouse.
 using System;
@@ -81,7 +81,7 @@ namespace UnityEngine
                     Activate(c);
         }
 
-        // One frame: pending Start, Update, coroutines, LateUpdate, FixedUpdate (with trigger checks),
+        // One frame: pending Start, Update, coroutines, LateUpdate, FixedUpdate (with trigger checks), OnGUI,
         // then end-of-frame destroys and pending scene loads.
         public static void Frame()
         {
@@ -125,6 +125,14 @@ namespace UnityEngine
                 Physics.StepTriggers();
             }
             Time.s_deltaTime = dt;
+
+            GUI.s_labels.Clear();
+            foreach (MonoBehaviour b in Running())
+                if (b.m_enabledState && b.m_started && !b.m_destroyed)
+                {
+                    GUI.s_drawer = b.gameObject;
+                    Call(b, "OnGUI");
+                }
 
             EndOfFrame();
         }
@@ -875,6 +883,9 @@ namespace UnityEngine
                 else if (c is UIPopupList)
                     sb.Append(" selection=\"").Append(((UIPopupList)c).selection).Append('"');
             }
+            foreach (KeyValuePair<GameObject, string> label in GUI.s_labels)
+                if (label.Key == go)
+                    sb.Append(" gui=\"").Append(label.Value).Append('"');
             sb.Append('\n');
             foreach (Transform child in go.transform.m_children.ToArray())
                 ShowTree(child.gameObject, path + "/", sb);

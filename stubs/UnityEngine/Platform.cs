@@ -1,6 +1,6 @@
 // Stands in for Unity's player services (UnityEngine: Time, Input, KeyCode, Touch, Screen, Application,
 // PlayerPrefs kept in a file, QualitySettings, SystemInfo, WWW's URL escaping, Debug to standard error,
-// GUI). Input sees only the host's `key` command; the screen is a fixed resolution.
+// GUI labels kept for `show`). Input sees only the host's `key` command; the screen is a fixed resolution.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -284,9 +284,13 @@ namespace UnityEngine
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
+    // The labels drawn by this frame's OnGUI calls, each with the object whose script drew it (shown by `show`).
     public static class GUI
     {
+        internal static GameObject s_drawer;
+        internal static readonly List<KeyValuePair<GameObject, string>> s_labels = new List<KeyValuePair<GameObject, string>>();
+
         public static Color color { get; set; }
-        public static void Label(Rect position, string text) { }
+        public static void Label(Rect position, string text) { s_labels.Add(new KeyValuePair<GameObject, string>(s_drawer, text)); }
     }
 }

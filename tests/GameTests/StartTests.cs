@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests
 {
     // The start: the first scene loads "0loginScene" through the scene builders that Main registers,
-    // and KGameManager.Awake begins the login state with its UI active.
+    // and KGameManager.Awake begins the login state with its UI active, under the statistics overlay.
     [Fact]
     public void FirstSceneLoadsLoginSceneAndBeginsLoginState()
     {
@@ -21,6 +21,9 @@ public class StartTests
         Assert.True(gameMgr.m_loginState.m_centerPanel.activeSelf);
         Assert.False(gameMgr.m_entryState.m_ui.activeSelf);
         Assert.Equal(KSceneBuilder.m_serverIP, gameMgr.m_curSelectServer);
-        Assert.Contains("KGameManager/LoginState/UI/PcPlatform/LoginBtn", EngineHost.Execute("show"));
+        string screen = EngineHost.Execute("show");
+        Assert.Contains("KGameManager/LoginState/UI/PcPlatform/LoginBtn", screen);
+        // J44: the statistics overlay (OnGUI) shows the resolution and frame rate
+        Assert.Contains("KGameManager/GameStatistic gui=\"" + Screen.width + "X" + Screen.height + ": ", screen);
     }
 }
