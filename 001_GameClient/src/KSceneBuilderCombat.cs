@@ -84,7 +84,8 @@ public static partial class KSceneBuilder
         unitLib.m_prefabs = unitPrefabs.ToArray();
         dbUserInfo.m_ammoRequireList = new KAmmoRequire[] { AmmoRequire("AP12_7", 1), AmmoRequire("HEAT25", 3) };
 
-        // single-player panel: the map, the number of AI players and their difficulty
+        // single-player panel: the map, the number of AI players and their difficulty (the popup's index is
+        // KCombatState's difficulty level, 0 to 3)
         Transform single = entry.m_singlePlayerPanel.transform;
         for (int i = 0; i != m_mapIDs.Length; ++i)
         {
@@ -96,7 +97,7 @@ public static partial class KSceneBuilder
         entry.m_chooseAINumPC = New("AINum", single);
         CombatPopup("Popup", entry.m_chooseAINumPC.transform, combat.gameObject, "OnChangeAINum", "6", "1", "2", "3", "4", "5", "6");
         entry.m_chooseAINumMobile = New("AINumMobile", single);
-        combat.m_difficultyLevelPopup = CombatPopup("Difficulty", single, combat.gameObject, "OnChangeAIDifficulty", "Recruit", "Recruit", "Regular");
+        combat.m_difficultyLevelPopup = CombatPopup("Difficulty", single, combat.gameObject, "OnChangeAIDifficulty", "Recruit", "Recruit", "Regular", "Veteran", "Elite");
         // the promotion a match's experience may bring, shown back on the main screen
         entry.m_guiPromotion = Widget<KGuiPromotion>("Promotion", entry.m_ui.transform);
         Button<UIButton>("CloseBtn", entry.m_guiPromotion.transform, "HideUpgradeRankUI");
@@ -240,8 +241,8 @@ public static partial class KSceneBuilder
     /// <summary>
     /// The combat tutorial of a new account (KEntryState starts it until eFinishCombatTutorial is
     /// set): a hint on the main screen loads "3sceneTutorial"; there the factory opens, the player
-    /// produces BadBoy (its ammo topped up), the enemy cannons, then the enemy HQ, become targets, and
-    /// the tutorial is finished when the HQ falls.
+    /// produces BadBoy (its ammo topped up: AP, and enough HEAT to outlast the targets' repair), the
+    /// enemy cannons, then the enemy HQ, become targets, and the tutorial is finished when the HQ falls.
     /// </summary>
     static void BuildCombatTutorial(KGameManager _gameMgr, KGuiCombatUser _user)
     {
@@ -269,9 +270,11 @@ public static partial class KSceneBuilder
 
         KGuiTutorialStep produce = TutorialStep(tutorial, "Produce");
         KTutorialCheckAmmo ammo = TutorialCheck<KTutorialCheckAmmo>(tutorial, "Ammo");
-        ammo.m_requestAAI = new KRequestAddAmmoItem[] { new KRequestAddAmmoItem() };
+        ammo.m_requestAAI = new KRequestAddAmmoItem[] { new KRequestAddAmmoItem(), new KRequestAddAmmoItem() };
         ammo.m_requestAAI[0].m_ammoName = "AP12_7";
         ammo.m_requestAAI[0].m_checkNum = 100;
+        ammo.m_requestAAI[1].m_ammoName = "HEAT25";
+        ammo.m_requestAAI[1].m_checkNum = 400;
         KTutorialCheckProductUnit product = TutorialCheck<KTutorialCheckProductUnit>(tutorial, "Product");
         product.m_tutorialChannel = tutorial.m_tutorialChannel;
         product.m_unitTypeName = "BadBoy";

@@ -43,14 +43,15 @@ public class CombatTests : IDisposable
         return m_gameMgr.m_hintService.m_questDescLabel.text;
     }
 
-    // A new player takes a free play and starts a battle on the first map with two players a side,
-    // rents the locked BadBoy from the factory panel (which brings its ammo); the panel then offers it.
+    // A new player takes a free play and starts a battle on the first map with two players a side at the
+    // hardest level, rents the locked BadBoy from the factory panel (which brings its ammo); the panel then offers it.
     private void StartSinglePlayerBattle()
     {
         Assert.Contains("3", OpenSinglePlayerGate());
         Do("click KGameManager/HintService/Question/YesBtn");
         Do("click " + m_entry + "SinglePlayer/Map0");
         Do("type " + m_entry + "SinglePlayer/AINum/Popup 2");
+        Do("type " + m_entry + "SinglePlayer/Difficulty Elite");
         Do("click " + m_entry + "SinglePlayer/StartBtn");
         Assert.True(GameSession.RunUntil(() => m_combat.m_guiCombatUser.m_btnUnlockUnit.activeInHierarchy));
         Do("click " + m_combatUI + "CombatUser/Factory/UnlockBtn");
@@ -94,6 +95,10 @@ public class CombatTests : IDisposable
         Assert.Same(m_combat, m_gameMgr.m_actGameState);
         Assert.Equal(KCombatState.EPlayMode.eSinglePlayerMode, m_combat.m_ePlayMode);
         Assert.Equal(2, m_combat.m_maxTeamSize);
+        // the hardest level draws the AI's ranks from the top seven; the enemy team is all AI
+        Assert.Equal(3, m_combat.m_difficultyLevel);
+        Assert.Equal(2, m_combat.m_fac1AIList.Count);
+        Assert.All(m_combat.m_fac0AIList.Concat(m_combat.m_fac1AIList), rank => Assert.InRange(m_user.GetRankLevel(rank), 16, 22));
         ProduceUnit();
 
         // an enemy AI unit that its commander sends to capture or assault still guards on its way:
@@ -228,8 +233,8 @@ public class CombatTests : IDisposable
     }
 
     // J39: a new account is led from a hint on the main screen into the tutorial map, produces its
-    // unit there (its ammo topped up), destroys the enemy cannons, then the HQ, and the combat
-    // tutorial is recorded as finished.
+    // unit there (its ammo topped up, enough to destroy the enemy cannons and HQ though they repair
+    // while it reloads), destroys the cannons, then the HQ, and the combat tutorial is recorded as finished.
     [Fact]
     public void NewAccountPlaysTheCombatTutorialToTheEnd()
     {
@@ -241,10 +246,15 @@ public class CombatTests : IDisposable
         Assert.Equal(KCombatState.EPlayMode.eTutorialMode, m_combat.m_ePlayMode);
         Assert.Equal("Produce", tutorial.m_lastStepName);
         Assert.True(GameSession.RunUntil(() => m_user.GetAmmo("AP12_7").m_quantity == 100));
-        Assert.Equal(100, ProduceUnit().m_fireCtlSysCpt.GetCurrentAmmoCount());
+        KUnit unit = ProduceUnit();
+        Assert.Equal(100, unit.m_fireCtlSysCpt.GetCurrentAmmoCount());
         Assert.True(GameSession.RunUntil(() => tutorial.m_lastStepName == "Attack"));
 
-        foreach (KUnit cannon in UnityEngine.Object.FindObjectsOfType<KUnit>().Where(u => u.m_pi.m_facID == 1 && u.m_prefabName == "Cannon"))
+        KUnit[] targets = UnityEngine.Object.FindObjectsOfType<KUnit>().Where(u => u.m_pi.m_facID == 1).ToArray();
+        KLauncherLOS launcher = (KLauncherLOS)unit.m_fireCtlSysCpt.m_weaponList[0];
+        double repairPerRound = targets[0].m_dbUnit.m_repairSpeed * launcher.m_reloadTimer.m_fInterval;
+        Assert.True(launcher.m_ammoList.Sum(a => a.m_ammoCnt * (a.m_decHealth - repairPerRound)) >= targets.Sum(u => u.m_healthCpt.m_maxHealth));
+        foreach (KUnit cannon in targets.Where(u => u.m_prefabName == "Cannon"))
         {
             Shoot(cannon);
         }
