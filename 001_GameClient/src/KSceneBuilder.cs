@@ -112,6 +112,8 @@ public static partial class KSceneBuilder
         login.m_guiAccountPopupList = New("AccountList", login.m_changeAccountPanel.transform).AddComponent<KGuiEditPopupList>();
         login.m_guiAccountPopupList.m_input = login.m_userName.GetComponent<UIInput>();
         login.m_guiAccountPopupList.m_popupList = login.m_guiAccountPopupList.gameObject.AddComponent<UIPopupList>();
+        login.m_guiAccountPopupList.m_popupList.eventReceiver = login.m_guiAccountPopupList.gameObject;
+        login.m_guiAccountPopupList.m_popupList.functionName = "OnSelectItem";
         Button<UIButton>("SubmitBtn", login.m_changeAccountPanel.transform, "OnSubmitAccount");
         Button<UIButton>("CloseBtn", login.m_changeAccountPanel.transform, "OnCloseAccountPanel");
         login.m_changeAccountPanel.SetActive(false);

@@ -14,7 +14,6 @@ public class ServerLoginTests : IDisposable
     {
         m_data = m_session.m_data;
         m_gameMgr = m_session.m_gameMgr;
-        Assert.True(GameClient.NetworkHelper.Init(m_gameMgr.m_curSelectServer, m_gameMgr.m_serverPort, true));
     }
 
     public void Dispose()
@@ -29,6 +28,7 @@ public class ServerLoginTests : IDisposable
         KMsgHandler1<ElnoRa.DBResponseMessage> onLogin = new KMsgHandler1<ElnoRa.DBResponseMessage>(r => reply = r);
         onLogin.SubscribeMsg("OnLoginSucceed");
 
+        Assert.True(GameClient.NetworkHelper.Init(m_gameMgr.m_curSelectServer, m_gameMgr.m_serverPort, true));
         string guid = Guid.NewGuid().ToString("N");
         GameClient.NetworkHelper.RegisterGUID(guid, "test");
         GameSession.RunUntil(() => reply != null);
@@ -50,26 +50,41 @@ public class ServerLoginTests : IDisposable
         Assert.Equal(m_data.m_techs.Count, user.m_mapTech.Count);
     }
 
+    // J3 through the screens, as the README's example: a guest names the account in the profile panel (which
+    // refuses two passwords that differ), logs out, chooses the name from the account panel's list of saved
+    // accounts and logs in with it; a wrong password fails.
     [Fact]
-    public void LoginWithWrongPasswordFails()
+    public void NamedAccountLogsInByNameFromTheSavedList()
     {
-        bool loggedIn = false, named = false, failed = false;
-        KMsgHandler1<ElnoRa.DBResponseMessage> onLogin = new KMsgHandler1<ElnoRa.DBResponseMessage>(r => loggedIn = true);
-        onLogin.SubscribeMsg("OnLoginSucceed");
-        KMsgHandler0 onNamed = new KMsgHandler0(() => named = true);
-        onNamed.SubscribeMsg("CreateUserSucceed");
-        KMsgHandler0 onFailed = new KMsgHandler0(() => failed = true);
-        onFailed.SubscribeMsg("OnLoginFailed");
+        const string entry = "KGameManager/EntryState/UI/", account = "KGameManager/LoginState/UI/Account/";
+        KHintService hint = m_gameMgr.m_hintService;
+        m_session.LoginAsGuest();
+        m_session.Do("click " + entry + "Top/HeadIcon");
+        m_session.Do("type " + entry + "Profiles/Name alice");
+        m_session.Do("type " + entry + "Profiles/Password1 secret1");
+        m_session.Do("type " + entry + "Profiles/Password2 secret2");
+        m_session.Do("click " + entry + "Profiles/SubmitBtn");
+        Assert.Equal(KLocalizeManager.GetLocalizeText(KLocalizeManager.EMsgID.eInconsistentPassword), hint.m_errorLabel.text);
+        m_session.Do("click KGameManager/HintService/Error/OkBtn");
+        m_session.Do("type " + entry + "Profiles/Password2 secret1");
+        m_session.Do("click " + entry + "Profiles/SubmitBtn");
+        Assert.True(GameSession.RunUntil(() => hint.m_hint.activeSelf));
+        m_session.Do("click KGameManager/HintService/Hint/OkBtn");
+        m_session.Do("click " + entry + "Profiles/CloseBtn");
+        m_session.Do("click " + entry + "Top/SettingBtn");
+        m_session.Do("click KGameManager/PlayerSetting/UI/LoginOutBtn");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_loginState));
 
-        GameClient.NetworkHelper.RegisterGUID(Guid.NewGuid().ToString("N"), "test");
-        GameSession.RunUntil(() => loggedIn);
-        GameClient.NetworkHelper.CreateUserInfo("pilot", "secret");
-        GameSession.RunUntil(() => named);
-        Assert.True(named);
-
-        GameClient.NetworkHelper.LoginbyUserInfo("pilot", "wrong");
-        GameSession.RunUntil(() => failed);
-
-        Assert.True(failed);
+        m_session.Do("click KGameManager/LoginState/UI/Center/AccountBtn");
+        m_session.Do("type " + account + "AccountList alice");
+        m_session.Do("type " + account + "Password wrong12");
+        m_session.Do("click " + account + "SubmitBtn");
+        Assert.True(GameSession.RunUntil(() => hint.m_errorLabel.text == KLocalizeManager.GetLocalizeText(KLocalizeManager.EMsgID.eLoginFailed)));
+        m_session.Do("click KGameManager/HintService/Error/OkBtn");
+        m_session.Do("type " + account + "AccountList alice");
+        m_session.Do("type " + account + "Password secret1");
+        m_session.Do("click " + account + "SubmitBtn");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_entryState));
+        Assert.Equal("alice", m_gameMgr.m_dbUserInfo.m_userName);
     }
 }
