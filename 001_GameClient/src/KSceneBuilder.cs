@@ -305,8 +305,8 @@ public static partial class KSceneBuilder
 
         GameObject rbGrp = New("ResourceBuildings", null);
         KResourceBuilding rb = New("Refinery", rbGrp.transform).AddComponent<KResourceBuilding>();
-        // a scene object's view ID, as the editor gives it (the combat state's is 1)
-        rb.gameObject.AddComponent<GameClient.NetworkView>().tid = 2;
+        // a scene object's view ID, as the editor gives it (the combat state's is 1, the room panels' 2 and 3)
+        rb.gameObject.AddComponent<GameClient.NetworkView>().tid = 4;
         rb.m_name = "Refinery";
         rb.m_firstCaptureBonus = 500;
         rb.m_productionBonus = 100;

@@ -47,11 +47,12 @@ public class RoomTests : IDisposable
         m_session.LoginAsGuest();
     }
 
-    // J37: a player with three battles opens the quick match while another player already waits as a host
-    // ("Auto"), so the server gives them that room ('A'77 "OK") and they register with its host through the
-    // relay ('A'84 "R" → 'A'82). The host answers with a view-ID block, its player info and the new player's
-    // team; the player becomes a client, makes its player info (sent to the host) and the lobby shows both.
-    // The host's SyncLoadCombatMap loads the map; the player tells the host it is ready, and the host starts.
+    // J37: a player with three battles (the last one just left: a combat map has been loaded and unloaded)
+    // opens the quick match while another player already waits as a host ("Auto"), so the server gives them
+    // that room ('A'77 "OK") and they register with its host through the relay ('A'84 "R" → 'A'82). The host
+    // answers with a view-ID block, its player info and the new player's team; the player becomes a client,
+    // makes its player info (sent to the host) and the lobby shows both. The host's SyncLoadCombatMap (to the
+    // panel's view) loads the map; the player tells the host it is ready, and the host starts.
     [Fact]
     public void QuickMatchJoinsWaitingHostAndLoadsItsMap()
     {
@@ -62,6 +63,15 @@ public class RoomTests : IDisposable
         KCombatState combat = m_gameMgr.m_combatState;
         KDBUserInfo dbUserInfo = m_gameMgr.m_dbUserInfo;
         dbUserInfo.m_victoryCnt = 3;
+        m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
+        m_session.Do("click " + m_entryUI + "CombatMode/SinglePlayerBtn");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_hintService.m_hintQuestion.activeSelf));
+        m_session.Do("click KGameManager/HintService/Question/YesBtn");
+        m_session.Do("click " + m_entryUI + "SinglePlayer/StartBtn");
+        Assert.True(GameSession.RunUntil(() => combat.m_startCombat));
+        m_session.Do("click KGameManager/CombatState/UI/Top/SettingBtn");
+        m_session.Do("click KGameManager/PlayerSetting/UI/QuitCombatSceneBtn");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_entryState));
         m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
         m_session.Do("click " + m_entryUI + "CombatMode/MultiPlayerBtn");
 
