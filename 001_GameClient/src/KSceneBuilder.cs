@@ -165,7 +165,7 @@ public static partial class KSceneBuilder
         entry.m_defaultUnitPropertyTab = Tab(entry.m_uiUnitPropertyTabMgr = Widget<KGuiTabManager>("UnitPropertyTabs", ui.transform), "DefaultTab");
         entry.m_defaultMapTab = Tab(entry.m_mapListTabMgr = Widget<KGuiTabManager>("MapTabs", ui.transform), "DefaultTab");
         entry.m_unitTab = Tab(entry.m_bottomTabMgr = Widget<KGuiTabManager>("BottomTabs", ui.transform), "UnitTab");
-        entry.m_gameModeList = new string[] { "MultiPlayerAgainst", "FriendAgainst", "FriendCooperate", "FriendChallenge" };
+        entry.m_gameModeList = new string[] { "FriendAgainst", "FriendCooperate", "FriendChallenge" };
         Button<UIButton>("CloseBtn", store.transform, "OnCloseStorePanel");
 
         // base screen

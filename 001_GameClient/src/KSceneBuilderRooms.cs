@@ -55,6 +55,9 @@ public static partial class KSceneBuilder
         Fill(roomItem, roomItem.transform);
         fc.m_roomUI = New("Room", go.transform);
         Transform room = fc.m_roomUI.transform;
+        // the room shows its map and mode; the entry state sets them for host and guest
+        entry.m_friendPlayerMapIcon = fc.m_roomMapIcon = Widget<UISprite>("MapIcon", room);
+        entry.m_friendPlayerGameMode = fc.m_roomGameMode = Widget<UISprite>("GameMode", room);
         fc.m_friendList = RoomSlots("Friend", room);
         fc.m_enemyList = RoomSlots("Enemy", room);
         fc.m_startGameBtn = Message(New("StartGameBtn", room), go, "LaunchGame");

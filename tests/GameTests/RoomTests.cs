@@ -98,9 +98,10 @@ public class RoomTests : IDisposable
         Assert.True(GameSession.RunUntil(() => combat.m_startCombat));
     }
 
-    // A player with a friend opens the friend rooms (SubscribeMaster) and creates a room (RegisterHost 'A'81);
-    // the friend, following their rooms, hears of it (push 18) and joins through the relay. The host accepts
-    // them on the other team (Against) and shows them in the room.
+    // A player with a friend opens the friend rooms (SubscribeMaster) and creates a room (RegisterHost 'A'81) in
+    // the mode the lobby shows first, Against, which the room shows with its map; the friend, following their
+    // rooms, hears of it (push 18) and joins through the relay. The host accepts them on the other team
+    // (Against) and shows them in the room.
     private KPeer FriendJoinsCreatedRoom()
     {
         KPeer friend = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
@@ -112,10 +113,14 @@ public class RoomTests : IDisposable
         m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
         m_session.Do("click " + m_entryUI + "CombatMode/FriendCombatBtn");
         Assert.True(GameSession.RunUntil(() => panel.gameObject.activeSelf));
+        Assert.Equal("FriendAgainst", panel.m_gameModeIcon.spriteName);
         m_session.Do("click " + m_entryUI + "FriendCombat/Lobby/CreateRoomBtn");
         Assert.True(GameSession.RunUntil(() => GameClient.Network.isServer && combat.m_localPI != null));
         Assert.True(panel.m_roomUI.activeSelf);
         Assert.Equal(KCombatState.EPlayMode.eFriendAgainstMode, combat.m_ePlayMode);
+        string room = m_session.Do("show " + m_entryUI + "FriendCombat/Room");
+        Assert.Contains("Room/GameMode sprite=FriendAgainst\n", room);
+        Assert.Contains("Room/MapIcon sprite=" + m_gameMgr.m_entryState.GetSelectMultiPlayerMap().m_iconName + "\n", room);
 
         string host = GameClient.NetworkHelper.myguid;
         Assert.Equal(18, friend.Receive<DBResponseMessage>(72, 84, m => m.buildingbase[0].buildingid == host).buildingbase[0].productivity);
@@ -152,7 +157,8 @@ public class RoomTests : IDisposable
     }
 
     // J38, the other side: a friend opens a room while the player looks at the friend rooms (push 18 adds a row);
-    // clicking the row joins it: the player registers with the friend's room through the relay ("R").
+    // clicking the row joins it: the player registers with the friend's room through the relay ("R"). The
+    // friend's room plays Cooperation on its second map: the player's room shows that mode and map.
     [Fact]
     public void JoinAFriendsRoomFromTheList()
     {
@@ -167,8 +173,14 @@ public class RoomTests : IDisposable
         Assert.Contains("label=\"bob\"", m_session.Do("show " + m_entryUI + "FriendCombat/LobbyScroll/RoomItem0"));
 
         m_session.Do("click " + m_entryUI + "FriendCombat/LobbyScroll/RoomItem0");
-        Assert.Equal(GameClient.NetworkHelper.myguid, friend.Receive<RPCMessage>(65, 82, m => m.type == "R").source);
-        Assert.True(m_gameMgr.m_entryState.m_friendCombatPanel.m_roomUI.activeSelf);
+        string me = GameClient.NetworkHelper.myguid;
+        Assert.Equal(me, friend.Receive<RPCMessage>(65, 82, m => m.type == "R").source);
+        KGuiFriendCombatPanel panel = m_gameMgr.m_entryState.m_friendCombatPanel;
+        Assert.True(panel.m_roomUI.activeSelf);
+        friend.Relay(me, "R", 2001, 3000);
+        friend.Rpc(me, 1, "SyncPlayerInfo", GameClient.RPCMode.Single, 0, 1, (int)KCombatState.EPlayMode.eFriendCooperationMode, "bob");
+        Assert.True(GameSession.RunUntil(() => panel.m_roomGameMode.spriteName == "FriendCooperate"));
+        Assert.Equal(KSceneBuilder.m_mapIDs[1], panel.m_roomMapIcon.spriteName);
     }
 
     // The host closing a room with a player in it: the room is unregistered ('A'85), so the friends' list drops
