@@ -112,6 +112,8 @@ public static partial class KSceneBuilder
         login.m_guiAccountPopupList = New("AccountList", login.m_changeAccountPanel.transform).AddComponent<KGuiEditPopupList>();
         login.m_guiAccountPopupList.m_input = login.m_userName.GetComponent<UIInput>();
         login.m_guiAccountPopupList.m_popupList = login.m_guiAccountPopupList.gameObject.AddComponent<UIPopupList>();
+        login.m_guiAccountPopupList.m_popupList.eventReceiver = login.m_guiAccountPopupList.gameObject;
+        login.m_guiAccountPopupList.m_popupList.functionName = "OnSelectItem";
         Button<UIButton>("SubmitBtn", login.m_changeAccountPanel.transform, "OnSubmitAccount");
         Button<UIButton>("CloseBtn", login.m_changeAccountPanel.transform, "OnCloseAccountPanel");
         login.m_changeAccountPanel.SetActive(false);
@@ -163,7 +165,7 @@ public static partial class KSceneBuilder
         entry.m_defaultUnitPropertyTab = Tab(entry.m_uiUnitPropertyTabMgr = Widget<KGuiTabManager>("UnitPropertyTabs", ui.transform), "DefaultTab");
         entry.m_defaultMapTab = Tab(entry.m_mapListTabMgr = Widget<KGuiTabManager>("MapTabs", ui.transform), "DefaultTab");
         entry.m_unitTab = Tab(entry.m_bottomTabMgr = Widget<KGuiTabManager>("BottomTabs", ui.transform), "UnitTab");
-        entry.m_gameModeList = new string[] { "MultiPlayerAgainst", "FriendAgainst", "FriendCooperate", "FriendChallenge" };
+        entry.m_gameModeList = new string[] { "FriendAgainst", "FriendCooperate", "FriendChallenge" };
         Button<UIButton>("CloseBtn", store.transform, "OnCloseStorePanel");
 
         // base screen
@@ -303,8 +305,8 @@ public static partial class KSceneBuilder
 
         GameObject rbGrp = New("ResourceBuildings", null);
         KResourceBuilding rb = New("Refinery", rbGrp.transform).AddComponent<KResourceBuilding>();
-        // a scene object's view ID, as the editor gives it (the combat state's is 1)
-        rb.gameObject.AddComponent<GameClient.NetworkView>().tid = 2;
+        // a scene object's view ID, as the editor gives it (the combat state's is 1, the room panels' 2 and 3)
+        rb.gameObject.AddComponent<GameClient.NetworkView>().tid = 4;
         rb.m_name = "eID_Refinery";
         rb.m_firstCaptureBonus = 500;
         rb.m_productionBonus = 100;

@@ -47,11 +47,12 @@ public class RoomTests : IDisposable
         m_session.LoginAsGuest();
     }
 
-    // J37: a player with three battles opens the quick match while another player already waits as a host
-    // ("Auto"), so the server gives them that room ('A'77 "OK") and they register with its host through the
-    // relay ('A'84 "R" → 'A'82). The host answers with a view-ID block, its player info and the new player's
-    // team; the player becomes a client, makes its player info (sent to the host) and the lobby shows both.
-    // The host's SyncLoadCombatMap loads the map; the player tells the host it is ready, and the host starts.
+    // J37: a player with three battles (the last one just left: a combat map has been loaded and unloaded)
+    // opens the quick match while another player already waits as a host ("Auto"), so the server gives them
+    // that room ('A'77 "OK") and they register with its host through the relay ('A'84 "R" → 'A'82). The host
+    // answers with a view-ID block, its player info and the new player's team; the player becomes a client,
+    // makes its player info (sent to the host) and the lobby shows both. The host's SyncLoadCombatMap (to the
+    // panel's view) loads the map; the player tells the host it is ready, and the host starts.
     [Fact]
     public void QuickMatchJoinsWaitingHostAndLoadsItsMap()
     {
@@ -62,6 +63,15 @@ public class RoomTests : IDisposable
         KCombatState combat = m_gameMgr.m_combatState;
         KDBUserInfo dbUserInfo = m_gameMgr.m_dbUserInfo;
         dbUserInfo.m_victoryCnt = 3;
+        m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
+        m_session.Do("click " + m_entryUI + "CombatMode/SinglePlayerBtn");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_hintService.m_hintQuestion.activeSelf));
+        m_session.Do("click KGameManager/HintService/Question/YesBtn");
+        m_session.Do("click " + m_entryUI + "SinglePlayer/StartBtn");
+        Assert.True(GameSession.RunUntil(() => combat.m_startCombat));
+        m_session.Do("click KGameManager/CombatState/UI/Top/SettingBtn");
+        m_session.Do("click KGameManager/PlayerSetting/UI/QuitCombatSceneBtn");
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_entryState));
         m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
         m_session.Do("click " + m_entryUI + "CombatMode/MultiPlayerBtn");
 
@@ -88,9 +98,10 @@ public class RoomTests : IDisposable
         Assert.True(GameSession.RunUntil(() => combat.m_startCombat));
     }
 
-    // A player with a friend opens the friend rooms (SubscribeMaster) and creates a room (RegisterHost 'A'81);
-    // the friend, following their rooms, hears of it (push 18) and joins through the relay. The host accepts
-    // them on the other team (Against) and shows them in the room.
+    // A player with a friend opens the friend rooms (SubscribeMaster) and creates a room (RegisterHost 'A'81) in
+    // the mode the lobby shows first, Against, which the room shows with its map; the friend, following their
+    // rooms, hears of it (push 18) and joins through the relay. The host accepts them on the other team
+    // (Against) and shows them in the room.
     private KPeer FriendJoinsCreatedRoom()
     {
         KPeer friend = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
@@ -102,10 +113,14 @@ public class RoomTests : IDisposable
         m_session.Do("click " + m_entryUI + "Bottom/CombatBtn");
         m_session.Do("click " + m_entryUI + "CombatMode/FriendCombatBtn");
         Assert.True(GameSession.RunUntil(() => panel.gameObject.activeSelf));
+        Assert.Equal("FriendAgainst", panel.m_gameModeIcon.spriteName);
         m_session.Do("click " + m_entryUI + "FriendCombat/Lobby/CreateRoomBtn");
         Assert.True(GameSession.RunUntil(() => GameClient.Network.isServer && combat.m_localPI != null));
         Assert.True(panel.m_roomUI.activeSelf);
         Assert.Equal(KCombatState.EPlayMode.eFriendAgainstMode, combat.m_ePlayMode);
+        string room = m_session.Do("show " + m_entryUI + "FriendCombat/Room");
+        Assert.Contains("Room/GameMode sprite=FriendAgainst\n", room);
+        Assert.Contains("Room/MapIcon sprite=" + m_gameMgr.m_entryState.GetSelectMultiPlayerMap().m_iconName + "\n", room);
 
         string host = GameClient.NetworkHelper.myguid;
         Assert.Equal(18, friend.Receive<DBResponseMessage>(72, 84, m => m.buildingbase[0].buildingid == host).buildingbase[0].productivity);
@@ -142,7 +157,8 @@ public class RoomTests : IDisposable
     }
 
     // J38, the other side: a friend opens a room while the player looks at the friend rooms (push 18 adds a row);
-    // clicking the row joins it: the player registers with the friend's room through the relay ("R").
+    // clicking the row joins it: the player registers with the friend's room through the relay ("R"). The
+    // friend's room plays Cooperation on its second map: the player's room shows that mode and map.
     [Fact]
     public void JoinAFriendsRoomFromTheList()
     {
@@ -157,8 +173,14 @@ public class RoomTests : IDisposable
         Assert.Contains("label=\"bob\"", m_session.Do("show " + m_entryUI + "FriendCombat/LobbyScroll/RoomItem0"));
 
         m_session.Do("click " + m_entryUI + "FriendCombat/LobbyScroll/RoomItem0");
-        Assert.Equal(GameClient.NetworkHelper.myguid, friend.Receive<RPCMessage>(65, 82, m => m.type == "R").source);
-        Assert.True(m_gameMgr.m_entryState.m_friendCombatPanel.m_roomUI.activeSelf);
+        string me = GameClient.NetworkHelper.myguid;
+        Assert.Equal(me, friend.Receive<RPCMessage>(65, 82, m => m.type == "R").source);
+        KGuiFriendCombatPanel panel = m_gameMgr.m_entryState.m_friendCombatPanel;
+        Assert.True(panel.m_roomUI.activeSelf);
+        friend.Relay(me, "R", 2001, 3000);
+        friend.Rpc(me, 1, "SyncPlayerInfo", GameClient.RPCMode.Single, 0, 1, (int)KCombatState.EPlayMode.eFriendCooperationMode, "bob");
+        Assert.True(GameSession.RunUntil(() => panel.m_roomGameMode.spriteName == "FriendCooperate"));
+        Assert.Equal(KSceneBuilder.m_mapIDs[1], panel.m_roomMapIcon.spriteName);
     }
 
     // The host closing a room with a player in it: the room is unregistered ('A'85), so the friends' list drops
