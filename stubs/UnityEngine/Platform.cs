@@ -83,7 +83,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return s_held.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
         public static float GetAxis(string axisName) { return 0f; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        // the pointer stays where the host's last click pressed it
+        public static Vector3 mousePosition { get { return new Vector3(UICamera.lastTouchPosition.x, UICamera.lastTouchPosition.y, 0f); } }
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
     }

@@ -181,8 +181,11 @@ public class CombatTests : IDisposable
         // it stops, as the AI's tasks wait for it to; the camera follows it, so each click leads it on
         for (int i = 0; i != 3; ++i)
         {
+            // the host clicks at the screen's centre
+            Ray centre = m_combat.m_rtsCam.m_cam.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f));
             Do("click KGameManager/CombatState");
             Vector3 dest = m_combat.m_hitMarker.transform.position;
+            Assert.True(Vector3.Cross(centre.direction, dest - centre.origin).magnitude < 0.01f);
             Assert.True(m_combat.m_hitMarker.gameObject.activeSelf);
             Assert.Equal(dest, unit.GetComponent<NavMeshAgent>().destination);
             Assert.False(unit.m_navCpt.IsStop());
