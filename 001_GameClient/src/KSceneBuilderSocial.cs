@@ -39,6 +39,8 @@ public static partial class KSceneBuilder
         relation.m_delFriendBtn = Message(New("DelFriendBtn", relation.m_uiRelationPanel.transform), relation.gameObject, "RequestRemoveFriend");
         GameObject personPrefab = EngineHost.MakePrefab(New("PersonItemPrefab", friends));
         KGuiPersonItem person = personPrefab.AddComponent<KGuiPersonItem>();
+        // a [Serializable] field as the scene held it: a blank person until the list shows one
+        person.m_dbPerson = new KDBPerson();
         personPrefab.AddComponent<KGuiPersonItemParam>().m_param1 = person;
         Click(personPrefab.AddComponent<UIButton>(), "OnSelectPersonItem");
         Fill(person, person.transform);

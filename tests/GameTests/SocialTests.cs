@@ -52,6 +52,8 @@ public class SocialTests : IDisposable
         Assert.Equal("OK", bob.Ask(121, new RequestMessage { buildingid = m_user.m_userName, ammocode = "hi" }).result);
         GameSession.RunUntil(() => m_user.m_dbRequestFriendList.Count == 1);
         Click(m_ui + "BottomTabs/FriendTab");
+        // the list has just been refreshed: the new item's own timer runs out before the list fills it
+        ((KTimer)typeof(KGuiRelationPanel).GetField("m_updateTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(m_gameMgr.m_entryState.m_guiRelationPanel)).Reset();
         Click(m_ui + "Friends/RequestFriend/AgreeBtn");
         GameSession.RunUntil(() => EngineHost.Find(m_ui + "Friends/List/Persons/PersonItem0/nameLabel") != null
             && EngineHost.Find(m_ui + "Friends/List/Persons/PersonItem0/nameLabel").GetComponent<UILabel>().text == "bob");
@@ -128,8 +130,21 @@ public class SocialTests : IDisposable
     public void AcceptedRequestAddsTheFriendOnBothSides()
     {
         Login();
-        KPeer bob = MakeFriend();
+        // errors in the frames are written where the host shows them: standard error
+        System.IO.TextWriter console = Console.Error;
+        System.IO.StringWriter shown = new System.IO.StringWriter();
+        Console.SetError(shown);
+        KPeer bob;
+        try
+        {
+            bob = MakeFriend();
+        }
+        finally
+        {
+            Console.SetError(console);
+        }
 
+        Assert.DoesNotContain("Exception", shown.ToString());
         Assert.Equal(m_user.m_userName, bob.Push(14).buildingname);
         Assert.Equal(m_user.m_userID, bob.Ask(76, new RequestMessage { user = "bob", pwd = "secret" }).friendlist[0].friendid);
         Assert.False(EngineHost.Find(m_ui + "Friends/RequestFriend").activeSelf);
