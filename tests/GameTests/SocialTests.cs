@@ -38,6 +38,23 @@ public class SocialTests : IDisposable
         Assert.Equal("typed " + _path, m_session.Do("type " + _path + " " + _text));
     }
 
+    // What the game writes to standard error (where the host shows HUD hints and errors) while _act runs.
+    static string Shown(Action _act)
+    {
+        System.IO.TextWriter console = Console.Error;
+        System.IO.StringWriter shown = new System.IO.StringWriter();
+        Console.SetError(shown);
+        try
+        {
+            _act();
+        }
+        finally
+        {
+            Console.SetError(console);
+        }
+        return shown.ToString();
+    }
+
     // A new user on the main screen, the newcomer's gifts received.
     void Login()
     {
@@ -110,19 +127,12 @@ public class SocialTests : IDisposable
         Click(m_ui + "Friends/Tabs/AddTab");
         Type(m_ui + "Friends/AddFriend/UserName", "nobody");
         // the HUD hint is written where the host shows it: standard error
-        System.IO.TextWriter console = Console.Error;
-        System.IO.StringWriter shown = new System.IO.StringWriter();
-        Console.SetError(shown);
-        try
+        string shown = Shown(() =>
         {
             Click(m_ui + "Friends/AddFriend/SendBtn");
             Assert.True(GameSession.RunUntil(() => !m_gameMgr.m_hintService.m_hintBusy.activeSelf));
-        }
-        finally
-        {
-            Console.SetError(console);
-        }
-        Assert.Contains("Could not send the friend request", shown.ToString());
+        });
+        Assert.Contains("Could not send the friend request", shown);
         Assert.Equal("nobody", EngineHost.Find(m_ui + "Friends/AddFriend/UserName").GetComponent<UILabel>().text);
     }
 
@@ -131,20 +141,8 @@ public class SocialTests : IDisposable
     {
         Login();
         // errors in the frames are written where the host shows them: standard error
-        System.IO.TextWriter console = Console.Error;
-        System.IO.StringWriter shown = new System.IO.StringWriter();
-        Console.SetError(shown);
-        KPeer bob;
-        try
-        {
-            bob = MakeFriend();
-        }
-        finally
-        {
-            Console.SetError(console);
-        }
-
-        Assert.DoesNotContain("Exception", shown.ToString());
+        KPeer bob = null;
+        Assert.DoesNotContain("Exception", Shown(() => bob = MakeFriend()));
         Assert.Equal(m_user.m_userName, bob.Push(14).buildingname);
         Assert.Equal(m_user.m_userID, bob.Ask(76, new RequestMessage { user = "bob", pwd = "secret" }).friendlist[0].friendid);
         Assert.False(EngineHost.Find(m_ui + "Friends/RequestFriend").activeSelf);
