@@ -75,7 +75,9 @@ public static partial class KSceneBuilder
         }
         buildingPanel.m_prepareForBuildBtnGO = Button<UIButton>("PrepareBtn", buildingPanel.transform, "OnPrepareForBuild").gameObject;
         buildingPanel.m_prepareForBuildBtnGO.SetActive(false);
-        Fill(buildingPanel, buildingPanel.transform);
+        // the costs and condition markers show with a chosen building
+        buildingPanel.m_buildingInfoListGO = New("BuildingInfoList", buildingPanel.transform);
+        Fill(buildingPanel, buildingPanel.m_buildingInfoListGO.transform);
         construct.m_buildingOrder = Widget<KGuiBuildingOrder>("BuildingOrder", ui);
         construct.m_buildingOrder.m_destroyWhenFollowTargetIsNull = false;
         Button<UIButton>("ConfirmBtn", construct.m_buildingOrder.transform, "OnConfirmBuild");

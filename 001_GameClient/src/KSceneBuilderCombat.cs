@@ -30,8 +30,9 @@ public static partial class KSceneBuilder
         }
         _gameMgr.m_hitLayerMask.value |= 1 | 3 << _gameMgr.m_factionStartID;
         combat.m_playerInfoPrefab.GetComponent<KPlayerInfo>().m_money = 3000;
-        combat.m_friendAIName = new List<string> { "Able", "Baker", "Charlie", "Dog", "Easy", "Fox" };
-        combat.m_enemyAIName = new List<string> { "George", "How", "Item", "Jig", "King", "Love" };
+        // a name for each AI that a side can hold (KDBUserInfo.m_maxTeamSize)
+        combat.m_friendAIName = new List<string> { "Able", "Baker", "Charlie", "Dog", "Easy", "Fox", "George", "How" };
+        combat.m_enemyAIName = new List<string> { "Item", "Jig", "King", "Love", "Mike", "Nan", "Oboe", "Peter" };
 
         // ammunition and hit effects: the kill list names the ammo by its index in m_ammoPrefabLibrary,
         // a bullet's hit effect comes from the library named after the tag of what it hit
@@ -271,10 +272,11 @@ public static partial class KSceneBuilder
         KGuiTutorialStep produce = TutorialStep(tutorial, "Produce");
         KTutorialCheckAmmo ammo = TutorialCheck<KTutorialCheckAmmo>(tutorial, "Ammo");
         ammo.m_requestAAI = new KRequestAddAmmoItem[] { new KRequestAddAmmoItem(), new KRequestAddAmmoItem() };
-        ammo.m_requestAAI[0].m_ammoName = "AP12_7";
-        ammo.m_requestAAI[0].m_checkNum = 100;
-        ammo.m_requestAAI[1].m_ammoName = "HEAT25";
-        ammo.m_requestAAI[1].m_checkNum = 400;
+        // the HEAT that the tutorial needs first: the chain stops at an item already in stock
+        ammo.m_requestAAI[0].m_ammoName = "HEAT25";
+        ammo.m_requestAAI[0].m_checkNum = 400;
+        ammo.m_requestAAI[1].m_ammoName = "AP12_7";
+        ammo.m_requestAAI[1].m_checkNum = 100;
         KTutorialCheckProductUnit product = TutorialCheck<KTutorialCheckProductUnit>(tutorial, "Product");
         product.m_tutorialChannel = tutorial.m_tutorialChannel;
         product.m_unitTypeName = "BadBoy";

@@ -189,6 +189,16 @@ namespace UnityEngine
                     return "";
                 case "click":
                     {
+                        // click PATH [X Y]: the pointer at that screen point in pixels (from the bottom left), else the centre
+                        string[] args = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        Vector2 point = new Vector2(Screen.width / 2f, Screen.height / 2f);
+                        if (args.Length == 3)
+                        {
+                            if (!float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out point.x)
+                                || !float.TryParse(args[2], NumberStyles.Float, CultureInfo.InvariantCulture, out point.y))
+                                return "bad point " + rest;
+                            rest = args[0];
+                        }
                         GameObject go = Find(rest);
                         if ((object)go == null)
                             return "no object " + rest;
@@ -197,7 +207,7 @@ namespace UnityEngine
                         if (!ButtonEnabled(go))
                             return "disabled " + rest;
                         UICamera.currentTouchID = -1;
-                        UICamera.lastTouchPosition = new Vector2(Screen.width / 2f, Screen.height / 2f);
+                        UICamera.lastTouchPosition = point;
                         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
                         go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
                         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -228,7 +238,12 @@ namespace UnityEngine
                             go.GetComponent<UISlider>().sliderValue = v;
                         }
                         else if ((object)go.GetComponent<UIPopupList>() != null)
+                        {
+                            // a popup list offers only its items
+                            if (!go.GetComponent<UIPopupList>().items.Contains(text))
+                                return "not in the list " + text;
                             go.GetComponent<UIPopupList>().selection = text;
+                        }
                         else
                         {
                             UILabel label = go.GetComponent<UILabel>();

@@ -382,7 +382,7 @@ namespace UnityEngine
         }
     }
 
-    // Moves its object straight towards its destination at its speed each frame, facing the way it goes.
+    // Moves its object straight towards its destination along the ground at its speed each frame, facing the way it goes.
     public class NavMeshAgent : Behaviour
     {
         private Vector3 m_destination;
@@ -409,9 +409,16 @@ namespace UnityEngine
             get { return m_hasDestination ? m_destination : transform.position; }
             set
             {
-                m_destination = value;
+                m_destination = new Vector3(value.x, GroundY(value), value.z);
                 m_hasDestination = true;
             }
+        }
+
+        // The ground's height under a point: the active terrain's, else the agent's own height.
+        private float GroundY(Vector3 point)
+        {
+            Terrain terrain = Terrain.activeTerrain;
+            return (object)terrain == null ? transform.position.y : terrain.transform.position.y + terrain.SampleHeight(point);
         }
 
         public float remainingDistance
@@ -429,18 +436,19 @@ namespace UnityEngine
         {
             if (!enabled || m_stopped || !m_hasDestination)
                 return;
+            // it goes along the ground, as an agent keeps to its NavMesh
             Vector3 pos = transform.position;
             Vector3 to = m_destination - pos;
+            to.y = 0f;
             float dist = to.magnitude;
             if (dist <= stoppingDistance || dist < 1e-4f)
                 return;
             // The last step ends a hair inside the stopping distance: ending on it exactly, rounding could
             // leave the agent just outside, where it would stand for good, never arrived.
             float step = Math.Min(speed * dt, dist - stoppingDistance * 0.99f);
-            transform.position = pos + to * (step / dist);
-            Vector3 flat = new Vector3(to.x, 0f, to.z);
-            if (flat.sqrMagnitude > 1e-8f)
-                transform.rotation = Quaternion.LookRotation(flat);
+            Vector3 next = pos + to * (step / dist);
+            transform.position = new Vector3(next.x, GroundY(next), next.z);
+            transform.rotation = Quaternion.LookRotation(to);
         }
     }
 

@@ -122,8 +122,11 @@ public class BaseTests : IDisposable
     {
         EnterBase();
         Do("click " + m_ui + "Bottom/BuildBtn");
+        KGuiBuildingPanel panel = m_construct.m_buildingPanel;
+        // before a choice no condition marker shows
+        Assert.DoesNotContain(new[] { panel.m_alreadyBuildHQGO, panel.m_notEnoughOreGO, panel.m_notEnoughPowerGO, panel.m_requireBuildHQGO }, go => go.activeInHierarchy);
         Do("click " + m_ui + "BuildingPanel/Refinery");
-        Assert.True(m_construct.m_buildingPanel.m_requireBuildHQGO.activeSelf);
+        Assert.True(panel.m_requireBuildHQGO.activeInHierarchy);
         Assert.StartsWith("inactive", Do("click " + m_ui + "BuildingPanel/PrepareBtn"));
         Do("click " + m_ui + "BuildingPanel/HQ");
         Do("click " + m_ui + "BuildingPanel/PrepareBtn");
@@ -132,7 +135,7 @@ public class BaseTests : IDisposable
 
         Do("click " + m_ui + "Bottom/BuildBtn");
         Do("click " + m_ui + "BuildingPanel/HQ");
-        Assert.True(m_construct.m_buildingPanel.m_alreadyBuildHQGO.activeSelf);
+        Assert.True(panel.m_alreadyBuildHQGO.activeInHierarchy);
         // a refinery on the HQ's plot overlaps the HQ: confirming does nothing
         Do("click " + m_ui + "BuildingPanel/Refinery");
         Do("click " + m_ui + "BuildingPanel/PrepareBtn");

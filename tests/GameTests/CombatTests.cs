@@ -178,18 +178,25 @@ public class CombatTests : IDisposable
         Assert.Equal(m_combat.m_respawnTrans[m_combat.m_localPI.m_facID, 0].position, unit.transform.position);
 
         // a click on the battlefield (no widget under the pointer) sends the unit to that point, where
-        // it stops, as the AI's tasks wait for it to; the camera follows it, so each click leads it on
-        for (int i = 0; i != 3; ++i)
+        // it stops on the ground, as the AI's tasks wait for it to; the camera follows it, so a click
+        // above the screen's centre leads it on each time
+        NavMeshAgent agent = unit.GetComponent<NavMeshAgent>();
+        for (int i = 0; i != 2; ++i)
         {
-            // the host clicks at the screen's centre
-            Ray centre = m_combat.m_rtsCam.m_cam.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f));
-            Do("click KGameManager/CombatState");
+            Vector3 start = unit.transform.position;
+            Ray ray = m_combat.m_rtsCam.m_cam.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height * 3 / 4));
+            Do("click KGameManager/CombatState " + Screen.width / 2 + " " + Screen.height * 3 / 4);
             Vector3 dest = m_combat.m_hitMarker.transform.position;
-            Assert.True(Vector3.Cross(centre.direction, dest - centre.origin).magnitude < 0.01f);
+            Assert.True(Vector3.Cross(ray.direction, dest - ray.origin).magnitude < 0.01f);
+            // the ray may meet a friendly unit on the way: the agent takes the ground under that point
+            dest.y = 0f;
+            Assert.True((dest - start).magnitude > 10f);
             Assert.True(m_combat.m_hitMarker.gameObject.activeSelf);
-            Assert.Equal(dest, unit.GetComponent<NavMeshAgent>().destination);
+            Assert.Equal(dest, agent.destination);
             Assert.False(unit.m_navCpt.IsStop());
             Assert.True(GameSession.RunUntil(() => unit.m_navCpt.IsStop()));
+            Assert.True((dest - unit.transform.position).magnitude <= agent.stoppingDistance);
+            Assert.Equal(0f, unit.transform.position.y);
         }
 
         // the fire button shoots one round of the current ammunition
@@ -244,11 +251,19 @@ public class CombatTests : IDisposable
         KGuiTutorialPanel tutorial = m_gameMgr.m_entryState.m_combatTutorialPanel;
         Assert.True(tutorial.gameObject.activeSelf);
         Assert.Equal("Welcome", tutorial.m_lastStepName);
+        // the welcome mail's 100 AP taken first: the tutorial still hands out the HEAT it needs
+        Do("click " + m_entry + "Bottom/MailBtn");
+        Assert.True(GameSession.RunUntil(() => EngineHost.Find(m_entry + "Mail").activeSelf));
+        Do("click " + m_entry + "Mail/Mail0/ReadBtn");
+        Do("click " + m_entry + "Mail/ExtractBtn");
+        Assert.True(GameSession.RunUntil(() => m_user.GetAmmo("AP12_7").m_quantity == 100));
+        Do("click " + m_entry + "Mail/CloseBtn");
         Do("click KGameManager/CombatTutorial/Hint/StartBtn");
         Assert.True(GameSession.RunUntil(() => m_combat.m_guiCombatUser.m_btnPurchase.activeInHierarchy));
         Assert.Equal(KCombatState.EPlayMode.eTutorialMode, m_combat.m_ePlayMode);
         Assert.Equal("Produce", tutorial.m_lastStepName);
-        Assert.True(GameSession.RunUntil(() => m_user.GetAmmo("AP12_7").m_quantity == 100));
+        Assert.True(GameSession.RunUntil(() => m_user.GetAmmo("HEAT25").m_quantity == 400));
+        Assert.Equal(100, m_user.GetAmmo("AP12_7").m_quantity);
         KUnit unit = ProduceUnit();
         Assert.Equal(100, unit.m_fireCtlSysCpt.GetCurrentAmmoCount());
         Assert.True(GameSession.RunUntil(() => tutorial.m_lastStepName == "Attack"));

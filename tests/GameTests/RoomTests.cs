@@ -99,11 +99,13 @@ public class RoomTests : IDisposable
     }
 
     // A player with a friend opens the friend rooms (SubscribeMaster) and creates a room (RegisterHost 'A'81) in
-    // the mode the lobby shows first, Against, which the room shows with its map; the friend, following their
-    // rooms, hears of it (push 18) and joins through the relay. The host accepts them on the other team
-    // (Against) and shows them in the room.
-    private KPeer FriendJoinsCreatedRoom()
+    // the mode the lobby shows first, Against (or the next, Cooperation), which the room shows with its map; the
+    // friend, following their rooms, hears of it (push 18) and joins through the relay. The host accepts them on
+    // the other team (Against) or its own (Cooperation) and shows them in the room.
+    private KPeer FriendJoinsCreatedRoom(bool _cooperate = false)
     {
+        string mode = _cooperate ? "FriendCooperate" : "FriendAgainst";
+        KCombatState.EPlayMode playMode = _cooperate ? KCombatState.EPlayMode.eFriendCooperationMode : KCombatState.EPlayMode.eFriendAgainstMode;
         KPeer friend = new KPeer(m_peers, m_session.m_server.m_port, null, "bob");
         LoginPastTutorials(friend);
         friend.Send(72, 4, new RequestMessage());
@@ -114,12 +116,15 @@ public class RoomTests : IDisposable
         m_session.Do("click " + m_entryUI + "CombatMode/FriendCombatBtn");
         Assert.True(GameSession.RunUntil(() => panel.gameObject.activeSelf));
         Assert.Equal("FriendAgainst", panel.m_gameModeIcon.spriteName);
+        if (_cooperate)
+            m_session.Do("click " + m_entryUI + "FriendCombat/Lobby/NextModeBtn");
+        Assert.Equal(mode, panel.m_gameModeIcon.spriteName);
         m_session.Do("click " + m_entryUI + "FriendCombat/Lobby/CreateRoomBtn");
         Assert.True(GameSession.RunUntil(() => GameClient.Network.isServer && combat.m_localPI != null));
         Assert.True(panel.m_roomUI.activeSelf);
-        Assert.Equal(KCombatState.EPlayMode.eFriendAgainstMode, combat.m_ePlayMode);
+        Assert.Equal(playMode, combat.m_ePlayMode);
         string room = m_session.Do("show " + m_entryUI + "FriendCombat/Room");
-        Assert.Contains("Room/GameMode sprite=FriendAgainst\n", room);
+        Assert.Contains("Room/GameMode sprite=" + mode + "\n", room);
         Assert.Contains("Room/MapIcon sprite=" + m_gameMgr.m_entryState.GetSelectMultiPlayerMap().m_iconName + "\n", room);
 
         string host = GameClient.NetworkHelper.myguid;
@@ -127,21 +132,21 @@ public class RoomTests : IDisposable
         friend.Relay(host, "R");
         RPCMessage accepted = friend.Receive<RPCMessage>(65, 82, m => m.type == "R");
         object[] myInfo = friend.ReceiveRpc("SyncPlayerInfo");
-        Assert.Equal(1 - combat.m_localPI.m_facID, myInfo[0]);
-        Assert.Equal((int)KCombatState.EPlayMode.eFriendAgainstMode, myInfo[2]);
+        Assert.Equal(_cooperate ? combat.m_localPI.m_facID : 1 - combat.m_localPI.m_facID, myInfo[0]);
+        Assert.Equal((int)playMode, myInfo[2]);
         GameClient.NetworkViewID[] myViews = { new GameClient.NetworkViewID(accepted.fromid, friend.m_guid) };
         friend.Rpc(null, 1, "SyncCreatePlayerInfo", GameClient.RPCMode.Others, myViews, 0, "PVT", "bob", 1, myInfo[0], 0);
-        Assert.True(GameSession.RunUntil(() => panel.m_enemyList[0].m_name.text == "bob" && panel.m_startGameBtn.activeSelf));
+        Assert.True(GameSession.RunUntil(() => (_cooperate ? panel.m_friendList[1] : panel.m_enemyList[0]).m_name.text == "bob" && panel.m_startGameBtn.activeSelf));
         return friend;
     }
 
-    // J38: the friend room, created and joined as above; the two chat, and the host starts the match by hand:
-    // the room is gone from the friends' list (push 19), the friend gets SyncLoadCombatMap and the host loads
-    // the map.
+    // J38: the friend room, created and joined as above in Cooperation; the two chat, and the host starts the match
+    // by hand: the room is gone from the friends' list (push 19), the friend gets SyncLoadCombatMap and the host
+    // loads the map. Once the friend is ready, the host fills the other side with AI up to a side's size, each named.
     [Fact]
     public void FriendRoomIsCreatedJoinedAndStarted()
     {
-        KPeer friend = FriendJoinsCreatedRoom();
+        KPeer friend = FriendJoinsCreatedRoom(true);
         KGuiFriendCombatPanel panel = m_gameMgr.m_entryState.m_friendCombatPanel;
         m_session.Do("type " + m_entryUI + "FriendCombat/Room/Input hello");
         m_session.Do("click " + m_entryUI + "FriendCombat/Room/SendBtn");
@@ -153,7 +158,16 @@ public class RoomTests : IDisposable
         m_session.Do("click " + m_entryUI + "FriendCombat/Room/StartGameBtn");
         Assert.Equal(19, friend.Receive<DBResponseMessage>(72, 84, m => m.buildingbase[0].buildingid == host).buildingbase[0].productivity);
         friend.Receive<RPCMessage>(65, 82, m => m.funcname == "SyncLoadCombatMap");
-        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_combatState));
+        KCombatState combat = m_gameMgr.m_combatState;
+        Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == combat));
+
+        combat.m_aiConnectTimer.m_fInterval = 0;
+        friend.Rpc(host, 1, "NotifySceneReady", GameClient.RPCMode.Server, new GameClient.NetworkPlayer(friend.m_guid));
+        Assert.True(GameSession.RunUntil(() => combat.m_fac0AIList.Count + combat.m_fac1AIList.Count == 0));
+        KPlayerInfo[] enemies = Array.FindAll(m_gameMgr.m_playerListTrans.GetComponentsInChildren<KPlayerInfo>(),
+            pi => pi.m_facID != combat.m_localPI.m_facID && pi.m_ePlayerRole == KPlayerInfo.EPlayerRole.eMobileUnit);
+        Assert.Equal(m_gameMgr.m_dbUserInfo.m_maxTeamSize, enemies.Length);
+        Assert.DoesNotContain(enemies, pi => pi.name == "PlayerInfoPrefab(Clone)");
     }
 
     // J38, the other side: a friend opens a room while the player looks at the friend rooms (push 18 adds a row);
