@@ -446,8 +446,9 @@ namespace UnityEngine
             // The last step ends a hair inside the stopping distance: ending on it exactly, rounding could
             // leave the agent just outside, where it would stand for good, never arrived.
             float step = Math.Min(speed * dt, dist - stoppingDistance * 0.99f);
+            // the ground is flat, so the destination's height is the ground's under each step
             Vector3 next = pos + to * (step / dist);
-            transform.position = new Vector3(next.x, GroundY(next), next.z);
+            transform.position = new Vector3(next.x, m_destination.y, next.z);
             transform.rotation = Quaternion.LookRotation(to);
         }
     }
