@@ -41,5 +41,18 @@ namespace GameClient
 			return lhs.guid != rhs.guid ? true : false; 
 		}
 
+		public override bool Equals(object obj)
+		{
+			NetworkPlayer other = obj as NetworkPlayer;
+			if ((object)other == null)
+				return false;
+			return guid == other.guid;
+		}
+
+		public override int GetHashCode()
+		{
+			return guid == null ? 0 : guid.GetHashCode();
+		}
+
 	}
 }
