@@ -43,6 +43,11 @@ namespace GameClient
 			get { return id; }	
 			set 
             {
+                if (id != null && NetworkViewManager.instance.Find(id) == this)
+                {
+                    NetworkViewManager.instance.Remove(id);
+                }
+
                 id = value;
                 tid = id.id;
 
