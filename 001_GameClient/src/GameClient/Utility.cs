@@ -386,6 +386,7 @@ namespace GameClient
                             else
                             {
                                 Debug.LogError("Unable to save type " + type);
+                                throw new ArgumentException("Unable to save type " + type);
                             }
                         }
                         i++;
