@@ -142,9 +142,10 @@ public class KConstructState : KGameState
             {
                 Transform parent = hit.collider.transform.parent;
                 if (parent == null) { return; }
-                m_curSelectBuilding = parent.GetComponent<KBuilding>(); 
-                // Destroyed buildings cannot be selected, but the field still keeps the reference.
-                if (m_curSelectBuilding == null || m_curSelectBuilding.m_dbBuilding.m_eState == KDBBuilding.EState.eDestroyed) { return; }
+                KBuilding clickedBuilding = parent.GetComponent<KBuilding>(); 
+                // Destroyed buildings cannot be selected, and the previous selection is kept.
+                if (clickedBuilding == null || clickedBuilding.m_dbBuilding.m_eState == KDBBuilding.EState.eDestroyed) { return; }
+                m_curSelectBuilding = clickedBuilding;
                 m_buildingMenu.SetBuilding(m_curSelectBuilding); 
             }
             else 
@@ -255,6 +256,10 @@ public class KConstructState : KGameState
             m_buildingOrder.m_followTargetTrans = m_curPlaceBuilding.m_selfTrans;
             m_strategyCam.SetMoveFlag(false);
         }
+        else
+        {
+            m_bottomPanel.SetActive(true); m_leftPanel.SetActive(true); m_rightPanel.SetActive(true); m_bottomLeftPanel.SetActive(true); m_bottomRightPanel.SetActive(true); m_hudPanel.SetActive(true); m_topLeftPanel.SetActive(true);
+        }
         HideBuildPanel();
     }
     private void HideBuildPanel()
@@ -288,7 +293,7 @@ public class KConstructState : KGameState
     /// Server acknowledgement for a placed building. On success, the local building record is
     /// created from the still-pending m_curPlaceBuilding plus the server IDs, construction starts,
     /// and start-level ore and power are deducted. The camera is unlocked in both outcomes. On
-    /// failure, the preview object stays in place with m_curPlaceBuilding still set.
+    /// failure, the placement is cancelled and the preview object is removed.
     /// </summary>
     private void OnRequestPutBuildingInfoInvoke(DBBuildingCore _bc, bool _isOK)
     {
@@ -327,6 +332,7 @@ public class KConstructState : KGameState
         else
         {
             m_hintService.ShowError("OnRequestPutBuildingInfoInvoke() - error");
+            OnCancelBuild();
         }
     }
     /// <summary>
@@ -441,6 +447,7 @@ public class KConstructState : KGameState
         }
         else
         {
+            m_ignoreClickFlag = false;
             m_hintService.ShowError("OnFindBuildingInfobyNextLevelInvoke() - error");
         }
     }

@@ -101,6 +101,20 @@ public class BaseTests : IDisposable
     public void PlaceTheHQ()
     {
         EnterBase();
+        // the server refuses a placement that the account can't pay for: the preview goes, and the
+        // player can build again
+        KServerAccount a = Account();
+        a.m_ore = 100;
+        Do("click " + m_ui + "Bottom/BuildBtn");
+        Do("click " + m_ui + "BuildingPanel/HQ");
+        Do("click " + m_ui + "BuildingPanel/PrepareBtn");
+        Do("click " + m_ui + "BuildingOrder/ConfirmBtn");
+        Assert.True(GameSession.RunUntil(() => m_construct.m_curPlaceBuilding == null));
+        Assert.False(EngineHost.Find(m_ui + "BuildingOrder").activeSelf);
+        Assert.Empty(m_user.m_buildingList);
+        a.m_ore = 10000;
+        Do("click KGameManager/HintService/Hint/OkBtn");
+
         Do("click " + m_ui + "Bottom/BuildBtn");
         Do("click " + m_ui + "BuildingPanel/HQ");
         Do("click " + m_ui + "BuildingPanel/PrepareBtn");
@@ -112,7 +126,6 @@ public class BaseTests : IDisposable
         Assert.Equal("9500", Label("Top/Ore"));
         Do("click KGameManager/ConstructState");
         Assert.Same(hq.m_building, m_construct.m_buildingMenu.m_building);
-        KServerAccount a = Account();
         Assert.Equal(9500, a.m_ore);
         Assert.Equal("C", a.m_buildings[hq.m_buildingID].m_status);
     }
