@@ -98,6 +98,7 @@ public class KDBPerson
             {
                 KGameManager.Get().m_dbUserInfo.m_dbOfflineFriendList.Remove(this);
                 KGameManager.Get().m_dbUserInfo.m_dbOfflineFriendList.AddFirst(this);
+                m_eState = EState.eOffline;
             }
         }
         KDBChat dbChat = new KDBChat();
