@@ -246,6 +246,15 @@ public class KDetectCpt : KUnitComponent
 				hasInvalid = true;
 				continue;
 			}
+			else if (!uc.m_canLock)
+			{
+				Vector3 detectVec = uc.GetAimPos() - m_unit.m_selfTrans.position;
+				if (detectVec.sqrMagnitude > m_stealthRecognitionDistanceSq)
+					continue;
+			}
+
+			if (((int)uc.m_unit.m_eUnitType & (int)m_eTargetType) == 0)
+				continue;
 
 			Vector3 worldPos = uc.m_collider.bounds.center;
 			Vector3 vec = worldPos - m_eyeTrans.position;
@@ -284,6 +293,12 @@ public class KDetectCpt : KUnitComponent
 		if (selUnitCollider == null)
 		{
 			m_targetInfo.m_targetGO = null;
+		}
+		else if (m_targetInfo.m_targetGO != null && m_targetInfo.m_uc != null && CanSeeTarget())
+		{
+			// 当前目标仍可见, 保留当前目标.
+			m_lastTargetInfo.m_hasTargetLastPos = true;
+			m_lastTargetInfo.m_lastTargetPos = m_targetInfo.m_targetGO.transform.position;
 		}
 		else // 选择了新的目标
 		{
