@@ -120,6 +120,9 @@ public class KDetectCptAutoSelect : KDetectCptSphereTrigger
 	/// </summary>
 	void OnChangeTarget()
 	{
-		OnUserDetermineNextPriorityTarget();
+		if (m_unit.m_isAI)
+			OnAIDetermineNextPriorityTarget();
+		else
+			OnUserDetermineNextPriorityTarget();
 	}
 }
