@@ -928,6 +928,10 @@ public class KEntryState : KGameState
             //当前装备
             m_guiCurPutOnEquip[_slotID] = m_mapGuiEquipment[equipment.m_techName];
         }
+        else
+        {
+            m_guiCurPutOnEquip[_slotID] = null;
+        }
 
         //1 显示所有装备
         //1.1 判断能否装备，即单位能否匹配当前匹配
