@@ -243,7 +243,7 @@ public class KGuiBuildingProductionPanel : MonoBehaviour
 	public void	UpdateLastProductInfo()
     {
 		UpdateProductItemInfo();
-		ShowProductInfo( m_curDBAmmo );
+		if ( m_curDBAmmo != null ) ShowProductInfo( m_curDBAmmo );
 	}
 
 	///////////
