@@ -186,13 +186,15 @@ public class KGuiBuildingResearchPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called on the change to idle; m_curDBTech must already be set, because ShowTechInfo
-	/// dereferences it.
+	/// Called on the change to idle; the tech details are shown again only when m_curDBTech is set,
+	/// because ShowTechInfo dereferences it.
 	/// </summary>
 	public void UpdateLastTechInfo()
 	{
 		UpdateTechInfo ();
-		ShowTechInfo (m_curDBTech);
+		if (m_curDBTech != null) {
+			ShowTechInfo (m_curDBTech);
+		}
 	}
 	
 	/// <summary>
