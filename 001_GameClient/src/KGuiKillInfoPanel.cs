@@ -99,6 +99,7 @@ public class KGuiKillInfoPanel : MonoBehaviour
 		
 		KKillInfoItem kit = m_kiList[m_killInfoCnt];
 		kit.m_isValid = true;
+		kit.m_showTimer.Reset();
 		kit.m_killerName = _killerPI.name;
 		kit.m_ammo = _ammo;
 		kit.m_deadName = _deadPI.name;
