@@ -115,9 +115,12 @@ public class KGuiMultiPlayerPanel : MonoBehaviour
 
         m_inputText.text = string.Empty;
 
-        // Fills the slots straight away; UpdatePlayerList reads the local player info, which must
-        // not be null at this point.
-        UpdatePlayerList();
+        // Fills the slots straight away; UpdatePlayerList reads the local player info, so when it
+        // is still null Update fills them once it exists.
+        if (m_gameMgr.m_combatState.m_localPI != null)
+        {
+            UpdatePlayerList();
+        }
     }
 
     public EState m_eState;
