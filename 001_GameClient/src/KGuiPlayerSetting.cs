@@ -141,6 +141,10 @@ public class KGuiPlayerSetting : MonoBehaviour
         {
             Resolution res = Screen.resolutions[i];
             string strRes = res.width.ToString() + "x" + res.height.ToString();
+            if (m_mapResolution.ContainsKey(strRes))
+            {
+                continue;
+            }
             m_uiPopupList.items.Add(strRes);
             m_mapResolution.Add(strRes, res);
         }
