@@ -26,6 +26,7 @@ public class KGuiRelationPanel : MonoBehaviour
 	public GameObject m_chatPanel;
 	public GameObject m_delFriendBtn;
 	public KDBPerson m_curSelDBP = null;
+	KDBPerson m_sendingDBP = null;
 	public KGuiChatItem[] m_guiChatList;
 	public UIInput m_friendChatInput;
 	public UIScrollBar m_scrollBar;
@@ -370,6 +371,7 @@ public class KGuiRelationPanel : MonoBehaviour
             return;
 
         KDBUserInfo.m_isSendingRequest = true;
+        m_sendingDBP = m_curSelDBP;
         GameClient.NetworkHelper.SendMessageToUser(m_curSelDBP.m_id, m_friendChatInput.text);
     }
 
@@ -380,15 +382,16 @@ public class KGuiRelationPanel : MonoBehaviour
     void SendMessageToUserInvoke(bool _isOK, bool _isOnline)
     {
         KDBUserInfo _playerInfo = KGameManager.Get().m_dbUserInfo;
-        if (_isOK)
+        if (_isOK && m_sendingDBP != null)
         {
-            m_curSelDBP.IsOnline = _isOnline;
-            m_curSelDBP.AddPersonChat(_playerInfo.m_userName, _playerInfo.m_rank, m_friendChatInput.text, System.DateTime.Now.ToString(), false, false);
+            m_sendingDBP.IsOnline = _isOnline;
+            m_sendingDBP.AddPersonChat(_playerInfo.m_userName, _playerInfo.m_rank, m_friendChatInput.text, System.DateTime.Now.ToString(), false, false);
         }
         else
         {
             //发送聊天失败
         }
+        m_sendingDBP = null;
 
         KDBUserInfo.m_isSendingRequest = false;
         m_friendChatInput.text = string.Empty;
