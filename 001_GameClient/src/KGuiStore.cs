@@ -565,7 +565,8 @@ public class KGuiStore : MonoBehaviour
         InitGuiStore();
         //
         KGuiBuyAmmoItem ammoItem = m_mapAmmoItem[_ammoName];
-        m_headTabMgr.ActiveTab(m_headBtnList[ammoItem.m_tabIdx]);
+        if (ammoItem.m_tabIdx != -1)
+            m_headTabMgr.ActiveTab(m_headBtnList[ammoItem.m_tabIdx]);
         m_ammoTabMgr.ActiveTab(ammoItem.m_ammoTabBtn);
 
         if (ammoItem.m_tabIdx != -1)
