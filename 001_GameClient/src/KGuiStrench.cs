@@ -27,6 +27,7 @@ public class KGuiStrench : MonoBehaviour
     public float m_scaleCoef = 1.0f;
 
     KMsgHandler2<int, int> m_onUpdateUIScale;
+    float[] m_orgScrollY;
 
     private void Awake()
     {
@@ -56,12 +57,18 @@ public class KGuiStrench : MonoBehaviour
             }
         }
 
+        if (m_orgScrollY == null)
+        {
+            m_orgScrollY = new float[m_strenchScrollViewItems.Length];
+            for (int i = 0; i != m_strenchScrollViewItems.Length; i++)
+                m_orgScrollY[i] = m_strenchScrollViewItems[i].m_scrollPanel.transform.localPosition.y;
+        }
+
         for (int tlIdx = 0; tlIdx != m_strenchScrollViewItems.Length; tlIdx++)
         {
             Vector3 scrollPos = m_strenchScrollViewItems[tlIdx].m_scrollPanel.transform.localPosition;
-            // Each call multiplies the current y again, so repeated messages compound the offset
-            // instead of scaling from the original.
-            scrollPos.y *= m_heightRatio;
+            // Each call scales the original y, so repeated messages do not compound the offset.
+            scrollPos.y = m_orgScrollY[tlIdx] * m_heightRatio;
             m_strenchScrollViewItems[tlIdx].m_scrollPanel.transform.localPosition = scrollPos;
 
             Vector4 clipRange = m_strenchScrollViewItems[tlIdx].m_orgClipRange;
