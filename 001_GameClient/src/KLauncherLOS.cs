@@ -354,9 +354,9 @@ public class KLauncherLOS : KWeapon
 	{
 		if (m_reloadTimer.Update())
 		{
-			// In auto fire the next ammo is re-rolled after every reload, and manual fire stops
-			// after one burst.
-			if (m_eFireMode == EFireMode.eAutoFire)
+			// In auto fire an owning AI re-rolls its next ammo after every reload, and manual fire
+			// stops after one burst.
+			if (m_eFireMode == EFireMode.eAutoFire && m_nv.isMine && m_unit.m_isAI)
 				m_chooseAmmoID = AIChooseRandomAmmo();
 			if (m_eFireMode == EFireMode.eManualFire)
 				m_eFireMode = EFireMode.eCeaseFire;
@@ -407,7 +407,7 @@ public class KLauncherLOS : KWeapon
 		Vector3 dirTo = selectTrans.forward;
 		if (ammoInfo.m_useAimLineTrans && m_targetInfo.m_targetGO != null)
 			dirTo = m_targetInfo.m_uc.GetAimPos() - selectTrans.position;
-		if (m_eFireMode == EFireMode.eAutoFire && ammoInfo.m_isNLOS == false)
+		if (m_eFireMode == EFireMode.eAutoFire && ammoInfo.m_isNLOS == false && m_targetInfo.m_targetGO != null)
 			dirTo = m_targetInfo.m_uc.GetAimPos() - selectTrans.position;
 
 		if (ammoInfo.m_scatterCoef != 0f)
