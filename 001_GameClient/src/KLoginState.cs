@@ -181,6 +181,10 @@ public class KLoginState : KGameState
 		if( PlayerPrefs.HasKey( "SelectServer" ) )
 		{
 			m_curSelectServerIdx = PlayerPrefs.GetInt( "SelectServer" );
+			if( m_curSelectServerIdx < 0 || m_curSelectServerIdx >= m_serverItemList.Length )
+			{
+				m_curSelectServerIdx = 0;
+			}
 			m_gameMgr.m_curSelectServer = m_serverItemList[m_curSelectServerIdx].m_serverIP;
 			for( int i = 0; i != m_serverListBtnLabels.Length; ++i )
 			{
@@ -311,6 +315,7 @@ public class KLoginState : KGameState
 		else
 		{
 			Debug.Log( "Failed connect to server!" );
+			m_isLogging = false;
 		}
 	}
 
