@@ -57,10 +57,10 @@ public class KNavCptLand : KNavigationCpt
 		m_navAgent.acceleration = m_accSpd;
         m_navAgent.angularSpeed = m_rotSpd;
 
-        // Read after the agent speed has been set, so the table speed applies only on the next
-        // speed change.
+        // Read after the agent speed has been set, then applied to the agent straight away.
         if(m_unit.m_dbUnit != null)
             m_velSpd = m_unit.m_dbUnit.m_speed;
+        m_navAgent.speed = m_velSpd;
 		
     }
 	public override void NotifyInitUnitComponent( GameClient.NetworkPlayer _np)

@@ -181,6 +181,8 @@ public class CombatTests : IDisposable
         // it stops on the ground, as the AI's tasks wait for it to; the camera follows it, so a click
         // above the screen's centre leads it on each time
         NavMeshAgent agent = unit.GetComponent<NavMeshAgent>();
+        // at the unit's own speed from the table
+        Assert.Equal(unit.m_dbUnit.m_speed, agent.speed);
         for (int i = 0; i != 2; ++i)
         {
             Vector3 start = unit.transform.position;
