@@ -1018,9 +1018,8 @@ public class KNetworkService : MonoBehaviour
 				KDBPerson dbPerson = m_dbUserInfo.GetDBPersonByGuid( _response.friendlist[ i ].friendid );
 				if ( dbPerson == null )
 				{		
-					// The first unknown friend ID stops the whole loop, so later messages in the
-					// reply are dropped.
-					return;
+					// An unknown friend ID skips only that entry.
+					continue;
 				}
 				dbPerson.AddPersonChat( dbPerson.m_name, dbPerson.m_rank, _response.friendlist[ i ].friendmsg, _response.friendlist[ i ].treename, true, true );
 			}
