@@ -28,6 +28,7 @@ public class KRotAxisNLOS : KRotAxis
     {
         // Leaves the current elevation as is and returns to standby at once.
         m_eState = EState.eStandBy;
+        OnEndRecovery ();
     }
 
     #endregion
