@@ -35,10 +35,10 @@ public class KSwing : MonoBehaviour
             float rotAngle = m_rotSpd * Time.deltaTime;
             m_curSwingAngle += rotAngle;
             if (m_curSwingAngle > m_maxSwingAngle) {
-                rotAngle = m_curSwingAngle - m_maxSwingAngle;
-                // The angle is counted per leg and reset to 0 at each turn, so each leg sweeps the
-                // full max from wherever the previous leg ended.
-                m_curSwingAngle = 0f;
+                rotAngle -= m_curSwingAngle - m_maxSwingAngle;
+                // The angle is counted from the start pose and clamped at each turn, so the swing
+                // reverses exactly at plus or minus max.
+                m_curSwingAngle = m_maxSwingAngle;
                 m_eDir = EDirection.eNegative;
             }
             m_selfTrans.Rotate (m_selfTrans.right, rotAngle);
@@ -47,8 +47,8 @@ public class KSwing : MonoBehaviour
             rotAngle = -m_rotSpd * Time.deltaTime;
             m_curSwingAngle += rotAngle;
             if (m_curSwingAngle < -m_maxSwingAngle) {
-                rotAngle = m_curSwingAngle - m_maxSwingAngle;
-                m_curSwingAngle = 0f;
+                rotAngle -= m_curSwingAngle + m_maxSwingAngle;
+                m_curSwingAngle = -m_maxSwingAngle;
                 m_eDir = EDirection.ePositive;
             }
             m_selfTrans.Rotate (m_selfTrans.right, rotAngle);
