@@ -37,11 +37,19 @@ public class KTutorialCheckAmmo : MonoBehaviour
     {
         KDBAmmo ammo = KGameManager.Get().m_dbUserInfo.GetAmmo(m_requestAAI[_idx].m_ammoName);
         // Only tops up the shortfall. With a check number of 10 and a stock of 4, it requests 6.
-        // If nothing is sent, no reply comes, so the chain stops at this item.
+        // If nothing is sent, no reply comes, so it moves straight on to the next item.
         if (ammo.m_quantity < m_requestAAI[_idx].m_checkNum)
         {
             m_requestAAI[_idx].m_needSupply = m_requestAAI[_idx].m_checkNum - ammo.m_quantity;
             GameClient.NetworkHelper.AddAmmo(m_requestAAI[_idx].m_needSupply, ammo.m_ammoID);
+        }
+        else
+        {
+            m_curAAI = _idx + 1;
+            if (m_curAAI < m_requestAAI.Length)
+            {
+                SendRequestAmmoSupply(m_curAAI);
+            }
         }
     }
 
