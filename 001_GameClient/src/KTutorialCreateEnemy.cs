@@ -35,13 +35,14 @@ public class KTutorialCreateEnemy : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        // The object stays active, so the message is sent again on every frame while the unit
-        // counts down.
+        // The message is sent once, when the unit starts its countdown; the component then
+        // disables itself.
         if (m_unit != null && m_unit.m_eUnitState == KUnit.EUnitState.eCountdownDestory)
         {
             // Next
             KMsg1 mNextTutorialStep = new KMsg1("ShowTutorial", m_nextStepName);
             mNextTutorialStep.Emit(m_tutorialChannel, true);
+            enabled = false;
         }
 	}
 }
