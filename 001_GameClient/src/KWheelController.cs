@@ -63,11 +63,10 @@ public class KWheelController : MonoBehaviour {
 				// Distance over circumference gives turns: moving 3.14 with radius 0.5 gives 1
 				// turn.
 				float lap = dis / (2f * Mathf.PI * m_radius);
-				// The turn count is multiplied by Rad2Deg (about 57.3), not by 360, so 1 turn
-				// gives about 57.3 degrees.
-				float degree = Mathf.Rad2Deg * lap;
+				// The turn count is multiplied by 360, so 1 turn gives 360 degrees.
+				float degree = 360f * lap;
 
-				m_trans.RotateAroundLocal(Vector3.right, degree);
+				m_trans.Rotate(Vector3.right, degree);
 			}
 
 			m_lastPos = m_trans.position;
