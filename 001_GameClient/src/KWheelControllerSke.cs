@@ -69,9 +69,9 @@ public class KWheelControllerSke : MonoBehaviour {
 				float dis = Vector3.Dot(move, m_lastForward);
 				// m_radius must be set in the inspector; 0 gives an infinite angle.
 				float lap = dis / (2f * Mathf.PI * m_radius);
-				float degree = Mathf.Rad2Deg * lap;
+				float degree = 360f * lap;
 				
-				m_trans.RotateAroundLocal(Vector3.right, degree);
+				m_trans.Rotate(Vector3.right, degree);
 			}
 			
 			m_lastPos = m_trans.position;
