@@ -306,62 +306,62 @@ namespace GameClient
                         }
                         else if (type == typeof(bool[]))
                         {
-                            bool[] array2 = (bool[])obj;
+                            bool[] bools = (bool[])obj;
                             binaryWriter.Write('A');
                             // Each array is written as its tag, then an Int32 length, then the
                             // bare elements with no per-element tags.
-                            binaryWriter.Write(array2.Length);
+                            binaryWriter.Write(bools.Length);
                             int j = 0;
-                            int num2 = array2.Length;
-                            while (j < num2)
+                            int boolCount = bools.Length;
+                            while (j < boolCount)
                             {
-                                binaryWriter.Write(array2[j]);
+                                binaryWriter.Write(bools[j]);
                                 j++;
                             }
                         }
                         else if (type == typeof(byte[]))
                         {
-                            byte[] array3 = (byte[])obj;
+                            byte[] bytes = (byte[])obj;
                             binaryWriter.Write('B');
-                            binaryWriter.Write(array3.Length);
-                            binaryWriter.Write(array3);
+                            binaryWriter.Write(bytes.Length);
+                            binaryWriter.Write(bytes);
                         }
                         else if (type == typeof(int[]))
                         {
-                            int[] array4 = (int[])obj;
+                            int[] ints = (int[])obj;
                             binaryWriter.Write('C');
-                            binaryWriter.Write(array4.Length);
+                            binaryWriter.Write(ints.Length);
                             int k = 0;
-                            int num3 = array4.Length;
-                            while (k < num3)
+                            int intCount = ints.Length;
+                            while (k < intCount)
                             {
-                                binaryWriter.Write(array4[k]);
+                                binaryWriter.Write(ints[k]);
                                 k++;
                             }
                         }
                         else if (type == typeof(float[]))
                         {
-                            float[] array5 = (float[])obj;
+                            float[] floats = (float[])obj;
                             binaryWriter.Write('D');
-                            binaryWriter.Write(array5.Length);
+                            binaryWriter.Write(floats.Length);
                             int l = 0;
-                            int num4 = array5.Length;
-                            while (l < num4)
+                            int floatCount = floats.Length;
+                            while (l < floatCount)
                             {
-                                binaryWriter.Write(array5[l]);
+                                binaryWriter.Write(floats[l]);
                                 l++;
                             }
                         }
                         else if (type == typeof(string[]))
                         {
-                            string[] array6 = (string[])obj;
+                            string[] strings = (string[])obj;
                             binaryWriter.Write('E');
-                            binaryWriter.Write(array6.Length);
+                            binaryWriter.Write(strings.Length);
                             int m = 0;
-                            int num5 = array6.Length;
-                            while (m < num5)
+                            int stringCount = strings.Length;
+                            while (m < stringCount)
                             {
-                                binaryWriter.Write(array6[m]);
+                                binaryWriter.Write(strings[m]);
                                 m++;
                             }
                         }
@@ -369,18 +369,18 @@ namespace GameClient
                         {
                             if (type == typeof(NetworkViewID[]))
                             {
-                                NetworkViewID[] array7 = (NetworkViewID[])obj;
+                                NetworkViewID[] viewIDs = (NetworkViewID[])obj;
                                 // The elements are stored as id then owner_guid with no tag each,
                                 // which is the order the 'V' case in Read expects.
                                 binaryWriter.Write('V');
-                                binaryWriter.Write(array7.Length);
-                                int num6 = 0;
-                                int num7 = array7.Length;
-                                while (num6 < num7)
+                                binaryWriter.Write(viewIDs.Length);
+                                int viewIdx = 0;
+                                int viewIDCount = viewIDs.Length;
+                                while (viewIdx < viewIDCount)
                                 {
-                                    binaryWriter.Write(array7[num6].id);
-                                    binaryWriter.Write(array7[num6].owner_guid);
-                                    num6++;
+                                    binaryWriter.Write(viewIDs[viewIdx].id);
+                                    binaryWriter.Write(viewIDs[viewIdx].owner_guid);
+                                    viewIdx++;
                                 }
                             }
                             else
@@ -394,10 +394,10 @@ namespace GameClient
                 }
                 // ToArray copies only the bytes written, not the spare buffer capacity.
                 memoryStream.Flush();
-                byte[] array8 = memoryStream.ToArray();
-                if (array8 != null)
+                byte[] written = memoryStream.ToArray();
+                if (written != null)
                 {
-                    context = array8;
+                    context = written;
                 }
             }
             return context;
@@ -513,13 +513,13 @@ namespace GameClient
                         break;
                     case 'A':
                         {
-                            int num2 = ReadCount(reader, 1);
-                            bool[] array2 = new bool[num2];
-                            for (int j = 0; j < num2; j++)
+                            int boolCount = ReadCount(reader, 1);
+                            bool[] bools = new bool[boolCount];
+                            for (int j = 0; j < boolCount; j++)
                             {
-                                array2[j] = reader.ReadBoolean();
+                                bools[j] = reader.ReadBoolean();
                             }
-                            array[i] = array2;
+                            array[i] = bools;
                             break;
                         }
                     case 'B':
@@ -532,51 +532,51 @@ namespace GameClient
                         {
                             // Ints and floats are 4 bytes each, so a count of 10 needs at least 40
                             // bytes left.
-                            int num3 = ReadCount(reader, 4);
-                            int[] array3 = new int[num3];
-                            for (int k = 0; k < num3; k++)
+                            int intCount = ReadCount(reader, 4);
+                            int[] ints = new int[intCount];
+                            for (int k = 0; k < intCount; k++)
                             {
-                                array3[k] = reader.ReadInt32();
+                                ints[k] = reader.ReadInt32();
                             }
-                            array[i] = array3;
+                            array[i] = ints;
                             break;
                         }
                     case 'D':
                         {
-                            int num4 = ReadCount(reader, 4);
-                            float[] array4 = new float[num4];
-                            for (int l = 0; l < num4; l++)
+                            int floatCount = ReadCount(reader, 4);
+                            float[] floats = new float[floatCount];
+                            for (int l = 0; l < floatCount; l++)
                             {
-                                array4[l] = reader.ReadSingle();
+                                floats[l] = reader.ReadSingle();
                             }
-                            array[i] = array4;
+                            array[i] = floats;
                             break;
                         }
                     case 'E':
                         {
                             // Each string has at least a 1-byte length prefix, so 1 is the lower
                             // bound per element.
-                            int num5 = ReadCount(reader, 1);
-                            string[] array5 = new string[num5];
-                            for (int m = 0; m < num5; m++)
+                            int stringCount = ReadCount(reader, 1);
+                            string[] strings = new string[stringCount];
+                            for (int m = 0; m < stringCount; m++)
                             {
-                                array5[m] = reader.ReadString();
+                                strings[m] = reader.ReadString();
                             }
-                            array[i] = array5;
+                            array[i] = strings;
                             break;
                         }
                     case 'V':
                         {
                             // Five bytes is the smallest NetworkViewID: a 4-byte id plus at least
                             // a 1-byte length prefix for its owner string.
-                            int num6 = ReadCount(reader, 5);
-                            NetworkViewID[] array6 = new NetworkViewID[num6];
-                            for (int n = 0; n < num6; n++)
+                            int viewIDCount = ReadCount(reader, 5);
+                            NetworkViewID[] viewIDs = new NetworkViewID[viewIDCount];
+                            for (int n = 0; n < viewIDCount; n++)
                             {
                                 NetworkViewID networkViewID = new NetworkViewID(reader.ReadInt32(), reader.ReadString());
-                                array6[n] = networkViewID;
+                                viewIDs[n] = networkViewID;
                             }
-                            array[i] = array6;
+                            array[i] = viewIDs;
                             break;
                         }
                     // An unknown tag only logs, and that slot in the result stays null.
