@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The base jobs (J8-J15) driven through the buttons of the base screen, against the server stand-in in
+// The base jobs driven through the buttons of the base screen, against the server stand-in in
 // this process: a new guest (with the newbie gifts of 10000 ore and 8 gold) enters the base.
 public class BaseTests : IDisposable
 {

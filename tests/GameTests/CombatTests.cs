@@ -244,7 +244,7 @@ public class CombatTests : IDisposable
         Assert.Contains("3", OpenSinglePlayerGate());
     }
 
-    // J39: a new account is led from a hint on the main screen into the tutorial map, produces its
+    // A new account is led from a hint on the main screen into the tutorial map, produces its
     // unit there (its ammo topped up, enough to destroy the enemy cannons and HQ though they repair
     // while it reloads), destroys the cannons, then the HQ, and the combat tutorial is recorded as finished.
     [Fact]

@@ -47,7 +47,7 @@ public class RoomTests : IDisposable
         m_session.LoginAsGuest();
     }
 
-    // J37: a player with three battles (the last one just left: a combat map has been loaded and unloaded)
+    // A player with three battles (the last one just left: a combat map has been loaded and unloaded)
     // opens the quick match while another player already waits as a host ("Auto"), so the server gives them
     // that room ('A'77 "OK") and they register with its host through the relay ('A'84 "R" → 'A'82). The host
     // answers with a view-ID block, its player info and the new player's team; the player becomes a client,
@@ -140,7 +140,7 @@ public class RoomTests : IDisposable
         return friend;
     }
 
-    // J38: the friend room, created and joined as above in Cooperation; the two chat, and the host starts the match
+    // The friend room, created and joined as above in Cooperation; the two chat, and the host starts the match
     // by hand: the room is gone from the friends' list (push 19), the friend gets SyncLoadCombatMap and the host
     // loads the map. Once the friend is ready, the host fills the other side with AI up to a side's size, each named.
     [Fact]
@@ -170,7 +170,7 @@ public class RoomTests : IDisposable
         Assert.DoesNotContain(enemies, pi => pi.name == "PlayerInfoPrefab(Clone)");
     }
 
-    // J38, the other side: a friend opens a room while the player looks at the friend rooms (push 18 adds a row);
+    // The other side: a friend opens a room while the player looks at the friend rooms (push 18 adds a row);
     // clicking the row joins it: the player registers with the friend's room through the relay ("R"). The
     // friend's room plays Cooperation on its second map: the player's room shows that mode and map.
     [Fact]

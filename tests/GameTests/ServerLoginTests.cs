@@ -50,7 +50,7 @@ public class ServerLoginTests : IDisposable
         Assert.Equal(m_data.m_techs.Count, user.m_mapTech.Count);
     }
 
-    // J3 through the screens, as the README's example: a guest names the account in the profile panel (which
+    // Login through the screens, as the README's example: a guest names the account in the profile panel (which
     // refuses two passwords that differ), logs out, chooses the name from the account panel's list of saved
     // accounts and logs in with it; a wrong password fails.
     [Fact]

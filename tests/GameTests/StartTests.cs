@@ -23,7 +23,7 @@ public class StartTests
         Assert.Equal(KSceneBuilder.m_serverIP, gameMgr.m_curSelectServer);
         string screen = EngineHost.Execute("show");
         Assert.Contains("KGameManager/LoginState/UI/PcPlatform/LoginBtn", screen);
-        // J44: the statistics overlay (OnGUI) shows the resolution and frame rate
+        // The statistics overlay (OnGUI) shows the resolution and frame rate
         Assert.Contains("KGameManager/GameStatistic gui=\"" + Screen.width + "X" + Screen.height + ": ", screen);
     }
 }
