@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The protocol messages (002_ElnoRa) written and read back by their precompiled serializer (003_Meta),
+// The protocol messages (ElnoRa) written and read back by their precompiled serializer (Meta),
 // as SocketClient and NetworkHelper use it: Serialize(stream, obj) and Deserialize(stream, obj, type).
 public class ProtocolTests
 {
