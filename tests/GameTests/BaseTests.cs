@@ -113,7 +113,7 @@ public class BaseTests : IDisposable
         Assert.False(EngineHost.Find(m_ui + "BuildingOrder").activeSelf);
         Assert.Empty(m_user.m_buildingList);
         a.m_ore = 10000;
-        Do("click KGameManager/HintService/Hint/OkBtn");
+        Assert.StartsWith("clicked", Do("click KGameManager/HintService/Error/OkBtn"));
 
         Do("click " + m_ui + "Bottom/BuildBtn");
         Do("click " + m_ui + "BuildingPanel/HQ");
