@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 // The login job end to end: the client's own network layer (NetworkHelper, SocketClient, MessageInvoker,
@@ -86,5 +88,27 @@ public class ServerLoginTests : IDisposable
         m_session.Do("click " + account + "SubmitBtn");
         Assert.True(GameSession.RunUntil(() => m_gameMgr.m_actGameState == m_gameMgr.m_entryState));
         Assert.Equal("alice", m_gameMgr.m_dbUserInfo.m_userName);
+    }
+
+    // The connection closes in the middle of a reply's body: the client reports the disconnect.
+    [Fact]
+    public void ConnectionClosedInTheMiddleOfAReplyIsADisconnect()
+    {
+        bool disconnected = false;
+        KMsgHandler0 onDisconnected = new KMsgHandler0(() => disconnected = true);
+        onDisconnected.SubscribeMsg("OnDisconnectedFromNetwork");
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Assert.True(GameClient.NetworkHelper.Init(m_gameMgr.m_curSelectServer, ((IPEndPoint)listener.LocalEndpoint).Port, true));
+        using (Socket server = listener.AcceptSocket())
+        {
+            // a reply's header that announces ten bytes of body, then three of them
+            server.Send(GameClient.DataTransfer.createHeader(65, 76, 0, 10));
+            server.Send(new byte[3]);
+        }
+        listener.Stop();
+
+        Assert.True(GameSession.RunUntil(() => disconnected));
+        KMessageManager.UnSubscribeMsg(onDisconnected);
     }
 }

@@ -380,6 +380,9 @@ namespace GameClient
                 while (remaining > 0)
                 {
                     int read = client.Receive(chunk, 0, Math.Min(remaining, chunk.Length), SocketFlags.None);
+                    // nothing read: the server closed the connection
+                    if (read == 0)
+                        throw new SocketException((int)SocketError.ConnectionReset);
                     ms.Write(chunk, 0, read);
                     remaining -= read;
                 }
