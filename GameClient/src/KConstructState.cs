@@ -701,8 +701,7 @@ public class KConstructState : KGameState
             {
                 case ESpeedUpType.eSpeedupProduction:
                     m_dbUserInfo.ModifyGold(-m_speedupCostGold);
-                    // Production speed-up only moves the ammo or ore timer. In any other state,
-                    // including power production, gold is still deducted but no timer changes.
+                    // Production speed-up moves the timer of what the building produces.
                     switch (m_curSelectBuilding.m_dbBuilding.m_eState)
                     {
                         case KDBBuilding.EState.eProducingAmmo:
@@ -710,6 +709,9 @@ public class KConstructState : KGameState
                             break;
                         case KDBBuilding.EState.eProducingOre:
                             m_curSelectBuilding.m_dbBuilding.m_produceOreTimer.m_fElps = m_curSelectBuilding.m_dbBuilding.m_produceOreTimer.m_fInterval - finalElps;
+                            break;
+                        case KDBBuilding.EState.eProducingPower:
+                            m_curSelectBuilding.m_dbBuilding.m_producePowerTimer.m_fElps = m_curSelectBuilding.m_dbBuilding.m_producePowerTimer.m_fInterval - finalElps;
                             break;
                     }
                     break;
